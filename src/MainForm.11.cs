@@ -14,7 +14,6 @@ using Microsoft.Win32;
 using System.Drawing.Drawing2D;
 using ModelBuilder.Utils;
 using System.ComponentModel;
-using ModelBuilder.Utils.Spectral;
 using Windows7.Multitouch.WinForms;
 
 using Windows7.Multitouch;

@@ -10,14 +10,9 @@ using System.Windows.Forms.DataVisualization.Charting;
 using System.Xml.Linq;
 using ModelBuilder.Controls;
 using ModelBuilder.Data;
-using ModelBuilder.Logging;
-using ModelBuilder.TransformationTechniques;
-using ModelBuilder.Utils.NIPALSUtils;
-using ModelBuilder.Utils.SpectraUtils;
 using DeviceDataLibrary;
 using FastColoredTextBoxNS;
 using Windows7.Multitouch.WinForms;
-using NMathStats;
 using Windows7.Multitouch.Manipulation;
 
 #endregion

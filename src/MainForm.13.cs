@@ -7,12 +7,10 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using ModelBuilder.Data;
 using ModelBuilder.Utils;
-using MultitouchUI;
 using ModelBuilder.DeviceView;
 using ModelBuilder.Controls;
 using ModelBuilder.Dialogs;
 using System.IO;
-using ModelBuilder.Utils.NIPALSUtils;
 
 namespace ModelBuilder
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using NMathStats;
 using ModelBuilder.Data;
 using DeviceDataLibrary;
 using Microsoft.Win32;
@@ -10,13 +9,11 @@ using System.IO;
 using Windows7.Multitouch.WinForms;
 using System.CodeDom.Compiler;
 using ModelBuilder.Controls;
-using Windows7.Multitouch.Controls;
 using System.Linq;
 using Windows7.Multitouch;
 using System.Drawing;
-using NMath.DataPreprocessing;
-using NMath;
 using System.Windows.Forms.DataVisualization.Charting;
+using ModelBuilder.Dialogs;
 
 namespace ModelBuilder
 {

@@ -88,7 +88,7 @@ namespace ModelBuilder
                 int specimenNumber = 0;
                 if (int.TryParse(row.Cells[SPECIMEN_NO] == null || row.Cells[SPECIMEN_NO].Value == null ? "" : row.Cells[SPECIMEN_NO].Value.ToString(), out specimenNumber))
                 {
-                    if (currentModel.KnownValueRows.Count(kvr => kvr.SpecimenNo == specimenNumber) == 0)
+                    if (currentModel.KnownValueRows.Count(kvr => kvr.SpecimenNumber == specimenNumber) == 0)
                     {
                         row.ErrorText = "No reference value exists for this specimen";
                     }

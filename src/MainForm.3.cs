@@ -14,8 +14,6 @@ using ModelBuilder.Data;
 using ModelBuilder.DeviceView;
 using ModelBuilder.Utils;
 using CenterSpace.NMath.Core;
-using CenterSpace.NMath.Matrix;
-using curveFitter;
 using System.Reflection;
 using System.Collections;
 
@@ -86,7 +84,6 @@ namespace ModelBuilder
 
         public Macro CurrentMacro = null;
 
-        private IContainer components = null;
 
         /// <summary>
         /// Builds one set of NIPALS results per reference-value column. It runs on a worker thread,
@@ -498,10 +495,10 @@ namespace ModelBuilder
             this.Invoke((MethodInvoker)delegate
             {
                 lblSearchStatus.Text = aStatus;
-                pbSearch.Value = Convert.ToInt32(aProgress);
+                pbSearchProgress.Value = Convert.ToInt32(aProgress);
                 this.Refresh();
                 lblSearchStatus.Refresh();
-                pbSearch.Refresh();
+                pbSearchProgress.Refresh();
             });
         }
 

@@ -6,11 +6,8 @@ using System.Windows.Forms;
 using Windows7.Multitouch;
 using Windows7.Multitouch.WinForms;
 using ModelBuilder.Utils;
-using ModelBuilder.Utils.NIPALSUtils;
-using com.ellerix.data.flexinterface;
 using System.Security.Cryptography;
 using System.Security.Principal;
-using com.ellerix.Color;
 
 using Series = System.Windows.Forms.DataVisualization.Charting.Series;
 using ChartArea = System.Windows.Forms.DataVisualization.Charting.ChartArea;
@@ -21,10 +18,8 @@ using LegendCellType = System.Windows.Forms.DataVisualization.Charting.LegendCel
 using TextOrientation = System.Windows.Forms.DataVisualization.Charting.TextOrientation;
 using LegendItem = System.Windows.Forms.DataVisualization.Charting.LegendItem;
 using Title = System.Windows.Forms.DataVisualization.Charting.Title;
-using ContextMenuStrip = System.Windows.Forms.DataVisualization.Charting.ContextMenuStrip;
 using DataPoint = System.Windows.Forms.DataVisualization.Charting.DataPoint;
 using Axis = System.Windows.Forms.DataVisualization.Charting.Axis;
-using ChartArrowAnnotation = System.Windows.Forms.DataVisualization.Charting.ChartArrowAnnotation;
 using ChartElementPosition = System.Windows.Forms.DataVisualization.Charting.ElementPosition;
 
 namespace ModelBuilder

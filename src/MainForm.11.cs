@@ -260,7 +260,7 @@ namespace ModelBuilder
 			}
 			this.Cursor = Cursors.Default;
 			lblSearchStatus.Text = "Search for Model Spectra Cancelled!";
-			btnCancel.Enabled = false;
+			btnCancelSearch.Enabled = false;
 			tpSearch.Invalidate(); tpSearch.Refresh(); Application.DoEvents();
 			// Keeps the cancellation message on screen for a second before the tabs are restored.
 			Thread.Sleep(1000);
@@ -273,6 +273,7 @@ namespace ModelBuilder
 			tcModel.TabPages.Add(tpTrainingSet);
 			tcModel.TabPages.Add(tpReferenceValues);
 			tcModel.TabPages.Add(tpModelSpectra);
+			tcModel.TabPages.Add(tpDeviceView);
 			// About 250 ms of message pumping so the restored tabs finish painting.
 			for (int i = 0; i < 25; i++)
 			{

@@ -418,8 +418,9 @@ namespace ModelBuilder
         private void gridTrainingSet_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
             // Changes are skipped while the form is disabled, for example during an import or
-            // transform, and while the grid is deleting a row itself.
-            if (Enabled && !gridTrainingSet.deletingRow)
+            // transform, and while the grid is deleting a row itself. Mono's grid takes out and
+            // re-adds its new-row when its window or parent changes, which changes no row.
+            if (Enabled && !gridTrainingSet.deletingRow && e.RowIndex < gridTrainingSet.Rows.Count)
             {
                 ApplyTrainingSetGridChanges();
                 RenderSpectraGraph();

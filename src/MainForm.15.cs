@@ -671,8 +671,11 @@ namespace ModelBuilder
 
         private void buildWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            // This is never set to true in the shown code, so the warning below is always shown.
-            bool hasGoodFit = false;
+            // DoWork hands over whether any PC count has a good fit; a failed build hands over
+            // nothing and has already restored the tabs and said why.
+            if (e.Error != null || e.Result == null)
+                return;
+            bool hasGoodFit = (bool)e.Result;
 
             this.Invoke(
                 (MethodInvoker)delegate

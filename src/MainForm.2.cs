@@ -723,6 +723,7 @@ namespace ModelBuilder
             Graphics g = e.Graphics;
             g.TranslateTransform(picSpectraGraph.currentX * (float)picSpectraGraph.Zoom, picSpectraGraph.currentY * (float)picSpectraGraph.Zoom);
             g.Clear(Color.SlateGray);
+            DrawSpectraGraph(g, e, useCM);
 
             this.Invoke(new MethodInvoker(() =>
             {

@@ -128,7 +128,7 @@ namespace ModelBuilder
                 delegate
                 {
                     // Each column is given 100 progress units. For example, 3 columns make Maximum
-                    // 300. nipalsProgressChanged adds CurrentOffset to the library's progress, so
+                    // 300. ppls_ProgressUpdate adds CurrentOffset to the library's progress, so
                     // column 2's progress is reported from 100 upward.
                     buildProgress.Maximum = 100 * currentModel.KnownValueColumns.Count;
                 }));
@@ -309,8 +309,8 @@ namespace ModelBuilder
 
             // These are static events, so each MainForm instance adds a handler that stays
             // attached to NIPALSUtils and SearchSpectra.
-            SearchSpectra.ProgressChanged += new SearchSpectra.ProgressChangedEventHandler(searchSpectraProcessChanged);
-            NIPALSUtils.ProgressChanged += new NIPALSUtils.ProgressChangedEventHandler(nipalsProgressChanged);
+            SearchSpectra.ProgressChanged += new SearchSpectra.ProgressChangedEventHandler(spectraSearch_ProgressUpdate);
+            NIPALSUtils.ProgressChanged += new NIPALSUtils.ProgressChangedEventHandler(ppls_ProgressUpdate);
             // The Build, Search and Model Analysis tabs start hidden. LoadBlankModel removes the
             // Build and Analysis tabs again, and the Contains checks there stop Remove from being
             // called on a tab that is already gone.
@@ -381,7 +381,10 @@ namespace ModelBuilder
                     ToolStripMenuItem resetMenuItem = new ToolStripMenuItem("Reset " + gridReferenceValues.Columns[hit.ColumnIndex].HeaderText);
                     resetMenuItem.Font = gridReferenceValues.Font;
                     resetMenuItem.MouseDown += new MouseEventHandler(gridReferenceValuesResetCol_MouseDown);
-                    menu.Items.AddRange(new ToolStripItem[] { resetMenuItem });
+                    ToolStripMenuItem removeMenuItem = new ToolStripMenuItem("Remove " + gridReferenceValues.Columns[hit.ColumnIndex].HeaderText);
+                    removeMenuItem.Font = gridReferenceValues.Font;
+                    removeMenuItem.MouseDown += new MouseEventHandler(gridReferenceValuesRemoveCol_MouseDown);
+                    menu.Items.AddRange(new ToolStripItem[] { resetMenuItem, removeMenuItem });
                     gridReferenceValues.ContextMenuStrip = menu;
                 }
                 else
@@ -437,7 +440,7 @@ namespace ModelBuilder
             if (colNum > -1)
             {
                 gridReferenceValues.Columns.RemoveAt(colNum);
-                gridReferenceValues_RemoveColumnEvent(new CustomDataGridView.RemoveColumnArgs(colNum));
+                gridReferenceValues_RemoveColumnEvent(new CustomDataGridView.RemoveColumnArgs(colNum - 1));
             }
         }
         private void MainForm_KeyUp(object sender, KeyEventArgs e)

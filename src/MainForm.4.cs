@@ -102,7 +102,7 @@ namespace ModelBuilder
 						}
 				        // Grid cells 0 to 2 hold row fields, so spectrum value k sits in cell k+3;
 				        // the last two array slots (Length+2) are never written here and stay 0.
-				        for (int i = 3; i < trainingSetRow.Spectra.Length; i++)
+				        for (int i = 3; i < currentModel.ModelWavelengths.Length + 3; i++)
 				        {
 				            object o = aRow.Cells[i].Value;
 				            string s = o == null ? "0" : o.ToString();

@@ -385,6 +385,7 @@ namespace ModelBuilder
       codeToReplaceIn += "\r\n\r\n";
       string modelCodeTemplate = File.ReadAllText("ModelTemplateCode.cs.txt");
       modelCodeTemplate = modelCodeTemplate.Replace("%ModelCode%", codeToReplaceIn);
+      modelCodeTemplate = modelCodeTemplate.Replace("%Prediction1%", currentModel.SimulatedEnvironment.Prediction1);
       Debug.Print(modelCodeTemplate);
       CompilerUtils.CleanEnvironment();
       string modelCSFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Model.cs");

@@ -572,10 +572,10 @@ namespace ModelBuilder
 
 
 				userSelectedPCs = new int[currentModel.KnownValueColumns.Count()];
-				// Calls a non-public ToolStrip method through reflection; if that member is
-				// absent, m is null and Invoke throws.
+				// Calls a non-public ToolStrip method through reflection, only where the runtime's
+				// ToolStrip has it.
 				MethodInfo m = typeof(ToolStrip).GetMethod("ClearAllSelections", BindingFlags.NonPublic | BindingFlags.Instance);
-				m.Invoke(mnuToolbar, null);
+				if (m != null) m.Invoke(mnuToolbar, null);
 
 				this.cboAnalysisReferenceValues.Items.Clear();
 				for (int i = 0; i < currentModel.KnownValueColumns.Count; i++)
@@ -594,6 +594,7 @@ namespace ModelBuilder
 				btnCancel.Enabled = true;
 				buildProcessBackgroundWorker = new BackgroundWorker();
 				buildProcessBackgroundWorker.DoWork += new DoWorkEventHandler(buildProcessBackgroundWorker_DoWork);
+				buildProcessBackgroundWorker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(buildWorker_RunWorkerCompleted);
 				buildProcessBackgroundWorker.RunWorkerAsync();
 			}
 
@@ -794,7 +795,7 @@ namespace ModelBuilder
 			currentModel = F750ModelFileData.Load(aModel);
 
 			// Screen elements are rebuilt from the typed lists, in order: rules, the simulated
-			// environment, labels, variables, then macros. Indexes in lstScreenElements follow
+			// environment, labels, variables, ratio indices, then macros. Indexes in lstScreenElements follow
 			// this order.
 			currentModel.ScreenElements.Clear();
 
@@ -803,6 +804,7 @@ namespace ModelBuilder
 
 			currentModel.ScreenElements.AddRange(currentModel.StaticTextLabels);
 			currentModel.ScreenElements.AddRange(currentModel.ProgramVariableLabels);
+			currentModel.ScreenElements.AddRange(currentModel.RatioIndices);
 			currentModel.ScreenElements.AddRange(currentModel.Macros);
 
 			// Models with no program variable labels get the default screen added.
@@ -834,6 +836,7 @@ namespace ModelBuilder
 
 			this.tpTrainingSet.Focus();
 
+			RefreshScreenElementsList();
 			// Re-applies the stored spectra transform by invoking the same handler as its menu
 			// item.
 			if (currentModel.CurrentSpectraType == ModelBuilder.Data.F750ModelFileData.SpectraTransform.Absorbance.ToString())

@@ -21,8 +21,6 @@ namespace ModelBuilder
     {
         #region Properties and Fields
 
-        int[] overrideSelectionBest;
-
         #endregion
 
         #region Tab Page Syncing, Saving
@@ -457,54 +455,9 @@ namespace ModelBuilder
                     RMSECV[i - 1] = (float)results[actualPC][i - 1].RMSECV;
                 }
 
-                this.Invoke((MethodInvoker)delegate
-                {
-                    // Added before tpBuild is removed so the tab control never becomes empty.
-                    tcModel.TabPages.Add(tpModelAnalysis);                    
-                    tcModel.TabPages.Remove(tpBuild);
-                    tcModel.SelectTab(tpModelAnalysis);
-
-                    SetupExplainedVarianceGraph(RMSEC, RMSECV, bestPC);
-
-                    // The hunting combo index is clamped to the last result set so
-                    // overrideSelectionBest is never read past the number of built results; a
-                    // SelectedIndex of -1 passes through unchanged.
-                    int cnt = (int)Math.Min(cboHuntingReferenceValues.SelectedIndex, results.Count() - 1);
-                    // -1 means no override, so the graph marks the PC count the build flagged as
-                    // best.
-                    if (overrideSelectionBest[cnt] == -1)
-                    {
-                        SetupRootMeanSquareErrorGraph(RMSEC, RMSECV, bestPC);
-                    }
-                    else
-                    {
-                        float[] tmpRMSEC = new float[results[actualPC].Count()];
-                        float[] tmpRMSECV = new float[results[actualPC].Count()];
-
-                        for (int i = 1; i <= results[actualPC].Max(x => x.PrincipleComponents); i++)
-                        {                           
-
-                            tmpRMSEC[i-1] = (float)results[actualPC][i - 1].RMSEC;
-                            tmpRMSECV[i - 1] = (float)results[actualPC][i - 1].RMSECV;
-                        }
-
-                        SetupRootMeanSquareErrorGraph(tmpRMSEC, tmpRMSECV, overrideSelectionBest[cnt]);
-                    }
-
-                    System.Windows.Forms.Application.DoEvents();
-                    System.Windows.Forms.Application.DoEvents();
-
-                    tcModel.Refresh();
-
-                    System.Windows.Forms.Application.DoEvents();
-                    System.Windows.Forms.Application.DoEvents();
-
-                    btnCancel.Enabled = false;
-                    this.UseWaitCursor = false;
-                    mnuToolbar.Enabled = true;
-                    tcModel.Enabled = true;
-                    picSpectraGraph.Enabled = true;
-                });
+                // buildWorker_RunWorkerCompleted shows the results; it warns when no PC count has a
+                // good fit.
+                e.Result = hasGoodFit;
                 
             }
             catch (Exception X)

@@ -386,7 +386,6 @@ namespace ModelBuilder {
             this.mnuSuggestSpectra.Name = "mnuSuggestSpectra";
             this.mnuSuggestSpectra.Size = new System.Drawing.Size(296, 51);
             this.mnuSuggestSpectra.Text = "F&ind Correlation";
-            this.mnuSuggestSpectra.Visible = false;
             this.mnuSuggestSpectra.Click += new System.EventHandler(this.mnuSuggestSpectra_Click);
             // 
             // mnuReferenceValueMenu

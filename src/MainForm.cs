@@ -297,7 +297,8 @@ namespace ModelBuilder {
 				    vals[vals.Length-1] = "";
 				}
 
-				rows[i].CreateCells(gridReferenceValues, vals);
+				// Values past the grid's columns are left out, as .NET's CreateCells does; Mono's throws.
+				rows[i].CreateCells(gridReferenceValues, vals.Take(gridReferenceValues.Columns.Count).ToArray());
 			}
 
 			// Rows are added only when the model has at least one row.
@@ -480,6 +481,9 @@ namespace ModelBuilder {
 			// Columns go Exclude, Specimen #, Spectra Name, then one per model wavelength.
 			// Wavelength i is therefore grid column i + 3, and its header reads "<wavelength> nm".
 			var CNTemplate = new DataGridViewColumn[currentModel.ModelWavelengths.Length + 2];
+			// Mono's grid cannot size a DisplayedCells column added beside its new-row, so that row is
+			// left out while the columns are added.
+			gridTrainingSet.AllowUserToAddRows = false;
 			for(var i = 0; i < currentModel.ModelWavelengths.Length; i++) {
 				CNTemplate[i] = new DataGridViewColumn();
 				CNTemplate[i].CellTemplate = new DataGridViewTextBoxCell();
@@ -490,6 +494,7 @@ namespace ModelBuilder {
 				CNTemplate[i].HeaderText = currentModel.ModelWavelengths[i] + " nm";
 				gridTrainingSet.Columns.Add(CNTemplate[i]);
 			}
+			gridTrainingSet.AllowUserToAddRows = true;
 
 			gridTrainingSet.TopLeftHeaderCell.Value = "";
 			gridTrainingSet.ColumnHeadersHeight = 45;
@@ -501,6 +506,7 @@ namespace ModelBuilder {
 			// Each training row carries a fresh Guid in its Tag.
 			row.Tag = Guid.NewGuid();
 			gridTrainingSet.Rows.Add(row);
+			gridTrainingSet.CellValidating += new DataGridViewCellValidatingEventHandler(gridTrainingSet_CellValidating);
 		}
 	}
 }

@@ -496,7 +496,7 @@ namespace ModelBuilder.Data
 
             // Pads the column list with generated names until it matches the value count of the
             // first line, i.e. fields minus the leading identifier field.
-            while (KnownValueColumns.Count() != lines[0].Split(new char[] { ',' }).Length - 1)
+            while (KnownValueColumns.Count() < lines[0].Split(new char[] { ',' }).Length - 1)
                 KnownValueColumns.Add(new KnownValueColumn(this, "Reference Value #" + (KnownValueColumns.Count() + 1)));
 
             int rowNumber = 0;

@@ -17,7 +17,7 @@ namespace ModelBuilder.Data {
         public bool Exclude = false;
 
         [XmlElement("SpecimenNumber")]
-        public int SpecimenNumber = 0;
+        public int SpecimenNumber = 1;
 
         [XmlElement("Name")]
         public string Name = String.Empty;

@@ -254,10 +254,9 @@ namespace ModelBuilder
                 if (double.IsInfinity(errPercent) || double.IsNaN(errPercent) || double.IsPositiveInfinity(errPercent) || double.IsNegativeInfinity(errPercent))
                     errPercent = 0;
 
-                // The trackbar is a percentage, and specimens whose scaled error is at or above it
-                // are left off the plot. A value of 100 still drops the specimen with the largest
-                // error, because 1.0 < 1.0 is false.
-                if (errPercent < trkMaxError.Value / 100.0)
+                // The trackbar is a percentage, and specimens whose scaled error is above it are
+                // left off the plot. A value of 100 keeps every specimen.
+                if (errPercent <= trkMaxError.Value / 100.0)
                 {
                         scores.Points.AddXY(pc1Scores[sIndex], pc2Scores[sIndex]);
                         // Marker size grows with error up to 80 pixels and never drops below 3, so

@@ -207,10 +207,19 @@ namespace System.Windows.Forms.DataVisualization.Charting
                         }
                     }
                 }
+            }
+            // Markers of points inside the plot are drawn whole, even where they reach past its edge.
+            g.SetClip(area.Box);
+            RectangleF inside = RectangleF.Inflate(area.Plot, 1, 1);
+            foreach (ChartSeries s in list)
+            {
+                Color shade = ColorOf(s);
+                List<DataPoint> points = s.Points.Items;
+                PointF[] at = points.Select(p => area.Locate(s, p)).ToArray();
                 for (int i = 0; i < at.Length; i++)
                 {
                     float size = s.MarkerSizeOf(points[i]);
-                    if (s.MarkerOf(points[i]) == MarkerStyle.Circle && size > 0 && !float.IsNaN(at[i].X + at[i].Y))
+                    if (s.MarkerOf(points[i]) == MarkerStyle.Circle && size > 0 && inside.Contains(at[i]))
                     {
                         using (SolidBrush brush = new SolidBrush(s.MarkerColorOf(points[i], shade)))
                         {
@@ -220,6 +229,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 }
             }
             g.ResetClip();
+            // Labels go above their points; one that would cover a label already drawn goes up above
+            // that label, so that every label stays readable.
+            List<RectangleF> taken = new List<RectangleF>();
             foreach (ChartSeries s in list)
             {
                 foreach (DataPoint p in s.Points.Items.Where(p => !string.IsNullOrEmpty(p.Label)))
@@ -231,10 +243,16 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     }
                     SizeF size = g.MeasureString(p.Label, p.Font);
                     float x = Math.Max(0, Math.Min(ClientSize.Width - size.Width, at.X - size.Width / 2));
-                    float y = Math.Max(0, at.Y - s.MarkerSizeOf(p) / 2f - size.Height - 1);
+                    float half = s.MarkerSizeOf(p) / 2f;
+                    RectangleF box = new RectangleF(x, Math.Max(0, at.Y - half - size.Height - 1), size.Width, size.Height);
+                    for (int tries = 0; tries < 20 && taken.Any(r => r.IntersectsWith(box)); tries++)
+                    {
+                        box.Y = Math.Max(0, taken.Where(r => r.IntersectsWith(box)).Min(r => r.Top) - size.Height);
+                    }
+                    taken.Add(box);
                     using (SolidBrush brush = new SolidBrush(p.LabelForeColor))
                     {
-                        g.DrawString(p.Label, p.Font, brush, x, y);
+                        g.DrawString(p.Label, p.Font, brush, box.X, box.Y);
                     }
                 }
             }

@@ -106,13 +106,13 @@ namespace System.Windows.Forms.DataVisualization.Charting
             int top = box.Top + line / 2 + 4;
             int bottom = box.Bottom - 6 - (AxisX.Title.Length > 0 ? line + 4 : 0) - (AxisX.LabelStyle.Enabled ? line + 2 : 0);
             bottom = Math.Max(top + 1, bottom);
-            AxisY.Place(bottom, top);
-            AxisY2.Place(bottom, top);
-            int left = box.Left + 10 + (AxisY.Title.Length > 0 ? line + 4 : 0) + AxisY.LabelWidth(font);
+            AxisY.Place(bottom, top, font);
+            AxisY2.Place(bottom, top, font);
+            int left = box.Left + 10 + AxisY.TitleHeight(font, bottom - top) + AxisY.LabelWidth(font);
             int right = box.Right - 12 - (ShowY2 ? AxisY2.LabelWidth(font) + 6 : 0);
             right = Math.Max(left + 1, right);
-            AxisX.Place(left, right);
-            AxisX2.Place(left, right);
+            AxisX.Place(left, right, font);
+            AxisX2.Place(left, right, font);
             Plot = Rectangle.FromLTRB(left, top, right, bottom);
         }
 
@@ -265,9 +265,9 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
 
         /// <summary>
-        /// Sets the pixels the range spans and the labels along it.
+        /// Sets the pixels the range spans and the labels along it, at a step wide enough for the labels.
         /// </summary>
-        internal void Place(float start, float end)
+        internal void Place(float start, float end, Font font)
         {
             Start = start;
             End = end;
@@ -281,18 +281,38 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 Labels.AddRange(CustomLabels.Items.Where(label => label.Key >= Low && label.Key <= High));
                 return;
             }
-            double step = NiceStep((High - Low) / Math.Max(1, Math.Abs(end - start) / (vertical ? 40 : 50)));
-            double first = intervalOffset != 0 ? Low + intervalOffset : Math.Ceiling(Low / step) * step;
-            string format = LabelStyle.Format.Length > 0 ? LabelStyle.Format : "G10";
-            for (int k = 0; first + k * step <= High + step * 1e-9; k++)
+            float length = Math.Abs(end - start);
+            double step = NiceStep((High - Low) / Math.Max(1, length / (vertical ? 40 : 80)));
+            while (true)
             {
-                double value = first + k * step;
-                if (Math.Abs(value) < step * 1e-9)
+                double first = intervalOffset != 0 ? Low + intervalOffset : Math.Ceiling(Low / step) * step;
+                string format = LabelStyle.Format.Length > 0 ? LabelStyle.Format : "G10";
+                Labels.Clear();
+                for (int k = 0; first + k * step <= High + step * 1e-9; k++)
                 {
-                    value = 0;
+                    double value = first + k * step;
+                    if (Math.Abs(value) < step * 1e-9)
+                    {
+                        value = 0;
+                    }
+                    Labels.Add(new KeyValuePair<double, string>(value, value.ToString(format)));
                 }
-                Labels.Add(new KeyValuePair<double, string>(value, value.ToString(format)));
+                float room = (float)(step / (High - Low) * length);
+                float need = vertical ? font.Height + 2 : Labels.Select(label => TextRenderer.MeasureText(label.Value, font).Width).DefaultIfEmpty(0).Max() + 12;
+                if (room >= need || Labels.Count < 2)
+                {
+                    return;
+                }
+                step = NiceStep(step * 1.5);
             }
+        }
+
+        /// <summary>
+        /// The height of the title block along the axis: the title wraps onto more lines when longer than the axis.
+        /// </summary>
+        internal int TitleHeight(Font font, int length)
+        {
+            return title.Length == 0 ? 0 : TextRenderer.MeasureText(title, font, new Size(Math.Max(1, length), 0), TextFormatFlags.WordBreak).Height + 4;
         }
 
         internal int LabelWidth(Font font)
@@ -326,9 +346,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
                 if (title.Length > 0 && !secondary)
                 {
                     GraphicsState state = g.Save();
-                    g.TranslateTransform(box.Left + 2, (plot.Top + plot.Bottom) / 2f);
+                    g.TranslateTransform(box.Left + 2, plot.Bottom);
                     g.RotateTransform(-90);
-                    g.DrawString(title, font, Brushes.Black, -g.MeasureString(title, font).Width / 2, 0);
+                    using (StringFormat centred = new StringFormat { Alignment = StringAlignment.Center })
+                    {
+                        g.DrawString(title, font, Brushes.Black, new RectangleF(0, 0, plot.Height, TitleHeight(font, plot.Height)), centred);
+                    }
                     g.Restore(state);
                 }
             }

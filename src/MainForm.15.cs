@@ -27,6 +27,9 @@ namespace ModelBuilder
         public static int EXCLUDE_FROM_TRAINING = 0;
         public static int SPECIMEN_NO = 1;
         public static int SPECTRA_NAME = 2;
+        // Width the spectra were last drawn across (horizontalLength in DrawSpectraGraph); a
+        // Ctrl+click hit-tests the curves laid out on the same width.
+        private float spectraGraphDrawnWidth = 0;
         #endregion Variables
 
         #region Delegates
@@ -115,6 +118,7 @@ namespace ModelBuilder
                     // it can run past the image width. Everything below is scaled to this length,
                     // not to pixelWidth.
                     float horizontalLength = (float)(horizontalMoveWindow[horizontalMoveWindow.Count - 1] + ticSize);
+                    spectraGraphDrawnWidth = horizontalLength;
                     // This is one column's width in drawing units, measured against
                     // horizontalLength. All highlights and ticks are placed by multiplying a
                     // column index by it.

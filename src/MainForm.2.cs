@@ -600,7 +600,7 @@ namespace ModelBuilder
                     {
                         if (!currentModel.TrainingSetRows[i].Exclude)
                         {
-                            points[i] = getPointsFromValues((int)(picSpectraGraph.BackgroundImage.Width * picSpectraGraph.Zoom), min, max, (int)(picSpectraGraph.BackgroundImage.Height * picSpectraGraph.Zoom), currentModel.TrainingSetRows[i].Spectra);
+                            points[i] = getPointsFromValues(spectraGraphDrawnWidth, min, max, (int)(picSpectraGraph.BackgroundImage.Height * picSpectraGraph.Zoom), currentModel.TrainingSetRows[i].Spectra);
                         }
                     }
                 }
@@ -630,10 +630,10 @@ namespace ModelBuilder
 
                                 GraphicPath.Reset();
                                 GraphicPath.AddLines(pts);
-                                GraphicPath.Widen(new Pen(Color.Black, i));
-                                System.Drawing.Region region = new Region(GraphicPath);
 
-                                thisRectIsVisible = region.IsVisible(searchPoint);
+                                // Mono's libgdiplus does not implement Widen, so the outline
+                                // the widened path would fill is tested directly.
+                                thisRectIsVisible = GraphicPath.IsOutlineVisible(searchPoint, new Pen(Color.Black, i));
 
                                 if (thisRectIsVisible)
                                 {

@@ -1,0 +1,216 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using DeviceDataLibrary;
+using ModelBuilder.Data;
+using Xunit;
+
+namespace ModelBuilder.Tests
+{
+    public class GridTests
+    {
+        const string Titled = "Specimen,Moisture,Protein\n1,11.89,6.51\n2,15.69,14.10\n3,8.68,13.95\n";
+
+        /// <summary>
+        /// Imports a training set of three rows (specimens 5, 5, 6) as the Import button does after
+        /// its questions: the form disabled, the model imported, the grid synced.
+        /// </summary>
+        static DataGridView ImportTrainingSet(MainForm form)
+        {
+            string ts = DeviceFiles.Export("grid.f750ts", false, new[] { 5, 1, 2021 }, new[] { 5, 2, 2021 }, new[] { 6, 1, 2021 });
+            form.Enabled = false;
+            form.currentModel.ImportTrainingSetV2(ExportDataUtils.ExportType.SecondDeriv_GainAdj, false, new[] { ts }, true, true, 2, 0);
+            App.Call(form, "UpdateUIWithModel");
+            form.Enabled = true;
+            return App.Get<DataGridView>(form, "gridTrainingSet");
+        }
+
+        /// <summary>
+        /// Imports reference values as the Import button does after "overwrite?", with the title
+        /// flag its check of the first line gives, and shows the Reference Values tab.
+        /// </summary>
+        static DataGridView ImportReferenceValues(MainForm form, string text, bool overwrite, bool title)
+        {
+            form.currentModel.ImportReferenceValues(DeviceFiles.Write("ref.csv", text), overwrite, title);
+            App.Call(form, "SyncReferenceValuesGridWithModel");
+            App.Get<TabControl>(form, "tcModel").SelectedTab = App.Get<TabPage>(form, "tpReferenceValues");
+            Application.DoEvents();
+            return App.Get<DataGridView>(form, "gridReferenceValues");
+        }
+
+        static string[] Titles(MainForm form)
+        {
+            return form.currentModel.KnownValueColumns.Select(c => c.Title).ToArray();
+        }
+
+        static MouseEventArgs OnHeader(DataGridView grid, int column, MouseButtons button, int clicks)
+        {
+            Rectangle header = grid.GetCellDisplayRectangle(column, -1, true);
+            return new MouseEventArgs(button, clicks, header.X + 10, header.Y + header.Height / 2, 0);
+        }
+
+        /// <summary>
+        /// Right-clicks a reference column's header and clicks the menu item at the given place.
+        /// </summary>
+        static void HeaderMenu(MainForm form, DataGridView grid, int column, int item)
+        {
+            App.Call(form, "gridReferenceValues_MouseDown", grid, OnHeader(grid, column, MouseButtons.Right, 1));
+            App.Call(grid.ContextMenuStrip.Items[item], "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+        }
+
+        [Fact]
+        public void TransformShowsTheChosenSpectrumInGridAndRows()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportTrainingSet(form);
+                string[] items = { "mnuTransformABS", "mnuTransform1DA", "mnuTransform2DA" };
+                string[] types = { "Absorbance", "FirstDerivative", "SecondDerivative" };
+                for (int t = 0; t < 3; t++)
+                {
+                    App.Call(form, "mnuTransformSpectra_Click", App.Get<object>(form, items[t]), EventArgs.Empty);
+                    Assert.Equal(types[t], form.currentModel.CurrentSpectraType);
+                    // 300 nm is spectrum position 5, grid column 8.
+                    Assert.All(form.currentModel.TrainingSetRows, r => Assert.Equal(1.5f + 10 * t, r.Spectra[5]));
+                    Assert.Equal((2.5f + 10 * t).ToString(), grid[9, 2].Value);
+                }
+            }
+        }
+
+        [Fact]
+        public void TrainingSetCellEditsExcludeAndDeleteReachTheModel()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportTrainingSet(form);
+                // A click on a cell applies the grid, including the last wavelength, 1200 nm.
+                grid[1, 0].Value = "9";
+                grid[308, 2].Value = "0.75";
+                App.Call(form, "gridTrainingSet_CellClick", grid, new DataGridViewCellEventArgs(2, 1));
+                Assert.Equal(new[] { 9, 5, 6 }, form.currentModel.TrainingSetRows.Select(r => r.SpecimenNumber).ToArray());
+                Assert.Equal(0.75f, form.currentModel.TrainingSetRows[2].Spectra[305]);
+
+                grid.CurrentCell = grid[0, 1];
+                App.Call(form, "gridTrainingSet_CellClick", grid, new DataGridViewCellEventArgs(0, 1));
+                Assert.True(form.currentModel.TrainingSetRows[1].Exclude);
+
+                // The Delete key on a selected row.
+                grid.SelectionMode = DataGridViewSelectionMode.RowHeaderSelect;
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                App.Call(grid, "ProcessDeleteKey", Keys.Delete);
+                Assert.Equal(new[] { 5, 6 }, form.currentModel.TrainingSetRows.Select(r => r.SpecimenNumber).ToArray());
+            }
+        }
+
+        [Fact]
+        public void TextTypedIntoATrainingSetCellIsRefused()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportTrainingSet(form);
+                grid.CurrentCell = grid[20, 0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "abc";
+                grid.EndEdit();
+                Assert.Equal("0", grid[20, 0].Value);
+                grid.EditingControl.Text = "0.25";
+                grid.EndEdit();
+                Assert.Equal("0.25", grid[20, 0].Value);
+            }
+        }
+
+        [Fact]
+        public void ReferenceValuesImportWithAndWithoutTitleFillGridAndModel()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportReferenceValues(form, Titled, true, true);
+                Assert.Equal(new[] { "Moisture", "Protein" }, Titles(form));
+                Assert.Equal(new[] { "Specimen #", "Moisture", "Protein" }, grid.Columns.Cast<DataGridViewColumn>().Take(3).Select(c => c.HeaderText).ToArray());
+                Assert.Equal(new[] { 1, 2, 3 }, form.currentModel.KnownValueRows.Select(r => r.SpecimenNumber).ToArray());
+                Assert.Equal(new[] { 15.69f, 14.10f }, form.currentModel.KnownValueRows[1].Values.ToArray());
+                Assert.Equal("14.10", grid[2, 1].Value);
+
+                grid = ImportReferenceValues(form, Titled.Substring(Titled.IndexOf('\n') + 1), true, false);
+                Assert.Equal(new[] { "Reference Value #1", "Reference Value #2" }, Titles(form));
+                Assert.Equal(3, form.currentModel.KnownValueRows.Count);
+                Assert.Equal("8.68", grid[1, 2].Value);
+            }
+        }
+
+        [Fact]
+        public void ReferenceValuesImportWithoutOverwriteAddsTheFileColumnsAndReturns()
+        {
+            F750ModelFileData model = new F750ModelFileData();
+            model.KnownValueColumns.Add(new KnownValueColumn(model, "Reference Value #1"));
+            string path = DeviceFiles.Write("keep.csv", Titled);
+            Thread import = new Thread(() => model.ImportReferenceValues(path, false, true));
+            import.Start();
+            bool returned = import.Join(10000);
+            if (!returned) import.Abort();
+            Assert.True(returned);
+            Assert.Equal(new[] { "Reference Value #1", "Moisture", "Protein" }, model.KnownValueColumns.Select(c => c.Title).ToArray());
+            Assert.Equal(3, model.KnownValueRows.Count);
+        }
+
+        [Fact]
+        public void ReferenceCellEditsRenamesResetAndDeleteReachTheModel()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportReferenceValues(form, Titled, true, true);
+                grid[1, 0].Value = "12.5";
+                App.Call(form, "graphRedrawOnDelay_Tick", null, EventArgs.Empty);
+                Assert.Equal(12.5f, form.currentModel.KnownValueRows[0].Values[0]);
+
+                // Double-click on the Protein header; a title used already, in any case, is refused.
+                App.Call(grid, "OnMouseDoubleClick", OnHeader(grid, 2, MouseButtons.Left, 2));
+                TextBox box = App.Get<TextBox>(form, "referenceValuesColumnHeaderEditBox");
+                Assert.True(box.Visible);
+                box.Text = "MOISTURE";
+                CancelEventArgs check = new CancelEventArgs();
+                App.Call(form, "referenceValuesColumnHeaderEditBox_Validating", box, check);
+                Assert.True(check.Cancel);
+                box.Text = "Water";
+                check = new CancelEventArgs();
+                App.Call(form, "referenceValuesColumnHeaderEditBox_Validating", box, check);
+                Assert.False(check.Cancel);
+                App.Call(form, "referenceValuesColumnHeaderEditBox_Validated", box, EventArgs.Empty);
+                Assert.Equal(new[] { "Moisture", "Water" }, Titles(form));
+                Assert.Equal("Water", grid.Columns[2].HeaderText);
+
+                // Reset clears the column, which then leaves the grid and the model.
+                HeaderMenu(form, grid, 2, 0);
+                Assert.Equal(new[] { "Moisture" }, Titles(form));
+                Assert.Equal(new[] { 12.5f, 15.69f, 8.68f }, form.currentModel.KnownValueRows.Select(r => r.Values[0]).ToArray());
+
+                // The Delete key on a selected row; leaving the tab applies the grid.
+                grid.SelectionMode = DataGridViewSelectionMode.RowHeaderSelect;
+                grid.ClearSelection();
+                grid.Rows[1].Selected = true;
+                App.Call(grid, "ProcessDeleteKey", Keys.Delete);
+                App.Get<TabControl>(form, "tcModel").SelectedTab = App.Get<TabPage>(form, "tpTrainingSet");
+                Assert.Equal(new[] { 1, 3 }, form.currentModel.KnownValueRows.Select(r => r.SpecimenNumber).ToArray());
+            }
+        }
+
+        [Fact]
+        public void RemoveTakesOutOnlyItsReferenceColumn()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportReferenceValues(form, Titled, true, true);
+                App.Call(form, "gridReferenceValues_MouseDown", grid, OnHeader(grid, 1, MouseButtons.Right, 1));
+                Assert.Equal(new[] { "Reset Moisture", "Remove Moisture" }, grid.ContextMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text).ToArray());
+                HeaderMenu(form, grid, 1, 1);
+                Assert.Equal(new[] { "Protein" }, Titles(form));
+                Assert.Equal(new[] { "Specimen #", "Protein" }, grid.Columns.Cast<DataGridViewColumn>().Take(2).Select(c => c.HeaderText).ToArray());
+                Assert.Equal("6.51", grid[1, 0].Value);
+            }
+        }
+    }
+}

@@ -332,7 +332,12 @@ namespace ModelBuilder
             // Mono's DataGridView never raises ColumnHeaderMouseDoubleClick, so there a double-click
             // on a column header is handed to that handler from MouseDoubleClick.
             if (Type.GetType("Mono.Runtime") != null)
-                gridReferenceValues.MouseDoubleClick += (s, e) => { DataGridView.HitTestInfo hit = gridReferenceValues.HitTest(e.X, e.Y); if (hit.Type == DataGridViewHitTestType.ColumnHeader) gridReferenceValues_ColumnHeaderMouseDoubleClick(s, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X, e.Y, e)); };
+                gridReferenceValues.MouseDoubleClick += delegate(object s, MouseEventArgs e)
+                {
+                    DataGridView.HitTestInfo hit = gridReferenceValues.HitTest(e.X, e.Y);
+                    if (hit.Type == DataGridViewHitTestType.ColumnHeader)
+                        gridReferenceValues_ColumnHeaderMouseDoubleClick(s, new DataGridViewCellMouseEventArgs(hit.ColumnIndex, -1, e.X, e.Y, e));
+                };
             gridReferenceValues.DeleteDoneEvent += new CustomDataGridView.DeleteDoneDelegate(gridReferenceValues_DeleteDoneEvent);
             gridTrainingSet.DeleteDoneEvent += new CustomDataGridView.DeleteDoneDelegate(gridTrainingSet_DeleteDoneEvent);
 

@@ -45,7 +45,7 @@ namespace ModelBuilder.Dialogs
             this.pnlButtons.Controls.Add(this.btnSave);
             this.pnlButtons.Controls.Add(this.btnCancel);
             this.pnlButtons.Dock = DockStyle.Bottom;
-            this.pnlButtons.Height = 40;
+            this.pnlButtons.Size = new Size(700, 40);
             this.pnlButtons.Name = "pnlButtons";
             // 
             // btnSave

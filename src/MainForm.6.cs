@@ -914,8 +914,10 @@ namespace ModelBuilder
 			{
 				// Mono's shell execute opens no documents (a text file gives "Access denied"): there the
 				// desktop's opener xdg-open is run with the file.
-				if (Environment.OSVersion.Platform == PlatformID.Unix) System.Diagnostics.Process.Start("xdg-open", "\"" + Path.Combine(Application.StartupPath, "ReleaseNotes.txt") + "\""); else
-				System.Diagnostics.Process.Start(Application.StartupPath + "\\ReleaseNotes.txt");
+				if (Environment.OSVersion.Platform == PlatformID.Unix)
+					System.Diagnostics.Process.Start("xdg-open", "\"" + Path.Combine(Application.StartupPath, "ReleaseNotes.txt") + "\"");
+				else
+					System.Diagnostics.Process.Start(Application.StartupPath + "\\ReleaseNotes.txt");
 			}
 			catch (Exception ex)
 			{

@@ -208,6 +208,9 @@ namespace ModelBuilder
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
+            // The build tab goes when the build stops; Mono throws if this button still has the
+            // focus then, so the focus moves to the tab control.
+            tcModel.Focus();
             // The build clears Cancel once it has stopped. Pumping messages here keeps the UI
             // alive until then, and this blocks for as long as the build keeps running.
             NIPALSUtils.Cancel = true;

@@ -268,6 +268,9 @@ namespace ModelBuilder
 			mnuToolbar.Enabled = true;
 			tcModel.Enabled = true;
 			picSpectraGraph.Enabled = true;
+			// Mono throws when a selected tab page is removed while a control on it (this Cancel
+			// button) has the focus, so the focus moves to the tab control first.
+			tcModel.Focus();
 			tcModel.TabPages.Remove(tpSearch);
 
 			tcModel.TabPages.Add(tpTrainingSet);

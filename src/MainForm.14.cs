@@ -396,8 +396,9 @@ namespace ModelBuilder
         private void lstStartWavelength_SelectedIndexChanged(object sender, EventArgs e)
         {
             // Only a change made by the user through the focused control re-renders the graph.
-            // Setting the index from code does not trigger a redraw.
-            if (lstStartWavelength.Focused)
+            // Setting the index from code does not trigger a redraw. Mono never focuses a menu's
+            // combo box; there the user's pick shows as the item being selected.
+            if (lstStartWavelength.Focused || lstStartWavelength.Selected)
             {
                 RenderSpectraGraph();
                 picSpectraGraph.Invalidate();
@@ -406,7 +407,7 @@ namespace ModelBuilder
 
         private void lstEndWavelength_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (lstEndWavelength.Focused)
+            if (lstEndWavelength.Focused || lstEndWavelength.Selected)
             {
                 RenderSpectraGraph();
                 picSpectraGraph.Invalidate();

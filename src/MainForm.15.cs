@@ -639,7 +639,8 @@ namespace ModelBuilder
                     pbSearchProgress.Refresh();
                     lblBuildStatus.Invalidate();
                     lblBuildStatus.Refresh();
-                    Application.DoEvents();
+                    // No DoEvents here: a Cancel click pumped inside this Invoke would wait for the
+                    // search, which waits for this Invoke to return.
                 }
                 );
         }

@@ -549,6 +549,9 @@ namespace ModelBuilder
 				this.UseWaitCursor = true;
 
 				this.picSpectraGraph.Enabled = false;
+				// Mono throws when a selected tab page is removed while a control on it has the
+				// focus, so the focus moves to the tab control first.
+				this.tcModel.Focus();
 				this.tcModel.TabPages.Clear();
 
 				// The repeated DoEvents calls let the cleared and re-added tabs repaint before the

@@ -367,6 +367,8 @@ namespace ModelBuilder
                 // name without a full refresh.
                 lstScreenElements.Items[lstScreenElements.SelectedIndex] = e.ChangedItem.Value;
             }
+            // Mono's grid keeps the old children of a rule's ActionDetails when its Action changes.
+            if (e.ChangedItem.Label == "Action") pgScreenElements.Refresh();
             ReDrawPreview();
         }
 

@@ -686,7 +686,8 @@ namespace ModelBuilder
 				}
 				catch (Exception ex)
 				{
-
+					// A failed export leaves its file open, so Save reads an empty one instead.
+					outputPathDLL = Path.GetTempFileName();
 				}
 
 				F750ModelFileData.Save(currentFileName, currentModel, outputPathDLL, DLLBinaryData);
@@ -764,11 +765,12 @@ namespace ModelBuilder
 
 		/// <summary>
 		/// Rejects any path containing characters outside ASCII letters, digits, underscore,
-		/// hyphen, space, colon, backslash and dot, so accented folder names fail as well.
+		/// hyphen, space, colon, backslash, folder separator and dot, so accented folder names fail as well.
 		/// </summary>
 		private void saveModelDialog_FileOk(object sender, CancelEventArgs e)
 		{
-			string allowedFileCharacters = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789_- :\\.";
+			// Mono on Linux separates folders with '/'.
+			string allowedFileCharacters = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789_- :\\." + Path.DirectorySeparatorChar;
 			bool bOK = true;
 
 			for (int i = 0; i < saveModelDialog.FileName.Length; i++)

@@ -83,11 +83,6 @@ namespace ModelBuilder.Tests
             o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
         }
 
-        static object Field(object o, string name)
-        {
-            return o.GetType().GetField(name).GetValue(o);
-        }
-
         /// <summary>The result the form holds for reference value r and k components.</summary>
         static object Results(MainForm form, int r, int k)
         {
@@ -123,7 +118,7 @@ namespace ModelBuilder.Tests
 
                 double[] pcs = Enumerable.Range(1, PCs).Select(k => (double)k).ToArray();
                 object[] byPC = pcs.Select(k => Results(form, 1, (int)k)).ToArray();
-                Func<string, double[]> each = name => byPC.Select(o => Convert.ToDouble(Field(o, name))).ToArray();
+                Func<string, double[]> each = name => byPC.Select(o => Convert.ToDouble(App.Get<object>(o, name))).ToArray();
                 SeriesCollection rmse = App.Get<Chart>(form, "chartRMSE").Series;
                 AssertPoints(rmse[1], pcs, each("RMSEC").Select(v => (double)(float)v));
                 AssertPoints(rmse[2], pcs, each("RMSECV").Select(v => (double)(float)v));
@@ -145,18 +140,18 @@ namespace ModelBuilder.Tests
 
                 // The best count (2) chooses the result behind the specimen charts.
                 object best = byPC[1];
-                double[] reference = ((float[])Field(best, "ReferenceValues")).Select(v => (double)v).ToArray();
+                double[] reference = ((float[])App.Get<object>(best, "ReferenceValues")).Select(v => (double)v).ToArray();
                 SeriesCollection error = App.Get<Chart>(form, "chartPredictionError").Series;
-                AssertPoints(error[1], reference, ((float[])Field(best, "PredictedValues")).Select(v => (double)v));
-                AssertPoints(error[2], reference, ((float[])Field(best, "CVPredictedValues")).Select(v => (double)v));
+                AssertPoints(error[1], reference, ((float[])App.Get<object>(best, "PredictedValues")).Select(v => (double)v));
+                AssertPoints(error[2], reference, ((float[])App.Get<object>(best, "CVPredictedValues")).Select(v => (double)v));
                 AssertPoints(error[3], reference, reference);
 
-                DoubleMatrix scores = (DoubleMatrix)Field(best, "Scores");
+                DoubleMatrix scores = (DoubleMatrix)App.Get<object>(best, "Scores");
                 AssertPoints(App.Get<Chart>(form, "chartScores").Series[0], Enumerable.Range(0, Specimens).Select(s => scores[s, 0]), Enumerable.Range(0, Specimens).Select(s => scores[s, 1]));
 
                 double[] indexes = { 0, 1, 2 };
-                AssertPoints(App.Get<Chart>(form, "chartRegressionCoefficients").Series[0], indexes, ((DoubleVector)Field(best, "RegressionCoefficients")).ToArray());
-                AssertPoints(App.Get<Chart>(form, "chartWavelengthInfluence").Series[0], indexes, (double[])Field(best, "RegressionCoefficientWeights"));
+                AssertPoints(App.Get<Chart>(form, "chartRegressionCoefficients").Series[0], indexes, ((DoubleVector)App.Get<object>(best, "RegressionCoefficients")).ToArray());
+                AssertPoints(App.Get<Chart>(form, "chartWavelengthInfluence").Series[0], indexes, (double[])App.Get<object>(best, "RegressionCoefficientWeights"));
             }
         }
 
@@ -195,11 +190,11 @@ namespace ModelBuilder.Tests
                 ComboBox list = App.Get<ComboBox>(form, "lstPrincipleComponents");
                 Series predicted = App.Get<Chart>(form, "chartPredictionError").Series[1];
                 Assert.Equal(2, list.SelectedIndex);
-                Assert.Equal(((float[])Field(Results(form, 0, 3), "PredictedValues"))[0], predicted.Points[0].YValues[0], 4);
+                Assert.Equal(((float[])App.Get<object>(Results(form, 0, 3), "PredictedValues"))[0], predicted.Points[0].YValues[0], 4);
                 list.SelectedIndex = 0;
                 Assert.Equal(new[] { 1, -1 }, App.Get<int[]>(form, "userSelectedPCs"));
                 predicted = App.Get<Chart>(form, "chartPredictionError").Series[1];
-                Assert.Equal(((float[])Field(Results(form, 0, 1), "PredictedValues"))[0], predicted.Points[0].YValues[0], 4);
+                Assert.Equal(((float[])App.Get<object>(Results(form, 0, 1), "PredictedValues"))[0], predicted.Points[0].YValues[0], 4);
 
                 // The scores chart's PC lists choose the components drawn.
                 Set(form, "userSelectedPCs", new[] { 3, -1 });
@@ -207,7 +202,7 @@ namespace ModelBuilder.Tests
                 ComboBox pc2 = App.Get<ComboBox>(form, "lstPC2");
                 pc2.Focus();
                 pc2.SelectedIndex = 2;
-                DoubleMatrix scores = (DoubleMatrix)Field(Results(form, 0, 3), "Scores");
+                DoubleMatrix scores = (DoubleMatrix)App.Get<object>(Results(form, 0, 3), "Scores");
                 AssertPoints(App.Get<Chart>(form, "chartScores").Series[0], Enumerable.Range(0, Specimens).Select(s => scores[s, 0]), Enumerable.Range(0, Specimens).Select(s => scores[s, 2]));
             }
         }
@@ -220,7 +215,7 @@ namespace ModelBuilder.Tests
                 Build(form);
                 App.Call(form, "mnuCopyScoresData_Click", null, EventArgs.Empty);
                 string[] lines = Clipboard.GetText().Split(new[] { "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
-                DoubleMatrix scores = (DoubleMatrix)Field(Results(form, 0, 2), "Scores");
+                DoubleMatrix scores = (DoubleMatrix)App.Get<object>(Results(form, 0, 2), "Scores");
                 Assert.Equal(Specimens + 1, lines.Length);
                 for (int s = 0; s < Specimens; s++)
                     Assert.Equal("\" " + (101 + s) + "\",\" S" + (s + 1) + "\"," + scores[s, 0] + "," + scores[s, 1], lines[s + 1]);
@@ -246,7 +241,7 @@ namespace ModelBuilder.Tests
 
                 App.Get<ComboBox>(form, "cboAnalysisGraph").SelectedIndex = 3;
                 string[] errors = copy("menuCopyPredicitionErrorToClipboard_Click");
-                Assert.Equal("102,S2,12," + ((float[])Field(best, "PredictedValues"))[1] + "," + ((float[])Field(best, "CVPredictedValues"))[1], errors[2]);
+                Assert.Equal("102,S2,12," + ((float[])App.Get<object>(best, "PredictedValues"))[1] + "," + ((float[])App.Get<object>(best, "CVPredictedValues"))[1], errors[2]);
 
                 string[] coefficients = copy("mnuReCoContext_Click");
                 Assert.StartsWith("Intercept Coefficient (B0), ", coefficients[0]);

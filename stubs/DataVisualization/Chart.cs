@@ -173,12 +173,14 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             area.Draw(g, Font);
             List<ChartSeries> list = SeriesIn(area);
+            List<PointF[]> located = list.Select(s => s.Points.Items.Select(p => area.Locate(s, p)).ToArray()).ToList();
             g.SetClip(area.Plot);
-            foreach (ChartSeries s in list)
+            for (int k = 0; k < list.Count; k++)
             {
+                ChartSeries s = list[k];
                 Color shade = ColorOf(s);
                 List<DataPoint> points = s.Points.Items;
-                PointF[] at = points.Select(p => area.Locate(s, p)).ToArray();
+                PointF[] at = located[k];
                 if (s.ChartType == SeriesChartType.Column)
                 {
                     float half = area.ColumnHalfWidth(s);
@@ -211,11 +213,12 @@ namespace System.Windows.Forms.DataVisualization.Charting
             // Markers of points inside the plot are drawn whole, even where they reach past its edge.
             g.SetClip(area.Box);
             RectangleF inside = RectangleF.Inflate(area.Plot, 1, 1);
-            foreach (ChartSeries s in list)
+            for (int k = 0; k < list.Count; k++)
             {
+                ChartSeries s = list[k];
                 Color shade = ColorOf(s);
                 List<DataPoint> points = s.Points.Items;
-                PointF[] at = points.Select(p => area.Locate(s, p)).ToArray();
+                PointF[] at = located[k];
                 for (int i = 0; i < at.Length; i++)
                 {
                     float size = s.MarkerSizeOf(points[i]);
@@ -232,11 +235,17 @@ namespace System.Windows.Forms.DataVisualization.Charting
             // Labels go above their points; one that would cover a label already drawn goes up above
             // that label, so that every label stays readable.
             List<RectangleF> taken = new List<RectangleF>();
-            foreach (ChartSeries s in list)
+            for (int k = 0; k < list.Count; k++)
             {
-                foreach (DataPoint p in s.Points.Items.Where(p => !string.IsNullOrEmpty(p.Label)))
+                ChartSeries s = list[k];
+                for (int i = 0; i < s.Points.Items.Count; i++)
                 {
-                    PointF at = area.Locate(s, p);
+                    DataPoint p = s.Points.Items[i];
+                    if (string.IsNullOrEmpty(p.Label))
+                    {
+                        continue;
+                    }
+                    PointF at = located[k][i];
                     if (s.ChartType == SeriesChartType.Column)
                     {
                         at.Y = area.BarOf(s, p, 0).Top;

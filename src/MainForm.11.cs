@@ -375,7 +375,7 @@ namespace ModelBuilder
 				if (e.ColumnIndex == 0)
 				{
 					// Column 0 toggles a boolean. Rows that end up true are shown in gray.
-					gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = (!bool.Parse(gridTrainingSet.CurrentCell.EditedFormattedValue.ToString())).ToString();
+					gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = !bool.Parse(gridTrainingSet.CurrentCell.EditedFormattedValue.ToString());
 					if (bool.Parse(gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString()))
 					{
 						gridTrainingSet.Rows[e.RowIndex].DefaultCellStyle.ForeColor = System.Drawing.Color.Gray;

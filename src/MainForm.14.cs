@@ -107,7 +107,7 @@ namespace ModelBuilder
                         }
 
                         // if all rows are not numeric, it's not a valid CSV file.
-                        if (ReferenceValuesAsString.Count() - badRows == 0)
+                        if (ReferenceValuesAsString.Count() - badRows == (validButNotNumeric ? 1 : 0))
                         {
                             notValid = true;
                         }

@@ -22,7 +22,7 @@ namespace ModelBuilder
             DataGridViewRow[] rows = new DataGridViewRow[currentModel.TrainingSetRows.Count];
             // A single buffer is reused for every row. If a row has fewer spectrum values than the
             // previous row, the values past its length carry over from the previous row.
-            string[] cellValues = new string[309];
+            object[] cellValues = new object[309];
 
             ModelBuilder.Data.TrainingSetRow currentRow = null;
 
@@ -45,7 +45,7 @@ namespace ModelBuilder
                 rows[i].Resizable = DataGridViewTriState.False;
                 rows[i].Tag = currentRow.ID;
 
-                cellValues[0] = (currentRow.Exclude.ToString());
+                cellValues[0] = currentRow.Exclude;
                 if (currentRow.Exclude)
                 {
                     rows[i].DefaultCellStyle.ForeColor = Color.Gray;

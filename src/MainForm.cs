@@ -462,6 +462,8 @@ namespace ModelBuilder {
 			excludeTemplate.CellTemplate.Value = "";
 			excludeTemplate.Width = 120;
 			excludeTemplate.HeaderText = "Exclude";
+			// Mono's check box cell flips itself again after CellClick has flipped it; read-only, CellClick alone flips it.
+			excludeTemplate.ReadOnly = true;
 			gridTrainingSet.Columns.Add(excludeTemplate);
 
 			DataGridViewColumn CCTemplate = new DataGridViewColumn();

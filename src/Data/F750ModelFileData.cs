@@ -438,7 +438,7 @@ namespace ModelBuilder.Data
                             }
                         row.Name = nameToUse;
 
-                        row.SpecimenNumber = m.TrainingSetSpecimenNumber;
+                        row.SpecimenNumber = specimenNumberToStartFrom + m.TrainingSetSpecimenNumber;
                     }
 
                     if (aExcludeEmptyRows && IsTrainingSetSpectraEmptyV2(m.CreatedDateTime)) continue;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -30,10 +32,43 @@ namespace ModelBuilder.Tests
             return form;
         }
 
+        /// <summary>
+        /// Runs aAction while a timer answers its modal dialogs as a user does: the file dialog gets
+        /// aPath typed in and Open, each message box aAnswer. Gives the message boxes' texts.
+        /// </summary>
+        public static List<string> Answering(FileDialog aDialog, string aPath, DialogResult aAnswer, Action aAction)
+        {
+            List<string> messages = new List<string>();
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                timer.Tick += delegate
+                {
+                    foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                    {
+                        FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                        if (text != null)
+                        {
+                            messages.Add((string)text.GetValue(dialog));
+                            dialog.DialogResult = aAnswer;
+                        }
+                        else
+                        {
+                            // Mono's file dialog form.
+                            Get<ComboBox>(aDialog, "fileNameComboBox").Text = aPath;
+                            Get<Button>(aDialog, "openSaveButton").PerformClick();
+                        }
+                    }
+                };
+                timer.Start();
+                aAction();
+            }
+            return messages;
+        }
+
         public static T Get<T>(object aObject, string aName)
         {
             Type type = aObject.GetType();
-            FieldInfo field = type.GetField(aName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+            FieldInfo field = type.GetField(aName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic) ?? type.BaseType.GetField(aName, BindingFlags.Instance | BindingFlags.NonPublic);
             if (field != null)
                 return (T)field.GetValue(aObject);
             return (T)type.GetProperty(aName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(aObject, null);

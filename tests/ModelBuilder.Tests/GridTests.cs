@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -106,6 +107,43 @@ namespace ModelBuilder.Tests
             }
         }
 
+        /// <summary>
+        /// Clicks the middle of a cell as the mouse does: down, up, click.
+        /// </summary>
+        static void ClickCell(DataGridView grid, int column, int row)
+        {
+            Rectangle cell = grid.GetCellDisplayRectangle(column, row, false);
+            MouseEventArgs click = new MouseEventArgs(MouseButtons.Left, 1, cell.X + cell.Width / 2, cell.Y + cell.Height / 2, 0);
+            App.Call(grid, "OnMouseDown", click);
+            App.Call(grid, "OnMouseUp", click);
+            App.Call(grid, "OnMouseClick", click);
+        }
+
+        [Fact]
+        public void ExcludeBoxShowsTheRowAfterARebuildAndAClickFlipsItForGood()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportTrainingSet(form);
+                ClickCell(grid, 0, 1);
+                Assert.True(form.currentModel.TrainingSetRows[1].Exclude);
+                // A transform rebuilds the grid; the box shows the row's state.
+                App.Call(form, "mnuTransformSpectra_Click", App.Get<object>(form, "mnuTransform1DA"), EventArgs.Empty);
+                Assert.Equal(true, grid[0, 1].EditedFormattedValue);
+
+                ClickCell(grid, 0, 1);
+                Assert.False(form.currentModel.TrainingSetRows[1].Exclude);
+                Assert.Equal(false, grid[0, 1].EditedFormattedValue);
+                // Another edit, here Delete on another row, keeps it.
+                grid.SelectionMode = DataGridViewSelectionMode.RowHeaderSelect;
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                App.Call(grid, "ProcessDeleteKey", Keys.Delete);
+                Assert.False(form.currentModel.TrainingSetRows[0].Exclude);
+                Assert.Equal(false, grid[0, 0].EditedFormattedValue);
+            }
+        }
+
         [Fact]
         public void TextTypedIntoATrainingSetCellIsRefused()
         {
@@ -139,6 +177,25 @@ namespace ModelBuilder.Tests
                 Assert.Equal(new[] { "Reference Value #1", "Reference Value #2" }, Titles(form));
                 Assert.Equal(3, form.currentModel.KnownValueRows.Count);
                 Assert.Equal("8.68", grid[1, 2].Value);
+            }
+        }
+
+        [Fact]
+        public void ReferenceValuesFileWithoutNumbersIsRefusedWithTheWrittenMessage()
+        {
+            using (MainForm form = App.Start())
+            {
+                FileDialog dialog = App.Get<FileDialog>(form, "importReferenceValuesDialog");
+                List<string> messages = App.Answering(dialog, DeviceFiles.Write("words.csv", "Specimen,Moisture\nabc,def\n"), DialogResult.Yes,
+                    () => App.Call(form, "mnuImportReferenceValue_Click", null, EventArgs.Empty));
+                Assert.StartsWith("The reference values file does not appear to be valid.", messages.Single());
+                Assert.Equal("Reference Value #1", form.currentModel.KnownValueColumns.Single().Title);
+
+                // A title and numeric rows import, after "overwrite?".
+                messages = App.Answering(dialog, DeviceFiles.Write("titled.csv", Titled), DialogResult.Yes,
+                    () => App.Call(form, "mnuImportReferenceValue_Click", null, EventArgs.Empty));
+                Assert.Equal(new[] { "Would you like to overwrite the existing reference values?" }, messages);
+                Assert.Equal(new[] { "Moisture", "Protein" }, Titles(form));
             }
         }
 

@@ -147,11 +147,16 @@ namespace ModelBuilder.Tests
                 Assert.Equal(new[] { 0, 1.5f + 10 * t, 2.5f + 10 * t, 3.5f + 10 * t, 0 }, spectra.Skip(4).Take(5).ToArray());
             }
 
-            // A .f750dat keeps its empty records (the import does not ask) and names rows by file.
+            // Auto-increment after specimen 100 adds it to the file's numbers.
+            model.ImportTrainingSetV2(ExportDataUtils.ExportType.Raw, false, new[] { ts }, false, true, 0, 100);
+            Assert.Equal(new[] { "Mid Temp 107", "Min Temp 108" }, NamesAndNumbers(model).Skip(2).ToArray());
+
+            // A .f750dat keeps its empty records (the import does not ask), names rows by file and
+            // numbers them 0.
             string dat = DeviceFiles.Export("m.f750dat", true, new[] { 0, 1, 2021 }, new[] { 0, 1, 0 });
-            model.ImportTrainingSetV2(ExportDataUtils.ExportType.Raw, true, new[] { dat }, false, false, 0, 0);
-            Assert.Equal(new[] { "m.f750dat 0", "m.f750dat 0" }, NamesAndNumbers(model).Skip(2).ToArray());
-            Assert.Equal(1.5f, model.TrainingSetRows[3].Spectra[5]);
+            model.ImportTrainingSetV2(ExportDataUtils.ExportType.Raw, true, new[] { dat }, false, false, 0, 100);
+            Assert.Equal(new[] { "m.f750dat 0", "m.f750dat 0" }, NamesAndNumbers(model).Skip(4).ToArray());
+            Assert.Equal(1.5f, model.TrainingSetRows[5].Spectra[5]);
         }
 
         /// <summary>

@@ -190,6 +190,8 @@ namespace ModelBuilder
         private void cboReferenceValues_SelectedIndexChanged(object sender, EventArgs e)
         {
             UpdateCharts(cboAnalysisReferenceValues.SelectedIndex);
+            // The PC list follows the chosen reference value.
+            if (cboAnalysisReferenceValues.SelectedIndex != -1) cboGraph_SelectedIndexChanged(sender, e);
         }
 
         private void chart_MouseLeave(object sender, EventArgs e)

@@ -341,6 +341,8 @@ namespace ModelBuilder
                     this.cboHuntingReferenceValues.Items.Add(item.Title);
                 }
 
+                // A row click before any hunt leaves the slider disabled; the new results apply all the same.
+                trkMinimumR2.Enabled = true;
                 for (int j = 0; j < currentModel.KnownValueColumns.Count; j++)
                 {
                     // Every reference value starts with a minimum R2 of 0.15 before its hunt
@@ -379,6 +381,7 @@ namespace ModelBuilder
                 }
 
                  
+                ShowWavelengthHuntDialog();
                 cboHuntingReferenceValues.SelectedIndex = 0;
 
                 // The R2 slider stays disabled when applying the hunt results found nothing
@@ -400,7 +403,6 @@ namespace ModelBuilder
                 
                 this.gridModelSpectra.Rows[0].Selected = true;
                 RenderSpectraGraph();
-                ShowWavelengthHuntDialog();
 
                 for (int i = 0; i < 25; i++)
                 {

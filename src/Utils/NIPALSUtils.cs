@@ -316,13 +316,6 @@ namespace ModelBuilder.Utils
                         count++;
                     }
 
-                for (int j = 0; j < leftOutData[i].Length; j++)
-                {
-                    results.CVPredictedValues[leftOutData[i][j]] = 1;
-                    results.IndividualRMSECV[leftOutData[i][j]] = (float)1;
-                    differences.Add((float)Math.Abs(aReferenceValues[leftOutData[i][j]] - 1));
-                    cvpress++;
-                }
                 nipalsSolver = new PLS1NipalsAlgorithm();
                 nipals = new PLS1(nipalsSolver);
 

@@ -196,13 +196,19 @@ namespace ModelBuilder.Tests
                 predicted = App.Get<Chart>(form, "chartPredictionError").Series[1];
                 Assert.Equal(((float[])App.Get<object>(Results(form, 0, 1), "PredictedValues"))[0], predicted.Points[0].YValues[0], 4);
 
+                // Another reference value: the list shows its count (the best, 2), and choosing one changes it.
+                App.Get<ComboBox>(form, "cboAnalysisReferenceValues").SelectedIndex = 1;
+                Assert.Equal(1, list.SelectedIndex);
+                list.SelectedIndex = 0;
+                Assert.Equal(new[] { 1, 1 }, App.Get<int[]>(form, "userSelectedPCs"));
+
                 // The scores chart's PC lists choose the components drawn.
-                Set(form, "userSelectedPCs", new[] { 3, -1 });
+                Set(form, "userSelectedPCs", new[] { -1, 3 });
                 App.Get<ComboBox>(form, "cboAnalysisGraph").SelectedIndex = 6;
                 ComboBox pc2 = App.Get<ComboBox>(form, "lstPC2");
                 pc2.Focus();
                 pc2.SelectedIndex = 2;
-                DoubleMatrix scores = (DoubleMatrix)App.Get<object>(Results(form, 0, 3), "Scores");
+                DoubleMatrix scores = (DoubleMatrix)App.Get<object>(Results(form, 1, 3), "Scores");
                 AssertPoints(App.Get<Chart>(form, "chartScores").Series[0], Enumerable.Range(0, Specimens).Select(s => scores[s, 0]), Enumerable.Range(0, Specimens).Select(s => scores[s, 2]));
             }
         }

@@ -162,6 +162,9 @@ namespace ModelBuilder.Tests
             Assert.True(App.Get<double>(best, "RMSEC") < 0.05);
             Assert.True(App.Get<double>(best, "RMSECV") < 0.05);
             Assert.True(App.Get<double>(best, "CVGoodnessOfFit") > 0.9);
+            // Cross-validation statistics come from the left-out predictions alone.
+            Assert.True(App.Get<double>(best, "CVPRESS") < 0.0025);
+            Assert.True(App.Get<float>(best, "CVStandardError") < 0.05);
             float[] predicted = App.Get<float[]>(best, "PredictedValues");
             for (int i = 0; i < rows; i++)
                 Assert.InRange(predicted[i] - y[i], -0.05, 0.05);
@@ -188,9 +191,41 @@ namespace ModelBuilder.Tests
                 Assert.Equal(EditTabs, Tabs(form));
                 Assert.Equal(100, progress.Value);
                 Assert.Equal(form.currentModel.ModelWavelengths.Length, form.currentModel.huntingResults[0].Count);
+                // The suggested minimum R² is applied: label, slider and model agree.
+                TrackBar slider = App.Get<TrackBar>(form, "trkMinimumR2");
+                Assert.Equal((slider.Value / 100f).ToString("0.##"), App.Get<Label>(form, "lblMinimumR2Value").Text);
+                Assert.Equal(slider.Value / 100f, form.currentModel.SpectraRangeRows[0].WavelengthHuntMinimumR2);
 
-                App.Get<TrackBar>(form, "trkMinimumR2").Value = 90;
+                slider.Value = 90;
                 SpectraRange range = form.currentModel.SpectraRangeRows[0].SpectraRanges.Single();
+                Assert.InRange(range.FirstPixel, Peak - 10, Peak - 1);
+                Assert.InRange(range.LastPixel, Peak + 1, Peak + 10);
+            }
+        }
+
+        [Fact]
+        public void AHuntAfterAModelSpectraRowClickAppliesItsRanges()
+        {
+            using (MainForm form = StartWithData())
+            {
+                // A second reference value with the same values.
+                F750ModelFileData m = form.currentModel;
+                m.KnownValueColumns.Add(new KnownValueColumn(m, "Second"));
+                m.KnownValueRows.ForEach(r => r.Values.Add(r.Values[0]));
+                form.Enabled = false;
+                App.Call(form, "UpdateUIWithModel");
+                form.Enabled = true;
+
+                // The second row is clicked before any hunt.
+                App.Get<TabControl>(form, "tcModel").SelectedTab = App.Get<TabPage>(form, "tpModelSpectra");
+                DataGridView grid = App.Get<DataGridView>(form, "gridModelSpectra");
+                grid.Focus();
+                Application.DoEvents();
+                grid.Rows[1].Selected = true;
+
+                App.Call(form, "mnuSuggestSpectra_Click", null, EventArgs.Empty);
+                PumpUntil(() => App.Get<Control>(form, "pnlWavelengthHunt").Visible && App.Get<MenuStrip>(form, "mnuToolbar").Enabled);
+                SpectraRange range = m.SpectraRangeRows[1].SpectraRanges.Single(r => r.FirstPixel < Peak && r.LastPixel > Peak);
                 Assert.InRange(range.FirstPixel, Peak - 10, Peak - 1);
                 Assert.InRange(range.LastPixel, Peak + 1, Peak + 10);
             }

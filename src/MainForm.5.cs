@@ -61,17 +61,6 @@ namespace ModelBuilder
         sortedScreenElements.Add(currentModel.ScreenElements[Array.IndexOf(instantiationOrderedNames, alphabeticalOrderedNames[i])]);
       }
 
-      // Find out if there are labels to hide
-      List<string> ruleToHide = new List<string>();
-      SimulatedEnvironment se2a = null;
-      foreach (ScreenElement se in currentModel.ScreenElements)
-      {
-        if (se.GetType() == typeof(SimulatedEnvironment))
-        {
-            se2a = (SimulatedEnvironment)se;
-        }
-      }
-
       List<string> MacroCode = new List<string>();
       List<int> BeepCodeCount = new List<int>();
       List<int> MacroCodeCount = new List<int>();
@@ -125,20 +114,6 @@ namespace ModelBuilder
             {
               ruleBlock += "\t\tint elementNameIndex = Array.IndexOf(ElementName, \"" + ((ScreenRule.HideScreenElementAction)sr.ActionDetails).ElementToHide.ToString() + "\");\r\n";
               ruleBlock += "\t\tHidden[elementNameIndex] = true;\r\n";
-              double limitValue = 0;
-              try
-              {
-                limitValue = double.Parse(sr.Value);
-              }
-              catch
-              {
-                  limitValue = 0;
-              }
-              double prediction = double.Parse(se2a.Prediction1);
-              if (prediction < limitValue)
-              {
-                  ruleToHide.Add(((ScreenRule.HideScreenElementAction)sr.ActionDetails).ElementToHide.ToString());
-              }
             }
           }
           if (!hideRule)
@@ -150,7 +125,7 @@ namespace ModelBuilder
         else if (se.GetType().BaseType == typeof(ModelBuilder.DeviceView.Label))
         {
           ModelBuilder.DeviceView.Label se2 = (ModelBuilder.DeviceView.Label)se;
-          if (((se.GetType() != typeof(Macro) && se2.Hidden == false) || (se.GetType() == typeof(Macro))) && ruleToHide.IndexOf(se2.Name) == -1)
+          if (((se.GetType() != typeof(Macro) && se2.Hidden == false) || (se.GetType() == typeof(Macro))))
           {
             elementNames.Add(se2.Name);
             hidden.Add(se2.Hidden);
@@ -337,7 +312,7 @@ namespace ModelBuilder
               }
               if (formatFailed || ((RatioIndexLabel)se2).Format.Trim().Length == 0)
               {
-                  texts.Add("\"前" + ((RatioIndexLabel)se2).Prefix + "前\" + " + formula + ".ToString() + \"后" + ((RatioIndexLabel)se2).Suffix + "后\"");
+                  texts.Add("\"前" + ((RatioIndexLabel)se2).Prefix + "前\" + (" + formula + ").ToString() + \"后" + ((RatioIndexLabel)se2).Suffix + "后\"");
               }
             }
               

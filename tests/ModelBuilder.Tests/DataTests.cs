@@ -163,10 +163,10 @@ namespace ModelBuilder.Tests
 
                 Assert.True(m.TransformMacroEnabled);
                 Assert.True(App.Get<ToolStripMenuItem>(form, "mnuTransformCustom").Checked);
-                // The preview lays the opened screen out: the rule hides the text (the preview's
-                // prediction is below 20), the ratio index, program variable and macro show values.
+                // The preview lays the opened screen out: the rule keeps the text (the lot number,
+                // 7, is not above 20), the ratio index, program variable and macro show values.
                 Control.ControlCollection labels = App.Get<Control>(form, "picPreview").Controls;
-                Assert.Null(labels["StaticText_12"]);
+                Assert.Equal("Hello", labels["StaticText_12"].Text);
                 Assert.StartsWith("R=0.", labels["RatioIndex_14"].Text);
                 Assert.Equal(new System.Drawing.Point(200, 100), labels["RatioIndex_14"].Location);
                 Assert.Equal("Lot 7", labels["ProgramVariable_13"].Text);

@@ -83,6 +83,11 @@ namespace ModelBuilder.Tests
                 Assert.Equal("P: 12.3", Preview(form, variable.Name));
                 Assert.Equal("2.266", Preview(form, ratio.Name));
                 Assert.Equal("M: 24.7", Preview(form, macro.Name));
+                // Without a format the whole formula's value is shown.
+                ratio.Format = "";
+                App.Call(form, "ReDrawPreview");
+                Assert.Equal("", App.Get<ErrorProvider>(form, "errDeviceView").GetError(App.Get<Control>(form, "picPreview")));
+                Assert.StartsWith("2.266", Preview(form, ratio.Name));
 
                 App.Get<ToolStripComboBox>(form, "lstScreenElements").SelectedIndex = form.currentModel.ScreenElements.IndexOf(text);
                 App.Call(form, "mnuRemoveScreenElement_Click", null, EventArgs.Empty);
@@ -113,6 +118,16 @@ namespace ModelBuilder.Tests
                 rule.Condition = ScreenRule.ScreenRuleConditionType.LessThan;
                 Assert.True((bool)App.Call(form, "CompileModelCode"));
                 Assert.False(HiddenInPreview("PredictionValueLabel"));
+
+                // A text hidden below a Value above the prediction is hidden, and above it is shown.
+                StaticTextLabel text = Add<StaticTextLabel>(form, "mnuAddStaticText_Click");
+                ((ScreenRule.HideScreenElementAction)rule.ActionDetails).ElementToHide = text.Name;
+                rule.Value = "20";
+                Assert.True((bool)App.Call(form, "CompileModelCode"));
+                Assert.True(HiddenInPreview(text.Name));
+                rule.Condition = ScreenRule.ScreenRuleConditionType.GreaterThan;
+                Assert.True((bool)App.Call(form, "CompileModelCode"));
+                Assert.False(HiddenInPreview(text.Name));
             }
         }
 

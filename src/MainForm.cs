@@ -380,6 +380,8 @@ namespace ModelBuilder {
 		/// changed.
 		/// </summary>
 		private void referenceValuesColumnHeaderEditBox_Validating(object sender, CancelEventArgs e) {
+			// Mono's form validates every child as it closes, also this box when no title is edited; .NET validates only the focused one.
+			if(!referenceValuesColumnHeaderEditBox.Visible) return;
 			var newtitle = referenceValuesColumnHeaderEditBox.Text.ToUpper();
 			for(var i = 0; i < gridReferenceValues.Columns.Count; i++) {
 				if(i != referenceValuesHeaderCell.ColumnIndex) {

@@ -29,6 +29,11 @@ namespace ModelBuilder.Tests
             form.LoadBlankModel();
             form.Show();
             Application.DoEvents();
+            // Showing the form arms its delayed redraw, which applies the reference value grid to
+            // the model; a user's first step comes after it, so the tests' do too.
+            Timer redraw = Get<Timer>(form, "graphRedrawOnDelay");
+            while (redraw.Enabled)
+                Application.DoEvents();
             return form;
         }
 

@@ -34,12 +34,12 @@ namespace ModelBuilder
                     double val3 = chart.ChartAreas[0].AxisY.ScaleView.ViewMinimum;
                     double val4 = chart.ChartAreas[0].AxisY.ScaleView.ViewMaximum;
 
-                    // Centre the new view on the value under the cursor, keeping the current span.
+                    // Centre the new view on the value under the cursor, with half the current span.
                     // Each wheel-up step adds another zoom level to the view history.
-                    double axisXMin = chart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) - (val2 - val1) / 2;
-                    double axisXMax = chart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) + (val2 - val1) / 2;
-                    double axisYMin = chart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) - (val4 - val3) / 2;
-                    double axisYMax = chart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) + (val4 - val3) / 2;
+                    double axisXMin = chart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) - (val2 - val1) / 4;
+                    double axisXMax = chart.ChartAreas[0].AxisX.PixelPositionToValue(e.Location.X) + (val2 - val1) / 4;
+                    double axisYMin = chart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) - (val4 - val3) / 4;
+                    double axisYMax = chart.ChartAreas[0].AxisY.PixelPositionToValue(e.Location.Y) + (val4 - val3) / 4;
 
                     // Zoom can throw while the view is empty or unset; the catch leaves the chart
                     // as it was.
@@ -267,9 +267,8 @@ namespace ModelBuilder
                         int specimenID = results[cboAnalysisReferenceValues.SelectedIndex][lstPrincipleComponents.SelectedIndex].SpecimenIDs[i];
                         string specimenTitle = results[cboAnalysisReferenceValues.SelectedIndex][lstPrincipleComponents.SelectedIndex].SpecimenTitles[i];
 
-                        // The title is read from the results, but whether it is shown depends on
-                        // the training-set row at the same index.
-                        if (currentModel.TrainingSetRows[i].Name.Trim().Length > 0)
+                        // The title is shown when the result's row has a non-blank name.
+                        if (specimenTitle.Trim().Length > 0)
                         {
                             label = "#" + specimenID.ToString() + " (" + specimenTitle.Trim() + ") ";
                         }
@@ -322,13 +321,16 @@ namespace ModelBuilder
 
         private void chartPredictionError_MouseLeave(object sender, EventArgs e)
         {
-            // This only resets series 1 and 2; series 3 labels and markers are left as they were.
+            // Series 1, 2 and 3 go back to their resting markers and lose their labels.
             for (int i = 0; i < chartPredictionError.Series[1].Points.Count(); i++)
             {
+                chartPredictionError.Series[3].Points[i].MarkerStyle = MarkerStyle.None;
                 chartPredictionError.Series[1].Points[i].MarkerSize = 5;
                 chartPredictionError.Series[2].Points[i].MarkerSize = 5;
+                chartPredictionError.Series[3].Points[i].MarkerSize = 5;
                 chartPredictionError.Series[1].Points[i].Label = "";
                 chartPredictionError.Series[2].Points[i].Label = "";
+                chartPredictionError.Series[3].Points[i].Label = "";
             }
         }
 
@@ -370,10 +372,9 @@ namespace ModelBuilder
                         {
                             if (results[consts][pcs - 1].IsBest)
                             {
-                                // This stores pcs - 1 here, while user choices are stored as a
-                                // component count. The line below subtracts one more before
-                                // indexing results.
-                                selectedPCs[consts] = pcs - 1;
+                                // Stored as a component count, as user choices are. The line
+                                // below subtracts one before indexing results.
+                                selectedPCs[consts] = pcs;
                             }
                         }
                     }
@@ -386,9 +387,9 @@ namespace ModelBuilder
                     if (i == hitTest.PointIndex)
                     {
                         int nPCs = selectedPCs[cboAnalysisReferenceValues.SelectedIndex] - 1;
-                        // The index is kept at 1 or above, so the first results entry is never
-                        // used for the wavelength lookup.
-                        if (nPCs <= 0) nPCs = 1;
+                        // The index is kept at 0 or above, so a model of one component uses the
+                        // first results entry.
+                        if (nPCs < 0) nPCs = 0;
                         // The point's X value is used as an index into that result's wavelengths.
                         chartRegressionCoefficients.Series[0].Points[i].Label = chartRegressionCoefficients.Series[0].Points[i].YValues[0].ToString("F2") + " @ " + results[cboAnalysisReferenceValues.SelectedIndex][nPCs].Wavelengths[(int)chartRegressionCoefficients.Series[0].Points[i].XValue] + " nm";
                         int returnValue = Array.IndexOf(currentModel.ModelWavelengths, results[cboAnalysisReferenceValues.SelectedIndex][nPCs].Wavelengths[(int)chartRegressionCoefficients.Series[0].Points[i].XValue]);

@@ -60,9 +60,9 @@ namespace ModelBuilder
                 // many points or indexing them throws.
                 for (int i = 0; i < ((Chart)sender).Series[2].Points.Count(); i++)
                 {
-                    // userSelectedPCs is 1-based while point indexes are 0-based. With -1 meaning
-                    // no choice, i never equals -2, so no point takes this branch.
-                    if (i == userSelectedPCs[cboAnalysisReferenceValues.SelectedIndex] - 1)
+                    // indexBest is 1-based while point indexes are 0-based. The best or
+                    // user-chosen count keeps its enlarged marker and labels while hovering.
+                    if (i == indexBest - 1)
                     {
                         ((Chart)sender).Series[1].Points[i].MarkerSize = 10;
                         ((Chart)sender).Series[2].Points[i].MarkerSize = 10;
@@ -125,6 +125,8 @@ namespace ModelBuilder
                     {
                         ((Chart)sender).Series[1].Points[i].MarkerSize = 5;
                         ((Chart)sender).Series[2].Points[i].MarkerSize = 5;
+                        ((Chart)sender).Series[1].Points[i].Label = "";
+                        ((Chart)sender).Series[2].Points[i].Label = "";
                         ((Chart)sender).Series[0].Points[i].Label = "";
                     }
                 }
@@ -235,9 +237,9 @@ namespace ModelBuilder
             HitTestResult hitTestLine = chartPredictionError.HitTest(e.X, e.Y, ChartElementType.DataPoint);
             HitTestResult hitTestAnything = chartPredictionError.HitTest(e.X, e.Y);
 
-            // Any hit on a data point proceeds. hitTestLine is still used for the index, and it
-            // can be -1 when the general hit lands on something like a label.
-            if (hitTestAnything != null && hitTestAnything.PointIndex != -1)
+            // Only a hit on a data point proceeds: hitTestLine gives the index, so it must have
+            // found a point, not just the general hit (a label, or nothing with index 0).
+            if (hitTestAnything != null && hitTestAnything.PointIndex != -1 && hitTestLine.ChartElementType != ChartElementType.Nothing)
             {
                 //Clear selection?
                 if (Control.ModifierKeys != Keys.Control)

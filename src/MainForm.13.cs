@@ -38,15 +38,15 @@ namespace ModelBuilder
                     {
                         string title = "";
                         // The label shows "#number (name)" when the row has a non-blank name, and
-                        // just "#number" otherwise. Row i is assumed to line up with point i of
-                        // series 0.
-                        if (currentModel.TrainingSetRows[i].Name.Trim().Length > 0)
+                        // just "#number" otherwise. The results list the built rows in point order;
+                        // excluded training rows are not among them.
+                        if (results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenTitles[i].Trim().Length > 0)
                         {
-                            title = "#" + currentModel.TrainingSetRows[i].SpecimenNumber.ToString() + " (" +
-                                    currentModel.TrainingSetRows[i].Name.Trim() + ") ";
+                            title = "#" + results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenIDs[i].ToString() + " (" +
+                                    results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenTitles[i].Trim() + ") ";
                         }
                         else
-                            title = "#" + currentModel.TrainingSetRows[i].SpecimenNumber.ToString();
+                            title = "#" + results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenIDs[i].ToString();
 
                         string ycoordinate = "";
                         string xcoordinate = "";
@@ -266,7 +266,7 @@ namespace ModelBuilder
                         {
                             if (results[b][i - 1].IsBest)
                             {
-                                pcToUse[b] = i - 1;
+                                pcToUse[b] = i;
                             }
                         }
                     }
@@ -277,14 +277,13 @@ namespace ModelBuilder
                     if (i == result.PointIndex)
                     {
 
-                        // pcToUse holds a one-based count when the user chose it and a zero-based
-                        // index when taken from IsBest, so after subtracting one the index can
-                        // come out at -1 or 0. It is clamped up to 1, so results[...][0] is never
-                        // used here. For example, a best PC found at i = 3 stores 2 and gives
-                        // index 1.
+                        // pcToUse holds a one-based count, whether the user chose it or it was
+                        // taken from IsBest, and entry count - 1 holds that model. A count of 0
+                        // (nothing flagged) is clamped to the first entry. For example, a best PC
+                        // found at i = 3 stores 3 and gives index 2.
                         int index = pcToUse[cboAnalysisReferenceValues.SelectedIndex] - 1;
-                        if (index <= 0)
-                            index = 1;
+                        if (index < 0)
+                            index = 0;
 
                         chartWavelengthInfluence.Series[0].Points[i].Label = chartWavelengthInfluence.Series[0].Points[i].YValues[0].ToString("F2") + "% @ " +
                                                                                results[cboAnalysisReferenceValues.SelectedIndex][index].Wavelengths[
@@ -531,6 +530,10 @@ namespace ModelBuilder
 
                 this.Enabled = false;
                 this.UseWaitCursor = true;
+                // The finally below enables the form again however the import ends, also when a
+                // file cannot be read.
+                try
+                {
 
                 bool isMultiDat = false;
                 if (Path.GetExtension(importTrainingSetDialog.FileName).Equals(".f750dat", StringComparison.InvariantCultureIgnoreCase))
@@ -604,10 +607,9 @@ namespace ModelBuilder
 
                 // The first byte of a .f750ts file is read as its major version; files below 3 use
                 // the older import path, which can prompt to exclude empty records, while version
-                // 3 and above always exclude them. Unlike the .f750dat check, this extension
-                // comparison is case-sensitive, so an upper-case ".F750TS" goes to the final
-                // ImportTrainingSetV2 branch with excludeEmptyRecords false.
-                if (Path.GetExtension(importTrainingSetDialog.FileName).Equals(".f750ts") )
+                // 3 and above always exclude them. Like the .f750dat check, this extension
+                // comparison ignores case, so an upper-case ".F750TS" is checked the same way.
+                if (Path.GetExtension(importTrainingSetDialog.FileName).Equals(".f750ts", StringComparison.InvariantCultureIgnoreCase) )
                 {
                     //have to support older version... need to check contents of first byte
                     var datFile = File.OpenRead(importTrainingSetDialog.FileName);
@@ -639,8 +641,12 @@ namespace ModelBuilder
 
                 UpdateUIWithModel();
                 tcModel.SelectedTab = tpTrainingSet;
-                this.Enabled = true;
-                this.UseWaitCursor = false;
+                }
+                finally
+                {
+                    this.Enabled = true;
+                    this.UseWaitCursor = false;
+                }
             }
         }
         #endregion

@@ -163,7 +163,8 @@ namespace ModelBuilder.Tests
                 Build(form);
                 Chart rmse = App.Get<Chart>(form, "chartRMSE");
                 App.Call(form, "chartPCGraphsCommon_MouseMove", rmse, At(rmse, rmse.Series[1].Points[2]));
-                Assert.Equal(new[] { "", "", (1.0 / 3).ToString("F2"), "" }, rmse.Series[1].Points.Select(p => p.Label).ToArray());
+                // The best count (2) keeps its label beside the hovered one.
+                Assert.Equal(new[] { "", (1.0 / 2).ToString("F2"), (1.0 / 3).ToString("F2"), "" }, rmse.Series[1].Points.Select(p => p.Label).ToArray());
                 Assert.Equal((2.0 / 3).ToString("F2"), rmse.Series[2].Points[2].Label);
 
                 // The specimen with the largest error is plotted and labelled with its own row.
@@ -171,6 +172,11 @@ namespace ModelBuilder.Tests
                 App.Call(form, "chartScores_MouseMove", scores, At(scores, scores.Series[0].Points[4]));
                 Assert.StartsWith("Specimen #105 (S5)", scores.Series[0].Points[4].Label);
                 Assert.Equal("", scores.Series[0].Points[3].Label);
+
+                // A training row excluded from the build has no point, and the labels stay with their specimens.
+                form.currentModel.TrainingSetRows.Insert(0, new TrainingSetRow(form.currentModel) { SpecimenNumber = 100, Name = "S0", Exclude = true });
+                App.Call(form, "chartScores_MouseMove", scores, At(scores, scores.Series[0].Points[4]));
+                Assert.StartsWith("Specimen #105 (S5)", scores.Series[0].Points[4].Label);
             }
         }
 
@@ -210,6 +216,27 @@ namespace ModelBuilder.Tests
                 pc2.SelectedIndex = 2;
                 DoubleMatrix scores = (DoubleMatrix)App.Get<object>(Results(form, 1, 3), "Scores");
                 AssertPoints(App.Get<Chart>(form, "chartScores").Series[0], Enumerable.Range(0, Specimens).Select(s => scores[s, 0]), Enumerable.Range(0, Specimens).Select(s => scores[s, 2]));
+            }
+        }
+
+        [Fact]
+        public void ClickingThePredictionErrorChartSelectsOnlyAClickedPointsSpecimen()
+        {
+            using (MainForm form = App.Start())
+            {
+                Build(form);
+                form.Enabled = false;
+                App.Call(form, "UpdateUIWithModel");
+                form.Enabled = true;
+                App.Get<ComboBox>(form, "cboAnalysisGraph").SelectedIndex = 3;
+                Chart error = App.Get<Chart>(form, "chartPredictionError");
+                DataGridView grid = App.Get<DataGridView>(form, "gridTrainingSet");
+                App.Call(form, "chartPredictionError_MouseClick", error, At(error, error.Series[1].Points[3]));
+                Assert.Equal(new[] { 3 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).ToArray());
+
+                // A click on the chart's blank edge, on no point, selects no specimen.
+                App.Call(form, "chartPredictionError_MouseClick", error, new MouseEventArgs(MouseButtons.Left, 1, 2, 2, 0));
+                Assert.Equal(new[] { 3 }, grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).ToArray());
             }
         }
 

@@ -159,6 +159,21 @@ namespace ModelBuilder.Tests
             Assert.Equal(1.5f, model.TrainingSetRows[5].Spectra[5]);
         }
 
+        [Fact]
+        public void AnUnreadableTrainingSetFileLeavesTheFormEnabled()
+        {
+            using (MainForm form = App.Start())
+            {
+                // A version 3 file cut off after its record count.
+                string path = DeviceFiles.Write("cut.f750ts", new byte[] { 3, 0, 5, 0, 0, 0 });
+                FileDialog dialog = App.Get<FileDialog>(form, "importTrainingSetDialog");
+                Assert.Throws<InvalidDataException>(() => App.Answering(dialog, path, DialogResult.Yes,
+                    () => App.Call(form, "mnuImportTrainingSet_Click", null, EventArgs.Empty)));
+                Assert.True(form.Enabled);
+                Assert.False(form.UseWaitCursor);
+            }
+        }
+
         /// <summary>
         /// Holds Ctrl down in Mono's X11 keyboard state, which Control.ModifierKeys reads.
         /// </summary>

@@ -20,8 +20,8 @@ namespace ModelBuilder
         public void SyncTrainingSetGridWithModel()
         {
             DataGridViewRow[] rows = new DataGridViewRow[currentModel.TrainingSetRows.Count];
-            // A single buffer is reused for every row. If a row has fewer spectrum values than the
-            // previous row, the values past its length carry over from the previous row.
+            // A single buffer is reused for every row; the cells past a row's spectrum values are
+            // left blank.
             object[] cellValues = new object[309];
 
             ModelBuilder.Data.TrainingSetRow currentRow = null;
@@ -70,6 +70,10 @@ namespace ModelBuilder
                     if (currentRow.Spectra.Length > z - 3)
                     {
                         cellValues[z] = (currentRow.Spectra[z - 3].ToString());
+                    }
+                    else
+                    {
+                        cellValues[z] = null;
                     }
                 }
 
@@ -302,6 +306,7 @@ namespace ModelBuilder
                 }
                 rows[i].CreateCells(gridModelSpectra, rowValues);
             }
+            graphics.Dispose();
 
             gridModelSpectra.Rows.AddRange(rows);
 
@@ -724,13 +729,6 @@ namespace ModelBuilder
             g.TranslateTransform(picSpectraGraph.currentX * (float)picSpectraGraph.Zoom, picSpectraGraph.currentY * (float)picSpectraGraph.Zoom);
             g.Clear(Color.SlateGray);
             DrawSpectraGraph(g, e, useCM);
-
-            this.Invoke(new MethodInvoker(() =>
-            {
-                Application.DoEvents();
-
-            }));
-
         }
 
         public void BuildSpectraGraphBitmap(int aWidth, int aHeight)
@@ -738,10 +736,14 @@ namespace ModelBuilder
             int width = aWidth;
             int height = aHeight;
 
-            Bitmap baconOmelet = new Bitmap(width, height);
-            Graphics graphics = Graphics.FromImage(baconOmelet);
-            graphics.Clear(System.Drawing.Color.SlateGray);
-            picSpectraGraph.BackgroundImage = new Bitmap(baconOmelet);
+            using (Bitmap baconOmelet = new Bitmap(width, height))
+            using (Graphics graphics = Graphics.FromImage(baconOmelet))
+            {
+                graphics.Clear(System.Drawing.Color.SlateGray);
+                Image oldImage = picSpectraGraph.BackgroundImage;
+                picSpectraGraph.BackgroundImage = new Bitmap(baconOmelet);
+                if (oldImage != null) oldImage.Dispose();
+            }
         }
 
         public Color getColorForBrightness(float aBrightness)

@@ -133,72 +133,69 @@ namespace ModelBuilder
 		/// </summary>
 		private void ExportCSV(F750ModelFileData aModel, string aPath, string modelName)
 		{
-			System.IO.FileStream f = System.IO.File.Create(aPath);
-
-			System.Text.StringBuilder sb = new System.Text.StringBuilder();
-
-			sb.Append("Specimen, Name");
-			int iV = aModel.KnownValueColumns.Count;
-			for (int i = 0; i < iV; i++)
+			using (System.IO.FileStream f = System.IO.File.Create(aPath))
 			{
-				string title = aModel.KnownValueColumns[i].Title;
-				sb.Append(", " + title);
-			}
-			for (int i = 0; i < aModel.ModelWavelengths.Length; i++)
-			{
-				sb.Append(", " + aModel.ModelWavelengths[i].ToString());
-			}
-			sb.Append("\r\n");
+				System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
-
-			foreach (ModelBuilder.Data.TrainingSetRow tsr in aModel.TrainingSetRows)
-			{
-				sb.Append(tsr.SpecimenNumber + ",");
-				// Only the name column is emitted without a leading separator, because the values
-				// after it each start with ", ".
-				if (tsr.Name.Length == 0)
-				{
-					sb.Append("Untitled");
-				}
-				else
-				{
-					sb.Append("#" + tsr.SpecimenNumber + " - " + tsr.Name);
-				}
-
-
+				sb.Append("Specimen, Name");
+				int iV = aModel.KnownValueColumns.Count;
 				for (int i = 0; i < iV; i++)
 				{
-
-					// Values and spectra are written once per matching reference row. A specimen
-					// with no reference row gets only its name, and a duplicate specimen gets
-					// repeated columns, so the line no longer matches the header.
-					for (int j = 0; j < aModel.KnownValueRows.Count; j++)
-					{
-						if (aModel.KnownValueRows[j].SpecimenNumber == tsr.SpecimenNumber)
-						{
-							sb.Append(", " + aModel.KnownValueRows[j].Values[i].ToString());
-						}
-					}
+					string title = aModel.KnownValueColumns[i].Title;
+					sb.Append(", " + title);
 				}
-
-				for (int i = 0; i < tsr.Spectra.Length; i++)
+				for (int i = 0; i < aModel.ModelWavelengths.Length; i++)
 				{
-					for (int j = 0; j < aModel.KnownValueRows.Count; j++)
-					{
-						if (aModel.KnownValueRows[j].SpecimenNumber == tsr.SpecimenNumber)
-						{
-							sb.Append(", " + tsr.Spectra[i].ToString());
-						}
-					}
+					sb.Append(", " + aModel.ModelWavelengths[i].ToString());
 				}
 				sb.Append("\r\n");
+
+
+				foreach (ModelBuilder.Data.TrainingSetRow tsr in aModel.TrainingSetRows)
+				{
+					sb.Append(tsr.SpecimenNumber + ",");
+					// Only the name column is emitted without a leading separator, because the values
+					// after it each start with ", ".
+					if (tsr.Name.Length == 0)
+					{
+						sb.Append("Untitled");
+					}
+					else
+					{
+						sb.Append("#" + tsr.SpecimenNumber + " - " + tsr.Name);
+					}
+
+
+					for (int i = 0; i < iV; i++)
+					{
+
+						// Values come from the specimen's first reference row, and are left empty
+						// when it has none, so the line matches the header.
+						string value = "";
+						for (int j = 0; j < aModel.KnownValueRows.Count; j++)
+						{
+							if (aModel.KnownValueRows[j].SpecimenNumber == tsr.SpecimenNumber)
+							{
+								value = aModel.KnownValueRows[j].Values[i].ToString();
+								break;
+							}
+						}
+						sb.Append(", " + value);
+					}
+
+					for (int i = 0; i < tsr.Spectra.Length; i++)
+					{
+						sb.Append(", " + tsr.Spectra[i].ToString());
+					}
+					sb.Append("\r\n");
+				}
+
+				byte[] bufferf = System.Text.Encoding.UTF8.GetBytes(sb.ToString());
+				f.Write(bufferf, 0, bufferf.Length);
+
+				f.Flush();
+				f.Close();
 			}
-
-			byte[] bufferf = System.Text.Encoding.UTF8.GetBytes(sb.ToString());
-			f.Write(bufferf, 0, bufferf.Length);
-
-			f.Flush();
-			f.Close();
 
 		}
 
@@ -246,127 +243,127 @@ namespace ModelBuilder
 			{
 			}
 
-			System.IO.FileStream f = System.IO.File.Create(aPath);
-
-			System.IO.BinaryWriter bw = new System.IO.BinaryWriter(f);
-
-			byte version = 3;
-
-			bw.Write(version); // Version of IR4 SDK that is required to run model
-
-
-			string fileName = "";
-
-			// Security issue here if file name is corrupted...
-			string validFileNameCharacters = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789" + "!@#$%^&*()_+-={}|[]\\:\";'<>? ./~` êçãáâéôõó";
-			foreach (char c in modelName)
-				if (validFileNameCharacters.IndexOf(c) > -1) fileName += c;
-
-			// Truncates by characters before UTF-8 encoding, so accented characters can still push
-			// the byte count past 20; the length is written as a single byte.
-			if (fileName.Length > 20) fileName = fileName.Substring(0, 20);
-
-			byte[] specificName = System.Text.Encoding.UTF8.GetBytes(fileName);
-
-			int numAnalytes = aModel.KnownValueColumns.Count;
-			// Length prefixes here and for column titles are single bytes, so a UTF-8 string over
-			// 255 bytes wraps its length and corrupts every field after it.
-			bw.Write((byte)specificName.Length);
-			bw.Write(specificName);
-
-
-			// Does the information on if the summary statistics exist
-			if (results == null)
+			using (System.IO.FileStream f = System.IO.File.Create(aPath))
+			using (System.IO.BinaryWriter bw = new System.IO.BinaryWriter(f))
 			{
-				bw.Write((byte)0);
-			}
-			else
-			{
+				byte version = 3;
 
-				bw.Write((byte)1);
-			}
+				bw.Write(version); // Version of IR4 SDK that is required to run model
 
 
+				string fileName = "";
+
+				// Security issue here if file name is corrupted...
+				string validFileNameCharacters = "ABCDEFGHIJKLMNOPQRSTUVWXYZabcdefghijklmnopqrstuvwxyz0123456789" + "!@#$%^&*()_+-={}|[]\\:\";'<>? ./~` êçãáâéôõó";
+				foreach (char c in modelName)
+					if (validFileNameCharacters.IndexOf(c) > -1) fileName += c;
+
+				// Truncates by characters before UTF-8 encoding, so accented characters can still push
+				// the byte count past 20; the length is written as a single byte.
+				if (fileName.Length > 20) fileName = fileName.Substring(0, 20);
+
+				byte[] specificName = System.Text.Encoding.UTF8.GetBytes(fileName);
+
+				int numAnalytes = aModel.KnownValueColumns.Count;
+				// Length prefixes here and for column titles are single bytes, so a UTF-8 string over
+				// 255 bytes wraps its length and corrupts every field after it.
+				bw.Write((byte)specificName.Length);
+				bw.Write(specificName);
 
 
-			// Cast to byte; mnuBuild_Click rejects more than 10 reference values, which keeps this
-			// in range.
-			bw.Write((byte)numAnalytes); // # of Analytes
-
-
-			for (int analyte = 0; analyte < aModel.KnownValueColumns.Count; analyte++)
-			{
-				string columnNameText = aModel.KnownValueColumns[analyte].Title;
-
-
-
-
-				byte[] columnBytes1 = System.Text.Encoding.UTF8.GetBytes(columnNameText);
-
-				bw.Write((byte)(columnBytes1.Length));
-				bw.Write(columnBytes1);
-
-				bw.Write((float)results[analyte][principleComponents[analyte] - 1].InterceptCoefficient);
-				// Wavelength and component counts are written as ushort, and each wavelength is
-				// truncated to a whole ushort, so fractional wavelengths lose their decimals in
-				// the file.
-				bw.Write((ushort)results[analyte][principleComponents[analyte] - 1].Wavelengths.Count());
-
-				bw.Write((ushort)results[analyte][principleComponents[analyte] - 1].PrincipleComponents);
-
-				float[] wavelengths = results[analyte][principleComponents[analyte] - 1].Wavelengths;
-
-				for (int i = 0; i < wavelengths.Count(); i++)
+				// Does the information on if the summary statistics exist
+				if (results == null)
+				{
+					bw.Write((byte)0);
+				}
+				else
 				{
 
-					bw.Write((ushort)wavelengths[i]);
-
-					bw.Write((float)results[analyte][principleComponents[analyte] - 1].SpectraPixelMinimums[i]);
-					bw.Write((float)results[analyte][principleComponents[analyte] - 1].SpectraPixelMaximums[i]);
-					bw.Write((float)results[analyte][principleComponents[analyte] - 1].RegressionCoefficients[i]);
-					bw.Write((float)results[analyte][principleComponents[analyte] - 1].RegressionCoefficientWeights[i]);
-
-					// For each wavelength, one coefficient per principal component follows the
-					// four per-wavelength floats; with 3 components that is 7 floats after the
-					// wavelength.
-					for (int ii = 0; ii < results[analyte][principleComponents[analyte] - 1].PrincipleComponents; ii++)
-					{
-						bw.Write((float)results[analyte][principleComponents[analyte] - 1].PrincipleComponentRegressionCoefficients[ii][i]);
-					}
+					bw.Write((byte)1);
 				}
 
 
 
-				// The training row count comes from the NIPALS spectra matrix, not the results
-				// arrays; both reference, predicted and CV predicted arrays must have at least
-				// this many entries.
-				bw.Write((ushort)(NIPALSUtils.fixedNiplsSpectraMatrix[analyte].Rows));
 
-				for (int rowIndex = 0; rowIndex < NIPALSUtils.fixedNiplsSpectraMatrix[analyte].Rows; rowIndex++)
-				{
-					bw.Write((float)results[analyte][principleComponents[analyte] - 1].ReferenceValues[rowIndex]);
-					bw.Write((float)results[analyte][principleComponents[analyte] - 1].PredictedValues[rowIndex]);
-					bw.Write((float)results[analyte][principleComponents[analyte] - 1].CVPredictedValues[rowIndex]);
-				}
+				// Cast to byte; mnuBuild_Click rejects more than 10 reference values, which keeps this
+				// in range.
+				bw.Write((byte)numAnalytes); // # of Analytes
 
-				// Spectra are written row-major, rows times wavelength count floats, after all
-				// prediction triples.
-				for (int rowIndex = 0; rowIndex < NIPALSUtils.fixedNiplsSpectraMatrix[analyte].Rows; rowIndex++)
+
+				for (int analyte = 0; analyte < aModel.KnownValueColumns.Count; analyte++)
 				{
+					string columnNameText = aModel.KnownValueColumns[analyte].Title;
+
+
+
+
+					byte[] columnBytes1 = System.Text.Encoding.UTF8.GetBytes(columnNameText);
+
+					bw.Write((byte)(columnBytes1.Length));
+					bw.Write(columnBytes1);
+
+					bw.Write((float)results[analyte][principleComponents[analyte] - 1].InterceptCoefficient);
+					// Wavelength and component counts are written as ushort, and each wavelength is
+					// truncated to a whole ushort, so fractional wavelengths lose their decimals in
+					// the file.
+					bw.Write((ushort)results[analyte][principleComponents[analyte] - 1].Wavelengths.Count());
+
+					bw.Write((ushort)results[analyte][principleComponents[analyte] - 1].PrincipleComponents);
+
+					float[] wavelengths = results[analyte][principleComponents[analyte] - 1].Wavelengths;
+
 					for (int i = 0; i < wavelengths.Count(); i++)
 					{
-						bw.Write((float)NIPALSUtils.fixedNiplsSpectraMatrix[analyte][rowIndex, i]);
+
+						bw.Write((ushort)wavelengths[i]);
+
+						bw.Write((float)results[analyte][principleComponents[analyte] - 1].SpectraPixelMinimums[i]);
+						bw.Write((float)results[analyte][principleComponents[analyte] - 1].SpectraPixelMaximums[i]);
+						bw.Write((float)results[analyte][principleComponents[analyte] - 1].RegressionCoefficients[i]);
+						bw.Write((float)results[analyte][principleComponents[analyte] - 1].RegressionCoefficientWeights[i]);
+
+						// For each wavelength, one coefficient per principal component follows the
+						// four per-wavelength floats; with 3 components that is 7 floats after the
+						// wavelength.
+						for (int ii = 0; ii < results[analyte][principleComponents[analyte] - 1].PrincipleComponents; ii++)
+						{
+							bw.Write((float)results[analyte][principleComponents[analyte] - 1].PrincipleComponentRegressionCoefficients[ii][i]);
+						}
+					}
+
+
+
+					// The training row count comes from the NIPALS spectra matrix, not the results
+					// arrays; both reference, predicted and CV predicted arrays must have at least
+					// this many entries.
+					bw.Write((ushort)(NIPALSUtils.fixedNiplsSpectraMatrix[analyte].Rows));
+
+					for (int rowIndex = 0; rowIndex < NIPALSUtils.fixedNiplsSpectraMatrix[analyte].Rows; rowIndex++)
+					{
+						bw.Write((float)results[analyte][principleComponents[analyte] - 1].ReferenceValues[rowIndex]);
+						bw.Write((float)results[analyte][principleComponents[analyte] - 1].PredictedValues[rowIndex]);
+						bw.Write((float)results[analyte][principleComponents[analyte] - 1].CVPredictedValues[rowIndex]);
+					}
+
+					// Spectra are written row-major, rows times wavelength count floats, after all
+					// prediction triples.
+					for (int rowIndex = 0; rowIndex < NIPALSUtils.fixedNiplsSpectraMatrix[analyte].Rows; rowIndex++)
+					{
+						for (int i = 0; i < wavelengths.Count(); i++)
+						{
+							bw.Write((float)NIPALSUtils.fixedNiplsSpectraMatrix[analyte][rowIndex, i]);
+						}
 					}
 				}
+
+
+
+
+				bw.Flush();
+
+				f.Flush();
+				f.Close();
 			}
-
-
-
-
-			bw.Flush();
-
-			f.Flush();
-			f.Close();
 
 		}
 
@@ -689,7 +686,7 @@ namespace ModelBuilder
 				}
 				catch (Exception ex)
 				{
-					// A failed export leaves its file open, so Save reads an empty one instead.
+					// A failed export leaves its file partly written, so Save reads an empty one instead.
 					outputPathDLL = Path.GetTempFileName();
 				}
 
@@ -760,7 +757,18 @@ namespace ModelBuilder
 						return;
 					}
 				}
-				LoadFilePath(openModelDialog.FileName);
+				// A file that does not load gives a message, and the tabs come back as they were.
+				TabPage[] tabs = tcModel.TabPages.Cast<TabPage>().ToArray();
+				try
+				{
+					LoadFilePath(openModelDialog.FileName);
+				}
+				catch (Exception)
+				{
+					tcModel.TabPages.Clear();
+					tcModel.TabPages.AddRange(tabs);
+					MessageBox.Show("Error loading model!", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
 			}
 
 			this.Enabled = true;

@@ -218,7 +218,9 @@ namespace ModelBuilder {
 			CNTemplate.CellTemplate = new DataGridViewTextBoxCell();
 			CNTemplate.HeaderText = "Reference Value #1";
 			CNTemplate.SortMode = DataGridViewColumnSortMode.NotSortable;
-			var size = CreateGraphics().MeasureString(CNTemplate.HeaderText, gridModelSpectra.DefaultCellStyle.Font);
+			var gra = CreateGraphics();
+			var size = gra.MeasureString(CNTemplate.HeaderText, gridModelSpectra.DefaultCellStyle.Font);
+			gra.Dispose();
 			// Width is the header text's measured width plus 100 px, e.g. 130 px of text gives a
 			// 230 px column.
 			CNTemplate.Width = (int)size.Width + 100;
@@ -260,7 +262,9 @@ namespace ModelBuilder {
 				DataGridViewColumn CNTemplate = new DataGridViewColumn();
 				CNTemplate.CellTemplate = new DataGridViewTextBoxCell();
 				CNTemplate.HeaderText = currentModel.KnownValueColumns[j].Title;
-				var size = CreateGraphics().MeasureString(CNTemplate.HeaderText, gridModelSpectra.DefaultCellStyle.Font);
+				var gra = CreateGraphics();
+				var size = gra.MeasureString(CNTemplate.HeaderText, gridModelSpectra.DefaultCellStyle.Font);
+				gra.Dispose();
 				CNTemplate.Width = (int)size.Width + 100;
 				CNTemplate.SortMode = DataGridViewColumnSortMode.NotSortable;
 				var index = gridReferenceValues.Columns.Add(CNTemplate);
@@ -420,6 +424,7 @@ namespace ModelBuilder {
 				
 				
 				var size = gra.MeasureString(referenceValuesHeaderCell.Value.ToString(), gridModelSpectra.DefaultCellStyle.Font);
+				gra.Dispose();
 				// Resize to fit the new title, using the same text-width-plus-100 rule as when the
 				// column is created.
 				gridReferenceValues.Columns[referenceValuesHeaderCell.ColumnIndex].Width = (int)size.Width + 100;

@@ -116,6 +116,9 @@ namespace ModelBuilder.Tests
                 Assert.True((bool)App.Call(form, "CompileModelCode"));
                 plugin = File.ReadAllBytes(CompilerUtils.resultingPE);
                 string export = Path.GetTempFileName();
+                // The unbuilt model's export stops part way, as in SaveModel, and closes its file.
+                try { App.Call(form, "Export", form.currentModel, export, "DataTests"); } catch (Exception) { }
+                Assert.False(FileUtils.IsFileLocked(new FileInfo(export)));
                 File.WriteAllBytes(export, new byte[] { 3, 1, 2 });
                 F750ModelFileData.Save(path, form.currentModel, export, plugin);
             }
@@ -274,6 +277,7 @@ namespace ModelBuilder.Tests
             using (MainForm form = App.Start())
             {
                 F750ModelFileData m = Fill(form);
+                m.KnownValueRows.Add(new KnownValueRow(m, new float[] { 12f, 7f }, 1));
                 string path = Path.GetTempFileName();
                 // What File > Export does once its dialog gives the path.
                 App.Call(form, "UpdateModelWithUI");
@@ -286,8 +290,27 @@ namespace ModelBuilder.Tests
                 Assert.EndsWith(", 1197, 1200", lines[0]);
                 Assert.StartsWith("1,#1 - Min Temp, 11.5, 6.25, 0.001, 0.002,", lines[1]);
                 Assert.StartsWith("2,Untitled, 15.75, 14.5, 0.002, 0.003,", lines[2]);
-                // A specimen without reference values gets its name only.
-                Assert.Equal("3,#3 - Max Temp", lines[3]);
+                // Specimen 1's second reference row adds no columns; a specimen without reference
+                // values gets them empty, and its spectrum under the wavelengths.
+                Assert.StartsWith("3,#3 - Max Temp, , , 0.003, 0.004,", lines[3]);
+            }
+        }
+
+        [Fact]
+        public void OpenOfACorruptFileKeepsTheFormAndItsTabs()
+        {
+            using (MainForm form = App.Start())
+            {
+                string path = Path.Combine(Path.GetTempPath(), "DataTestsCorrupt.modelBuilder");
+                File.WriteAllText(path, "not a model");
+                TabControl tabs = App.Get<TabControl>(form, "tcModel");
+                string[] before = tabs.TabPages.Cast<TabPage>().Select(t => t.Name).ToArray();
+                var messages = App.Answering(App.Get<FileDialog>(form, "openModelDialog"), path, DialogResult.OK,
+                    () => App.Call(form, "mnuFileOpen_Click", null, EventArgs.Empty));
+                Assert.Equal(new[] { "Error loading model!" }, messages);
+                Assert.True(form.Enabled);
+                Assert.Equal(before, tabs.TabPages.Cast<TabPage>().Select(t => t.Name));
+                Assert.Equal(4, before.Length);
             }
         }
     }

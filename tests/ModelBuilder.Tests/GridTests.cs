@@ -162,6 +162,25 @@ namespace ModelBuilder.Tests
         }
 
         [Fact]
+        public void ShorterTrainingRowLeavesItsTrailingCellsBlank()
+        {
+            using (MainForm form = App.Start())
+            {
+                F750ModelFileData m = form.currentModel;
+                m.TrainingSetRows[0].Spectra = Enumerable.Repeat(1f, 306).ToArray();
+                m.TrainingSetRows.Add(new TrainingSetRow(m) { SpecimenNumber = 2, Name = "", Spectra = new[] { 2f, 2f } });
+                form.Enabled = false;
+                App.Call(form, "SyncTrainingSetGridWithModel");
+                form.Enabled = true;
+                DataGridView grid = App.Get<DataGridView>(form, "gridTrainingSet");
+                Assert.Equal("1", grid[308, 0].Value);
+                Assert.Equal("2", grid[4, 1].Value);
+                Assert.Null(grid[5, 1].Value);
+                Assert.Null(grid[308, 1].Value);
+            }
+        }
+
+        [Fact]
         public void ReferenceValuesImportWithAndWithoutTitleFillGridAndModel()
         {
             using (MainForm form = App.Start())

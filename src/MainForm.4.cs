@@ -23,6 +23,8 @@ namespace ModelBuilder
 			// Snapshot taken before clearing so unchanged rows can be reused and the result
 			// compared to the old list.
 			List<TrainingSetRow> previousTrainingSetRows = new List<TrainingSetRow>(currentModel.TrainingSetRows);
+			// Reused rows are changed in place, so their specimen numbers and spectra are kept apart.
+			List<TrainingSetRow> previousValues = previousTrainingSetRows.ConvertAll(r => new TrainingSetRow { SpecimenNumber = r.SpecimenNumber, Spectra = r.Spectra });
 			currentModel.TrainingSetRows.Clear();
 			
 			foreach (DataGridViewRow aRow in gridTrainingSet.Rows)
@@ -130,7 +132,7 @@ namespace ModelBuilder
 			{	// Ensure proper order of Spectra plots.
 				for (int i = 0; i < previousTrainingSetRows.Count; i++)
 				{
-					TrainingSetRow prevRow = previousTrainingSetRows[i];
+					TrainingSetRow prevRow = previousValues[i];
 					TrainingSetRow newRow = currentModel.TrainingSetRows[i];
 					if (prevRow.SpecimenNumber != newRow.SpecimenNumber)
 					{
@@ -317,6 +319,8 @@ namespace ModelBuilder
 
             CompileModelCode();
    			picPreview.Visible = false;
+            foreach (Control oldLabel in picPreview.Controls.Cast<Control>().ToList())
+                oldLabel.Dispose();
             picPreview.Controls.Clear();
 
             picPreview.BackgroundImage = null;
@@ -324,7 +328,9 @@ namespace ModelBuilder
 
 			// Font sizes are scaled by 96/DpiX so the preview keeps the same pixel size on
 			// high-DPI screens; e.g. at 144 DPI the factor is 0.667.
-			float factor = 96/picPreview.CreateGraphics().DpiX;
+			Graphics gpv = picPreview.CreateGraphics();
+			float factor = 96/gpv.DpiX;
+			gpv.Dispose();
 
             smallFont = new Font("Arial",11.25f*factor);
             mediumFont = new Font("Arial", 16f * factor);
@@ -334,6 +340,7 @@ namespace ModelBuilder
             Bitmap newBitmap = new Bitmap(400, 240);
             Graphics gbm = Graphics.FromImage(newBitmap);
             gbm.Clear(Color.Black);
+            gbm.Dispose();
             picPreview.BackgroundImage = newBitmap;
             picPreview.BackgroundImageLayout = ImageLayout.None;
             picPreview.Controls.Clear();
@@ -461,7 +468,7 @@ namespace ModelBuilder
  			{
             	if (hasFileName)
             	{
-            		return targ + "%FILENAME%";
+            		return targ;
             	}
             	else
             	{

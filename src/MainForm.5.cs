@@ -98,9 +98,9 @@ namespace ModelBuilder
           string ruleBlock = "";
           if (sr.Action == ScreenRule.ScreenRuleActionType.Beep)
           {
-            numBeeps++;
             for (int i = 0; i < ((ScreenRule.BeepAction)sr.ActionDetails).NumberOfBeeps; i++)
             {
+              numBeeps++;
               ruleBlock += "\t\t\tBeeps[" + (numBeeps - 1) + "] = " + ((ScreenRule.BeepAction)sr.ActionDetails).BeepDuration + ";\r\n";
             }
           }
@@ -113,7 +113,7 @@ namespace ModelBuilder
             else
             {
               ruleBlock += "\t\tint elementNameIndex = Array.IndexOf(ElementName, \"" + ((ScreenRule.HideScreenElementAction)sr.ActionDetails).ElementToHide.ToString() + "\");\r\n";
-              ruleBlock += "\t\tHidden[elementNameIndex] = true;\r\n";
+              ruleBlock += "\t\tif (elementNameIndex > -1) Hidden[elementNameIndex] = true;\r\n";
             }
           }
           if (!hideRule)
@@ -141,7 +141,7 @@ namespace ModelBuilder
               alignRights.Add(false);
             if (se2.GetType() == typeof(StaticTextLabel))
             {
-              texts.Add("\"" + ((StaticTextLabel)se2).Text + "\"");
+              texts.Add("\"" + ((StaticTextLabel)se2).Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
               lefts.Add(se2.Location.X);
               tops.Add(se2.Location.Y);
             }
@@ -276,6 +276,9 @@ namespace ModelBuilder
               int AstartIndex = formula.IndexOf(AstartMarker);
               while (AstartIndex > -1) {
                   int AendIndex = formula.IndexOf(AendMarker, AstartIndex);
+                  // An unclosed reference is left as written, so the compiler reports it.
+                  if (AendIndex == -1)
+                      break;
                   string AorigNum = formula.Substring(AstartIndex + AstartMarker.Length, AendIndex - (AstartIndex + AstartMarker.Length));
                   int Anum=0;
                   if (int.TryParse(AorigNum, out Anum)) {
@@ -358,7 +361,7 @@ namespace ModelBuilder
           codeToReplaceIn += macroCode;
       }
       codeToReplaceIn += "\r\n\r\n";
-      string modelCodeTemplate = File.ReadAllText("ModelTemplateCode.cs.txt");
+      string modelCodeTemplate = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ModelTemplateCode.cs.txt"));
       modelCodeTemplate = modelCodeTemplate.Replace("%ModelCode%", codeToReplaceIn);
       modelCodeTemplate = modelCodeTemplate.Replace("%Prediction1%", currentModel.SimulatedEnvironment.Prediction1);
       Debug.Print(modelCodeTemplate);

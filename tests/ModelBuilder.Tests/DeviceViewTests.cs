@@ -48,6 +48,17 @@ namespace ModelBuilder.Tests
                 ((SimulatedEnvironment)form.currentModel.ScreenElements[0]).Prediction1 = "5.5";
                 App.Call(form, "ReDrawPreview");
                 Assert.Equal("5.50", Preview(form, "PredictionValueVariable"));
+
+                // Another working folder, as a file dialog may leave it, still finds the template.
+                Environment.CurrentDirectory = Path.GetTempPath();
+                try
+                {
+                    Assert.True((bool)App.Call(form, "CompileModelCode"));
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                }
             }
         }
 
@@ -70,6 +81,11 @@ namespace ModelBuilder.Tests
                 App.Call(form, "newLabel_MouseMove", label, new MouseEventArgs(MouseButtons.Left, 0, 15, 25, 0));
                 App.Call(form, "newLabel_MouseUp", label, new MouseEventArgs(MouseButtons.Left, 1, 15, 25, 0));
                 Assert.Equal(new Point(210, 120), text.Location);
+                // Quotes and backslashes are shown as typed; the labels of the last redraw are disposed.
+                text.Text = "Say \"hi\" C:\\";
+                App.Call(form, "ReDrawPreview");
+                Assert.Equal("Say \"hi\" C:\\", Preview(form, text.Name));
+                Assert.True(label.IsDisposed);
 
                 ProgramVariableLabel variable = Add<ProgramVariableLabel>(form, "mnuAddProgramVariable_Click");
                 variable.Format = "D1";
@@ -88,6 +104,11 @@ namespace ModelBuilder.Tests
                 App.Call(form, "ReDrawPreview");
                 Assert.Equal("", App.Get<ErrorProvider>(form, "errDeviceView").GetError(App.Get<Control>(form, "picPreview")));
                 Assert.StartsWith("2.266", Preview(form, ratio.Name));
+                // A reference without its closing bracket is reported by the compiler.
+                ratio.Formula = "A[970";
+                Assert.False((bool)App.Call(form, "CompileModelCode"));
+                Assert.Contains("error CS", App.Get<ErrorProvider>(form, "errDeviceView").GetError(App.Get<Control>(form, "picPreview")));
+                ratio.Formula = "A[970]/A[300]";
 
                 App.Get<ToolStripComboBox>(form, "lstScreenElements").SelectedIndex = form.currentModel.ScreenElements.IndexOf(text);
                 App.Call(form, "mnuRemoveScreenElement_Click", null, EventArgs.Empty);
@@ -108,6 +129,9 @@ namespace ModelBuilder.Tests
                 // A new rule beeps once when Prediction1 > 0.
                 ScreenRule rule = Add<ScreenRule>(form, "mnuAddRule_Click");
                 Assert.Equal(new[] { 1 }, AssemblyUtils.Beeps);
+                ((ScreenRule.BeepAction)rule.ActionDetails).NumberOfBeeps = 3;
+                Assert.True((bool)App.Call(form, "CompileModelCode"));
+                Assert.Equal(new[] { 1, 1, 1 }, AssemblyUtils.Beeps);
 
                 rule.Action = ScreenRule.ScreenRuleActionType.HideScreenElement;
                 ((ScreenRule.HideScreenElementAction)rule.ActionDetails).ElementToHide = "PredictionValueLabel";
@@ -128,6 +152,12 @@ namespace ModelBuilder.Tests
                 rule.Condition = ScreenRule.ScreenRuleConditionType.GreaterThan;
                 Assert.True((bool)App.Call(form, "CompileModelCode"));
                 Assert.False(HiddenInPreview(text.Name));
+
+                // A text set Hidden is left out of the screen, so a rule that hides it finds nothing to hide.
+                text.Hidden = true;
+                rule.Value = "0";
+                Assert.True((bool)App.Call(form, "CompileModelCode"));
+                Assert.DoesNotContain(text.Name, AssemblyUtils.ElementName);
             }
         }
 

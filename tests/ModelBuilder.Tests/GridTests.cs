@@ -94,6 +94,16 @@ namespace ModelBuilder.Tests
                 Assert.Equal(new[] { 9, 5, 6 }, form.currentModel.TrainingSetRows.Select(r => r.SpecimenNumber).ToArray());
                 Assert.Equal(0.75f, form.currentModel.TrainingSetRows[2].Spectra[305]);
 
+                // With full rows selected, as after a Ctrl+click on a curve, an edited value in a
+                // row that keeps its place still has the next selection redraw the graph.
+                grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+                grid[5, 1].Value = "0.5";
+                App.Call(form, "gridTrainingSet_CellClick", grid, new DataGridViewCellEventArgs(2, 1));
+                System.Windows.Forms.Timer redraw = App.Get<System.Windows.Forms.Timer>(form, "graphRedrawOnDelay");
+                redraw.Enabled = false;
+                App.Call(form, "gridTrainingSet_SelectionChanged", grid, EventArgs.Empty);
+                Assert.True(redraw.Enabled);
+
                 grid.CurrentCell = grid[0, 1];
                 App.Call(form, "gridTrainingSet_CellClick", grid, new DataGridViewCellEventArgs(0, 1));
                 Assert.True(form.currentModel.TrainingSetRows[1].Exclude);

@@ -86,9 +86,8 @@ namespace ModelBuilder {
             MouseWheel += new MouseEventHandler(Control_MouseWheel);
 
             try {
-                // Touch is wired only when Major >= 6 and Minor >= 1, so a 10.0 version reports
-                // Minor 0 and gets no touch handler.
-                if (Environment.OSVersion.Version.Major >= 6 && Environment.OSVersion.Version.Minor >= 1) {
+                // Touch is wired only from version 6.1 (Windows 7) on, 10.0 included.
+                if (Environment.OSVersion.Version >= new Version(6, 1)) {
                     _touchHandler = Factory.CreateHandler<TouchHandler>(this);
                     _processor = new Windows7.Multitouch.Manipulation.ManipulationProcessor(
                         Windows7.Multitouch.Manipulation.ProcessorManipulations.TranslateX
@@ -165,9 +164,8 @@ namespace ModelBuilder {
                     // The centre is taken once per pinch, shifted by the cumulative expansion, and
                     // kept until the manipulation completes.
                     multiTouchPoint = new Point((int)(e.Location.X + e.CumulativeExpansion), (int)(e.Location.Y + e.CumulativeExpansion));
-                    // Integer division: at 144 DPI the factor is 1, not 1.5, so scaling changes
-                    // the point only at 192 DPI or more.
-                    multiTouchPoint = new Point(multiTouchPoint.X * (SystemDpi().X / 96), multiTouchPoint.Y * (SystemDpi().Y / 96));
+                    // Scaled by the screen DPI over 96: at 144 DPI the factor is 1.5.
+                    multiTouchPoint = new Point((int)(multiTouchPoint.X * (SystemDpi().X / 96f)), (int)(multiTouchPoint.Y * (SystemDpi().Y / 96f)));
                     cursorPos = multiTouchPoint;
                 }
                  
@@ -255,6 +253,7 @@ namespace ModelBuilder {
                     bufferGraphics = Graphics.FromImage(bufferImage);
                     bufferGraphics.ResetClip();
                     bufferGraphics.Clear(Color.SlateGray);
+                    bufferGraphics.Dispose();
                 }
                     
             } else {
@@ -267,6 +266,8 @@ namespace ModelBuilder {
                 // bufferImage always matches the control size; graphicsB matches only the area up
                 // to the clip's far corner.
                 if (bufferImage == null || bufferImage.Width != this.Width || bufferImage.Height != this.Height) {
+                    if (bufferImage != null)
+                        bufferImage.Dispose();
                     bufferImage = new Bitmap(this.Width, this.Height);
                 }
 
@@ -292,6 +293,7 @@ namespace ModelBuilder {
                         Console.WriteLine(ee.ToString());
                     }
                     canvasGraphics.Flush();
+                    canvasGraphics.Dispose();
                     //paint bitmap to Graphics
                     e.Graphics.DrawImageUnscaled(graphicsB, 0, 0);
                 } catch (Exception oops) {
@@ -339,6 +341,7 @@ namespace ModelBuilder {
             bufferGraphics.CompositingQuality = CompositingQuality.Default;
 
             aGraphics.DrawImage(bufferImage, 0, 0);
+            bufferGraphics.Dispose();
         }
         
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace ModelBuilder.Controls
@@ -135,10 +136,15 @@ namespace ModelBuilder.Controls
                     lColumn.HeaderText = caption;
                 }
                 lColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
-                float Width = this.CreateGraphics().MeasureString(lColumn.HeaderText, this.DefaultCellStyle.Font).Width;
+                float Width;
+                using (Graphics g = this.CreateGraphics())
+                    Width = g.MeasureString(lColumn.HeaderText, this.DefaultCellStyle.Font).Width;
                 // Column width is the measured header text plus 100 pixels.
                 lColumn.Width = (int)Width + 100;
                 int lPosition = Columns.Add(lColumn);
+                // Mono gives the new row no cell for the column while the current cell is in it; .NET does.
+                foreach (DataGridViewRow row in Rows)
+                    if (row.Cells.Count < Columns.Count) row.Cells.Add((DataGridViewCell)lColumn.CellTemplate.Clone());
             }
 
 
@@ -299,6 +305,7 @@ namespace ModelBuilder.Controls
             }
             catch (Exception ex)
             {
+                this.Cursor = Cursors.Default;
             }
         }
 
@@ -366,9 +373,9 @@ namespace ModelBuilder.Controls
             bool has_inserted_column = false;
             if (aControl.Name.Equals("gridTrainingSet"))
             {
-                // A blank first field on the training-set grid marks a leading column that is not
-                // pasted. Every row is shifted one column left to drop it.
-                if (ClipboardValue[0][0].Trim().Length == 0)
+                // A blank first field of the first pasted row on the training-set grid marks a
+                // leading column that is not pasted. Every row is shifted one column left to drop it.
+                if (ClipboardValue.Values.First()[0].Trim().Length == 0)
                 {
                     has_inserted_column = true;
                 }

@@ -80,6 +80,7 @@ namespace ModelBuilder.Controls {
             g.DrawImage(spectraSelectionLayer, 0, 0, aWidth, aHeight);
             g.DrawImage(selectionLayer, 0, 0, aWidth, aHeight);
             g.Flush();
+            g.Dispose();
             
             Control currentControl = this;
             Rectangle rect = currentControl.RectangleToScreen(currentControl.ClientRectangle);
@@ -88,17 +89,21 @@ namespace ModelBuilder.Controls {
                 currentControl = currentControl.Parent;
             }
             rect = this.RectangleToClient(rect);
+            Image oldImage = BackgroundImage;
             BackgroundImage = backingImage;
+            if (oldImage != null) oldImage.Dispose();
         }
 
         public void UpdateBackground() {
             Graphics g = Graphics.FromImage(backgroundLayer);
             g.Clear(Color.Transparent);
+            g.Dispose();
         }
 
         public void UpdateWavelengthSegments() {
             Graphics g = Graphics.FromImage(wavelengthSegmentsLayer);
             g.Clear(Color.Transparent);
+            g.Dispose();
         }
         public void UpdateSpectra(F750ModelFileData aModel, Guid[] aSelectedSpectra, Color[] aRandomColors) {
             lastModel = aModel;
@@ -184,17 +189,19 @@ namespace ModelBuilder.Controls {
 
                         if (!row.Exclude) {
                             points = getPointsFromValues(lastPoint, min, max, (float)(spectraLayer.Height * Zoom), aModel.TrainingSetRows[j].Spectra);
-                            Pen pen1 = new Pen(new SolidBrush(Color.FromArgb(curAlpha, specificLineColor)), 1f);
+                            Pen pen1 = new Pen(Color.FromArgb(curAlpha, specificLineColor), normalLineThickness);
                             pen1.EndCap = LineCap.RoundAnchor;
                             pen1.StartCap = LineCap.RoundAnchor;
                             pen1.LineJoin = LineJoin.Round;
                             g.DrawCurve(pen1, points, 0f);
+                            pen1.Dispose();
                         }
                     }
                 } catch (Exception ex) {
                     Debug.Print("Error: " + ex.ToString());
                 }
             }
+            g.Dispose();
         }
 
         private float[] getPointsMinMax(F750ModelFileData aModel) {
@@ -226,12 +233,12 @@ namespace ModelBuilder.Controls {
 
             float pointFactor = (float)(aWidth / 306);
 
-            // The baseline is the larger of the heights that the size of min and of max take up.
-            float bottom = Math.Max(minHeight, maxHeight);
+            // The baseline is where zero falls when min lies on the bottom edge; values rise from it.
+            float bottom = aHeight + (min * yRatio);
 
             for (int i = 0; i < aValues.Length; i++) {
                 points[i].X = i * (xInterval);
-                points[i].Y = bottom + (aValues[i] * yRatio);
+                points[i].Y = bottom - (aValues[i] * yRatio);
             }
             return points;
         }
@@ -247,10 +254,12 @@ namespace ModelBuilder.Controls {
 
             foreach (SpectraRangeRow degreeRow in aModel.SpectraRangeRows) {
                 foreach (SpectraRange range in degreeRow.SpectraRanges) {
-                    g.FillRectangle(new SolidBrush(color), ((float)range.FirstPixel * layerScaleFactorX), 0,
-                            ((float)range.LastPixel - (float)range.FirstPixel) * layerScaleFactorX, (float)selectionLayer.Height * (float)Zoom);
+                    using (SolidBrush brush = new SolidBrush(color))
+                        g.FillRectangle(brush, ((float)range.FirstPixel * layerScaleFactorX), 0,
+                                ((float)range.LastPixel - (float)range.FirstPixel) * layerScaleFactorX, (float)selectionLayer.Height * (float)Zoom);
                 }
             }
+            g.Dispose();
         }
 
         protected override void Dispose(bool disposing) {

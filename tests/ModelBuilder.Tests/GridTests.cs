@@ -145,6 +145,27 @@ namespace ModelBuilder.Tests
         }
 
         [Fact]
+        public void CtrlVPastesTheRowsUnderAWavelengthTitleLine()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportTrainingSet(form);
+                // Whole rows as a copy with titles lays them out: a title line of the column titles,
+                // then a row of values, each line after a blank row header field.
+                string[] titles = grid.Columns.Cast<DataGridViewColumn>().Select(c => c.HeaderText).ToArray();
+                string values = string.Join("\t", Enumerable.Repeat("0.5", titles.Length - 3));
+                Clipboard.SetText("\t" + string.Join("\t", titles) + "\r\n\tFalse\t9\tPasted\t" + values + "\r\n");
+                grid.CurrentCell = grid[0, 0];
+                List<string> messages = App.Answering(null, null, DialogResult.OK,
+                    () => App.Call(grid, "gridShared_KeyDown", grid, new KeyEventArgs(Keys.Control | Keys.V)));
+                Assert.Empty(messages);
+                TrainingSetRow row = form.currentModel.TrainingSetRows[0];
+                Assert.Equal(new object[] { 9, "Pasted", 0.5f, 0.5f }, new object[] { row.SpecimenNumber, row.Name, row.Spectra[0], row.Spectra[305] });
+                Assert.Equal(3, form.currentModel.TrainingSetRows.Count);
+            }
+        }
+
+        [Fact]
         public void TextTypedIntoATrainingSetCellIsRefused()
         {
             using (MainForm form = App.Start())
@@ -252,6 +273,26 @@ namespace ModelBuilder.Tests
                 App.Call(grid, "ProcessDeleteKey", Keys.Delete);
                 App.Get<TabControl>(form, "tcModel").SelectedTab = App.Get<TabPage>(form, "tpTrainingSet");
                 Assert.Equal(new[] { 1, 3 }, form.currentModel.KnownValueRows.Select(r => r.SpecimenNumber).ToArray());
+            }
+        }
+
+        [Fact]
+        public void AValueTypedIntoTheEmptyColumnsLastRowThenEnterAddsAColumnToEveryRow()
+        {
+            using (MainForm form = App.Start())
+            {
+                DataGridView grid = ImportReferenceValues(form, Titled, true, true);
+                Assert.Equal("Reference Value #3", grid.Columns[3].HeaderText);
+                grid.CurrentCell = grid[3, 2];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "7.5";
+                // Enter moves to the new row; the edit's end then adds an empty trailing column.
+                App.Call(grid, "ProcessEnterKey", Keys.Enter);
+                Application.DoEvents();
+                Assert.Equal(5, grid.Columns.Count);
+                Assert.All(grid.Rows.Cast<DataGridViewRow>(), r => Assert.Equal(5, r.Cells.Count));
+                using (Bitmap bitmap = new Bitmap(grid.Width, grid.Height))
+                    grid.DrawToBitmap(bitmap, grid.ClientRectangle);
             }
         }
 

@@ -231,5 +231,23 @@ namespace ModelBuilder.Tests
                 Assert.Equal(Point.Empty, TopCurvePixel(form));
             }
         }
+
+        [Fact]
+        public void SpectraGraphDrawsPositiveSpectraInItsLayerRisingWithTheirValues()
+        {
+            F750ModelFileData model = new F750ModelFileData();
+            // Absorbance is positive; this spectrum rises from 1 to 2 across the wavelengths.
+            model.TrainingSetRows.Add(new TrainingSetRow { Spectra = Enumerable.Range(0, 306).Select(i => 1 + i / 305f).ToArray() });
+            using (ModelBuilder.Controls.SpectraGraph graph = new ModelBuilder.Controls.SpectraGraph())
+            {
+                graph.InitImages(612, 300);
+                graph.UpdateSpectra(model, new Guid[0], new Color[1]);
+                Bitmap layer = App.Get<Bitmap>(graph, "spectraLayer");
+                // The top curve pixel of a column, -1 if the column shows only the background.
+                Func<int, int> curveY = x => Enumerable.Range(0, layer.Height).Where(y => layer.GetPixel(x, y).ToArgb() != Color.SlateGray.ToArgb()).DefaultIfEmpty(-1).First();
+                int left = curveY(100), right = curveY(500);
+                Assert.True(right > 0 && left > right, left + " " + right);
+            }
+        }
     }
 }

@@ -19,7 +19,7 @@ namespace ModelBuilder {
     public static string resultingPE = "";
     public static string resultingDLL = "";
     /// <summary>
-    /// Standard output of the last batch run; standard error is redirected but never read.
+    /// Standard output of the last batch run; standard error is read and dropped.
     /// </summary>
     public static string compilerResponse = "";
 
@@ -137,6 +137,8 @@ namespace ModelBuilder {
         psi.RedirectStandardOutput = true;
 
         Process process = Process.Start(psi);
+        // Stderr is drained in the background, so a batch that fills it cannot block either.
+        process.BeginErrorReadLine();
 
         // Stdout is drained before WaitForExit; waiting first could block if the batch fills the
         // output pipe.

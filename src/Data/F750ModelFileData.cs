@@ -258,6 +258,7 @@ namespace ModelBuilder.Data
 
             // Serialize records.
 
+            int recordStart = index;
             foreach (object o in spectraRecords)
             {
                 byte[] specimen = (byte[])o;
@@ -297,16 +298,18 @@ namespace ModelBuilder.Data
 
                 // Determine offset by version
 
+                index = recordStart;
                 if (specimen[0] == 0)
                 {
                     // Header layout varies by record version: these versions start the flag at
-                    // byte 1, others keep the previous index value.
+                    // byte 1, others keep the previous record's start.
                     index = 1;
                 }
                 else if (specimen[2] > 5)
                 {
                     index = 1;
                 }
+                recordStart = index;
 
                 int Flag = specimen[index];
 
@@ -372,16 +375,16 @@ namespace ModelBuilder.Data
                 float[] spectra = new float[ModelWavelengths.Length];
                 row.Spectra = new float[ModelWavelengths.Length];
 
-                // firstPoint is matched to a model wavelength to find where the device spectrum
-                // starts in the 306-point array; a value not in the table gives -1.
-                int shift = Array.IndexOf(ModelWavelengths, (float)firstPoint);
+                // firstPoint is turned into the model wavelength position where the device
+                // spectrum starts in the 306-point array, e.g. 300 nm gives (300 - 285) / 3 = 5.
+                int shift = (firstPoint - 285) / 3;
                 for (int k = 0; k < numberOfPoints; k++)
                 {
                     // Positions below 20, the first 20 wavelengths from 285 to 342 nm, are always
-                    // zeroed instead of read.
+                    // zeroed instead of read; points before 285 nm are dropped.
                     if (shift + k < 20)
                     {
-                        row.Spectra[shift + k] = 0;
+                        if (shift + k >= 0) row.Spectra[shift + k] = 0;
                         continue;
                     }
                     row.Spectra[shift + k] = BitConverter.ToSingle(

@@ -41,8 +41,8 @@ namespace ModelBuilder.Data {
                 return SpectraRangeRow.ModelFile.ModelWavelengths[FirstPixel] + " - " + SpectraRangeRow.ModelFile.ModelWavelengths[LastPixel] + " nm";
             }
             set {
-                // A decimal bound such as 900.5 fails int.Parse; the exception is swallowed and
-                // the defaults are used.
+                // A bound that does not parse throws; the exception is swallowed and the defaults
+                // are used.
                 var values = value.Replace("nm", "").Split('-');
 
                 int end = -1;
@@ -50,8 +50,8 @@ namespace ModelBuilder.Data {
 
                 try {
 
-                    float first = (float)int.Parse(values[0]);
-                    float last = (float)int.Parse(values[1]);
+                    float first = float.Parse(values[0]);
+                    float last = float.Parse(values[1]);
 
                     for (int i = 0; i < SpectraRangeRow.ModelFile.ModelWavelengths.Length; i++) {
                         if (start == -1) {

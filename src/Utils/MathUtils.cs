@@ -94,7 +94,7 @@ namespace ModelBuilder.Utils
                 tempSpectra[s] = aSpectra[s] - aReferenceValues[s];
             }
 
-            double[] multiplied = MultipleDoubleArrays(aCovariance);
+            double[] multiplied = MultipleDoubleArrays(aCovariance, tempSpectra);
             double mahalanobis = 0;
             for (int n = 0; n < tempSpectra.Length; ++n)
             {
@@ -103,13 +103,14 @@ namespace ModelBuilder.Utils
 
             return Math.Abs(mahalanobis);
         }
-        private static double[] MultipleDoubleArrays(double[,] values)
+        private static double[] MultipleDoubleArrays(double[,] values, double[] vector)
         {
-            // values.Length counts every element of the 2D array, so a 3x3 matrix gives 9 entries.
-            double[] result = new double[values.Length];
+            // One entry per matrix row: the row times the vector.
+            double[] result = new double[values.GetLength(0)];
             for (int i = 0; i < result.Length; ++i)
             {
-                result[i] = values[i, 0] * values[0, i];
+                for (int j = 0; j < vector.Length; ++j)
+                    result[i] += values[i, j] * vector[j];
             }
             return result;
         }

@@ -268,7 +268,7 @@ namespace ModelBuilder.Utils
                 // Adds the mean offset found above to each raw prediction.
                 value += average;
                 differences.Add((float)Math.Abs(aReferenceValues[i] - value));
-                results.IndividualRMSEC[i] = (float)Math.Sqrt(Math.Abs(aReferenceValues[i] - value));
+                results.IndividualRMSEC[i] = (float)Math.Abs(aReferenceValues[i] - value);
                 results.PRESS += (float)(Math.Pow(Math.Abs(aReferenceValues[i] - value),2));
                 results.PredictedValues[i] = (float)(value);
                 results.ReferenceValues[i] = (float)(aReferenceValues[i]);
@@ -334,7 +334,7 @@ namespace ModelBuilder.Utils
                 for (int j = 0; j < leftOutData[i].Length; j++)
                 {
                     results.CVPredictedValues[leftOutData[i][j]] = (float)y[j];
-                    results.IndividualRMSECV[leftOutData[i][j]] = (float)Math.Sqrt(Math.Abs(aReferenceValues[leftOutData[i][j]] - y[j]));
+                    results.IndividualRMSECV[leftOutData[i][j]] = (float)Math.Abs(aReferenceValues[leftOutData[i][j]] - y[j]);
                     differences.Add((float)Math.Abs(aReferenceValues[leftOutData[i][j]] - y[j]));
                     cvpress += Math.Pow(Math.Abs(aReferenceValues[leftOutData[i][j]] - y[j]), 2);
                 }

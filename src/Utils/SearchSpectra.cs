@@ -147,8 +147,9 @@ namespace ModelBuilder.Utils
                             throw new Exception("Error building model");
 
                         float min = results.IndividualRMSECV.Min();
+                        // The index counts only the rows that are not excluded, as the model's rows do.
                         int index = Array.IndexOf<float>(results.IndividualRMSECV.ToArray<float>(), min);
-                        currentResults.Add(new WavelengthHuntResults(currentModel.ModelWavelengths[i], results.GoodnessOfFit, results.RMSEC, results.RMSECV, currentModel.TrainingSetRows[index].SpecimenNumber));
+                        currentResults.Add(new WavelengthHuntResults(currentModel.ModelWavelengths[i], results.GoodnessOfFit, results.RMSEC, results.RMSECV, currentModel.TrainingSetRows.Where(r => !r.Exclude).ElementAt(index).SpecimenNumber));
                     }
                     catch (Exception ex)
                     {

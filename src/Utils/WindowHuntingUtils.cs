@@ -28,7 +28,8 @@ namespace ModelBuilder.Utils
         public static NIPALSResults ExecuteNIPALS(CenterSpace.NMath.Core.DoubleMatrix aSourceData, CenterSpace.NMath.Core.DoubleVector aReferenceValues, int aMinPCs = 1, int aMaxPCs=13)
         {
             PLS1NipalsAlgorithm pls1 = new PLS1NipalsAlgorithm();
-            PLS1CrossValidation cv = new PLS1CrossValidation(pls1, new LeaveOneOutSubsets());
+            // The cross-validation fits with its own calculator, so pls1 keeps the full-data fit.
+            PLS1CrossValidation cv = new PLS1CrossValidation(new PLS1NipalsAlgorithm(), new LeaveOneOutSubsets());
 
             int bestPcCount = -1;
             double cvRMSE = double.MaxValue;
@@ -92,16 +93,15 @@ namespace ModelBuilder.Utils
                 }
 
                 testPredictTemp2 += interceptCoefficient;
-                // Square root of the absolute residual, not a root mean square: a residual of -4
-                // gives 2.
-                result.IndividualRMSEC[n] = (float)Math.Sqrt(Math.Abs(aReferenceValues[n] - testPredictTemp2));
+                // The root mean square of one residual is its size: a residual of -4 gives 4.
+                result.IndividualRMSEC[n] = (float)Math.Abs(aReferenceValues[n] - testPredictTemp2);
                 result.PredictedValues[n] = (float)testPredictTemp2;
                 result.ReferenceValues[n] = (float)aReferenceValues[n];
             }
 
 
-            // Re-run at the chosen count so that cv.Results and cv.Calculator reflect bestPcCount,
-            // not the last count tried in the loop.
+            // Re-run at the chosen count so that cv.Results reflect bestPcCount, not the last count
+            // tried in the loop.
             cv.DoCrossValidation(aSourceData, aReferenceValues, bestPcCount);
             result.IndividualRMSECV = new float[cv.Results.Length];
             // Indexes source rows by result index, which assumes one leave-one-out result per row
@@ -114,7 +114,21 @@ namespace ModelBuilder.Utils
                     oneRow[0, m] = aSourceData[n, m];
                 }
 
-                CenterSpace.NMath.Core.DoubleVector predictVec = cv.Calculator.Predict(oneRow);
+                // Row n is predicted by a model fitted on the other rows, as its fold was.
+                CenterSpace.NMath.Core.DoubleMatrix otherRows = new CenterSpace.NMath.Core.DoubleMatrix(aSourceData.Rows - 1, aSourceData.Cols);
+                CenterSpace.NMath.Core.DoubleVector otherValues = new CenterSpace.NMath.Core.DoubleVector(aSourceData.Rows - 1);
+                for (int r = 0; r < otherValues.Length; ++r)
+                {
+                    otherValues[r] = aReferenceValues[r < n ? r : r + 1];
+                    for (int m = 0; m < aSourceData.Cols; ++m)
+                    {
+                        otherRows[r, m] = aSourceData[r < n ? r : r + 1, m];
+                    }
+                }
+                PLS1 leftOut = new PLS1(new PLS1NipalsAlgorithm());
+                leftOut.Calculate(otherRows, otherValues, bestPcCount);
+
+                CenterSpace.NMath.Core.DoubleVector predictVec = leftOut.Predict(oneRow);
                 result.CVPredictedValues[n] = (float)predictVec[0];
 
                 PLS1CrossValidationResult tempResult = cv.Results[n];

@@ -132,6 +132,26 @@ namespace ModelBuilder.Tests
         }
 
         [Fact]
+        public void OldTrainingSetReadsRecordsOfEveryVersionByteAndFirstPoint()
+        {
+            // After the first record, each record starts with 1 and its sign date's low byte is 0,
+            // so it keeps the offset of the record before; record 2 is empty and left out.
+            byte[] file = File.ReadAllBytes(DeviceFiles.OldTrainingSet(2, 2));
+            for (int j = 1; j < 6; j++)
+                file[2 + j * 16383] = 1;
+            F750ModelFileData model = new F750ModelFileData();
+            model.ImportTrainingSet(DeviceFiles.Write("versions.f750ts", file), true, true, 2, 0);
+            Assert.Equal(new[] { "Min Temp 1", "Mid Temp 1", "Min Temp 2", "Mid Temp 2", "Max Temp 2" }, NamesAndNumbers(model));
+            Assert.Equal(DeviceFiles.OldValue(5, 300), model.TrainingSetRows[4].Spectra[305]);
+
+            // A first point of 301 nm, between two model wavelengths, starts at 300 nm's position.
+            file = File.ReadAllBytes(DeviceFiles.OldTrainingSet(1));
+            BitConverter.GetBytes((ushort)301).CopyTo(file, 2 + 15);
+            model.ImportTrainingSet(DeviceFiles.Write("offgrid.f750ts", file), true, true, 2, 0);
+            Assert.Equal(DeviceFiles.OldValue(0, 15), model.TrainingSetRows[0].Spectra[20]);
+        }
+
+        [Fact]
         public void ExportFilesGiveEachTransformsSpectraAtTheirWavelengths()
         {
             string ts = DeviceFiles.Export("v3.f750ts", false, new[] { 7, 2, 2021 }, new[] { 7, 0, 0 }, new[] { 8, 1, 2021 });

@@ -127,6 +127,41 @@ namespace ModelBuilder.Tests
         }
 
         [Fact]
+        public void HuntNamesAnIncludedSpecimenAndReportsTheFullAndLeftOutFits()
+        {
+            DetachProgress();
+            F750ModelFileData model = new F750ModelFileData();
+            model.KnownValueColumns.Add(new KnownValueColumn(model, "Moisture"));
+            Fill(model);
+            int rows = model.TrainingSetRows.Count;
+            DoubleMatrix x = new DoubleMatrix(rows, 1);
+            DoubleVector y = new DoubleVector(rows);
+            for (int i = 0; i < rows; i++)
+            {
+                x[i, 0] = model.TrainingSetRows[i].Spectra[Peak];
+                y[i] = model.KnownValueRows.First(k => k.SpecimenNumber == model.TrainingSetRows[i].SpecimenNumber).Values[0];
+            }
+
+            // The hunt's model at one wavelength: predictions use the coefficients it reports,
+            // each row's cross-validated prediction misses by that row's left-out error, and the
+            // fit error is the residual itself.
+            object fit = typeof(MainForm).Assembly.GetType("ModelBuilder.Utils.WindowHuntingUtils").GetMethod("ExecuteNIPALS").Invoke(null, new object[] { x, y, 1, 1 });
+            float[] predicted = App.Get<float[]>(fit, "PredictedValues");
+            float[] cvPredicted = App.Get<float[]>(fit, "CVPredictedValues");
+            double b = App.Get<DoubleVector>(fit, "RegressionCoefficients")[0], intercept = App.Get<double>(fit, "InterceptCoefficient");
+            for (int i = 0; i < rows; i++)
+            {
+                Assert.Equal(x[i, 0] * b + intercept, predicted[i], 3);
+                Assert.Equal(App.Get<float[]>(fit, "IndividualRMSECV")[i], Math.Abs(y[i] - cvPredicted[i]), 3);
+                Assert.Equal(Math.Abs(y[i] - predicted[i]), App.Get<float[]>(fit, "IndividualRMSEC")[i], 3);
+            }
+
+            // With specimens 1 to 4 excluded, each wavelength names one of the specimens left in.
+            model.TrainingSetRows.Take(12).ToList().ForEach(r => r.Exclude = true);
+            Assert.All(SearchSpectra.WavelengthHunt(model).Single(), h => Assert.InRange(h.worstSpecimen, 5, 8));
+        }
+
+        [Fact]
         public void SubsetsLeaveEachSpecimenOutWhole()
         {
             Subset[] subsets = new TrainingSetCrossValidationSubsetGenerator(new[] { 4, 9, 4, 2, 9, 4 }).GetTestingSubsets(null, null);

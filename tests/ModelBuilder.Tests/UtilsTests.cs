@@ -1,4 +1,6 @@
 using System.IO;
+using System.Runtime.CompilerServices;
+using System.Threading;
 using System.Windows.Forms;
 using ModelBuilder.Dialogs;
 using ModelBuilder.Utils;
@@ -45,6 +47,22 @@ namespace ModelBuilder.Tests
                 Assert.Equal(saved, dlg.saveChanges);
                 Assert.False(dlg.Visible);
             }
+        }
+
+        [Fact]
+        public void CompileEndsWhenTheBatchWritesMuchToStandardError()
+        {
+            // App puts the cmd.exe stand-in on PATH. A tool in the batch writes 200 KiB to standard
+            // error, more than the pipe holds.
+            RuntimeHelpers.RunClassConstructor(typeof(App).TypeHandle);
+            string batch = Path.Combine(Path.GetTempPath(), "stderr.bat");
+            File.WriteAllText(batch, "@echo off\r\ndd if=/dev/zero of=/dev/stderr bs=1024 count=200\r\necho done\r\n");
+            bool compiled = false;
+            Thread compile = new Thread(() => compiled = CompilerUtils.CompileCode(batch)) { IsBackground = true };
+            compile.Start();
+            Assert.True(compile.Join(60000), "the compile hangs");
+            Assert.True(compiled);
+            Assert.Equal("done", CompilerUtils.compilerResponse.Trim());
         }
     }
 }

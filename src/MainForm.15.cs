@@ -128,7 +128,7 @@ namespace ModelBuilder
                     g.FillRectangle(new SolidBrush(Color.FromArgb(255, 64, 64, 64)), 0, 0, horizontalLength, pixelHeight);
 
                     //Check if we need to highlight any kind of chart percentile to match indicator.
-                    if (tcModel.SelectedIndex == 3)
+                    if (tcModel.SelectedTab == tpModelAnalysis)
                     {
                         if (cboAnalysisGraph.SelectedIndex == 4 || cboAnalysisGraph.SelectedIndex == 7)
                         {
@@ -159,12 +159,11 @@ namespace ModelBuilder
                                         float[] moveFrame = new float[currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex].Count];
                                         float[] moveFrameConversion = new float[currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex].Count];
 
-                                        // Both bounds start at 0, so maxR2 only rises above 0 when
-                                        // some R2 is positive. minR2 can only change while it is
-                                        // already above 0, so with this start it stays 0 and the
-                                        // colour scale runs from 0 to maxR2.
+                                        // maxR2 starts at 0, so it only rises above 0 when some R2
+                                        // is positive. minR2 starts above any R2 and takes the
+                                        // lowest, so the colour scale runs from it to maxR2.
                                         double maxR2 = 0;
-                                        double minR2 = 0;
+                                        double minR2 = double.MaxValue;
                                         //Get min and max values.
                                         for (int i = 0; i < moveFrame.Length; i++)
                                         {
@@ -172,12 +171,9 @@ namespace ModelBuilder
                                             {
                                                 maxR2 = currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2;
                                             }
-                                            else if (currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2 < minR2)
+                                            if (currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2 < minR2)
                                             {
-                                                if (minR2 > 0)
-                                                {
-                                                    minR2 = currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2;
-                                                }
+                                                minR2 = currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2;
                                             }
                                         }
 
@@ -192,11 +188,10 @@ namespace ModelBuilder
                                             int alpha = (int)Math.Max(0, Math.Min(255, (255 * (currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2))));
 
                                             Color brightness = Color.FromArgb(alpha, ColorAnalysisGreen);
-                                            // When every R2 equals maxR2 and minR2 stays 0, this
-                                            // divides by maxR2 alone; when maxR2 is also 0 the
-                                            // division is 0/0 and gives NaN, which the clamp on
-                                            // the next line does not remove because Math.Max and
-                                            // Math.Min return NaN.
+                                            // When minR2 equals maxR2 (every R2 the same, and not
+                                            // below 0) the division is 0/0 and gives NaN, which the
+                                            // clamp on the next line does not remove because
+                                            // Math.Max and Math.Min return NaN.
                                             float Analysis = (float)(((currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2) - minR2) / (maxR2 - minR2));
 
                                             brightness = Color.FromArgb(alpha, getColorForBrightness((float)Math.Max(Math.Min(Analysis, 1f), 0.01f)));
@@ -429,7 +424,7 @@ namespace ModelBuilder
                             findPeaks = true;
                             myColorInd =cboHuntingReferenceValues.SelectedIndex;
                         }
-                        else if (tcModel.SelectedIndex == 1 && gridReferenceValues.CurrentCell.ColumnIndex > 0) // Reference Values:
+                        else if (tcModel.SelectedIndex == 1 && gridReferenceValues.CurrentCell != null && gridReferenceValues.CurrentCell.ColumnIndex > 0) // Reference Values:
                         {
                             // Column 0 of the reference grid holds the specimen number, so value
                             // columns are offset by one.
@@ -727,7 +722,7 @@ namespace ModelBuilder
 
                     // The build tab is removed and the other tabs are added back in this fixed
                     // order, which sets their positions. The code elsewhere relies on
-                    // SelectedIndex 1, 2 and 3 for the reference, model spectra and analysis tabs.
+                    // SelectedIndex 1 and 2 for the reference and model spectra tabs.
                     tcModel.TabPages.Remove(tpBuild);
 
                     Application.DoEvents();

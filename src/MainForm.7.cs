@@ -352,6 +352,7 @@ namespace ModelBuilder
                 }
 
                 currentModel.DefaultSuggestSpectraR2s.Clear();
+                currentModel.SelectedSuggestSpectraR2s.Clear();
                 for (int i = 0; i < currentModel.huntingResults.Length; i++)
                 {                    
                     double minimum = 0, max = 0, range = 0, suggestedR2 = 0;

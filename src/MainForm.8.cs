@@ -122,7 +122,8 @@ namespace ModelBuilder
             chartPredictionError.ChartAreas[0].AxisX.Maximum = aReferenceValues.Max() * 1.1;
             // The Y range covers all three arrays with a 1% margin, e.g. an overall low of 40
             // gives 39.6.
-            chartPredictionError.ChartAreas[0].AxisY.Minimum = Math.Min(Math.Min(aPredictionValues.Min(), aCVPredictionValues.Min()), aReferenceValues.Min()) * 0.99;
+            double minimumY = Math.Min(Math.Min(aPredictionValues.Min(), aCVPredictionValues.Min()), aReferenceValues.Min());
+            chartPredictionError.ChartAreas[0].AxisY.Minimum = minimumY - Math.Abs(minimumY) * 0.01;
             chartPredictionError.ChartAreas[0].AxisY.Maximum = Math.Max(Math.Max(aPredictionValues.Max(), aCVPredictionValues.Max()), aReferenceValues.Max()) * 1.01;
         }
         /// <summary>
@@ -264,7 +265,7 @@ namespace ModelBuilder
             for (int i = 0; i < aRMSEC_PCs.Length; i++)
             {
                 //add points to the user selection line so that the labels show up correctly
-                UserSelectionSeries.Points.AddXY(i + 1, Math.Max(aRMSECV_PCs.Max(), aRMSEC_PCs.Max()) * 1.2);
+                UserSelectionSeries.Points.AddXY(i + 1, 1);
 
                 //add prediction R² and cross validation R² points to each series object
                 PredictionR2Series.Points.AddXY(i+1, Math.Max(Math.Min(results[cboAnalysisReferenceValues.SelectedIndex][i].GoodnessOfFit, 0.99), 0.01));

@@ -2763,7 +2763,7 @@ namespace ModelBuilder {
             this.Controls.Add(this.pnlTabPanel);
             this.Controls.Add(this.mnuToolbar);
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
-            this.MainMenuStrip = this.mnuDeviceViewScreenElements;
+            this.MainMenuStrip = this.mnuToolbar;
             this.Name = "MainForm";
             this.WindowState = System.Windows.Forms.FormWindowState.Maximized;
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -171,6 +172,44 @@ namespace ModelBuilder.Tests
                 App.Call(form, "chartScores_MouseMove", scores, At(scores, scores.Series[0].Points[4]));
                 Assert.StartsWith("Specimen #105 (S5)", scores.Series[0].Points[4].Label);
                 Assert.Equal("", scores.Series[0].Points[3].Label);
+            }
+        }
+
+        /// <summary>
+        /// Paints the spectra graph and tells whether the given wavelength column is highlighted
+        /// (blue over the grey background).
+        /// </summary>
+        static bool Marked(MainForm form, int column)
+        {
+            Control graph = App.Get<Control>(form, "picSpectraGraph");
+            using (Bitmap bitmap = new Bitmap(graph.Width, graph.Height))
+            {
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    App.Call(form, "picSpectraGraph_Paint", graph, new PaintEventArgs(g, graph.ClientRectangle));
+                Color pixel = bitmap.GetPixel((int)((column + 0.5f) * App.Get<float>(form, "spectraGraphDrawnWidth") / 306), graph.Height / 2);
+                return pixel.B - pixel.R > 30;
+            }
+        }
+
+        [Fact]
+        public void HoveringAWavelengthMarksItOnTheSpectraGraphOfTheAnalysisTabOnly()
+        {
+            using (MainForm form = App.Start())
+            {
+                // Build empties the list before it adds the reference values.
+                App.Get<ComboBox>(form, "cboAnalysisReferenceValues").Items.Clear();
+                Build(form);
+                App.Get<ComboBox>(form, "cboAnalysisGraph").SelectedIndex = 7;
+                Chart influence = App.Get<Chart>(form, "chartWavelengthInfluence");
+                App.Call(form, "chartWavelengthInfluence_MouseMove", influence, At(influence, influence.Series[0].Points[1]));
+                // The marker sits one column right of chartPixel.
+                int column = App.Get<int>(form, "chartPixel") + 1;
+                Assert.True(column > 0);
+                Assert.True(Marked(form, column));
+                Assert.False(Marked(form, column + 3));
+
+                App.Get<TabControl>(form, "tcModel").SelectedTab = App.Get<TabPage>(form, "tpDeviceView");
+                Assert.False(Marked(form, column));
             }
         }
 

@@ -246,8 +246,13 @@ namespace ModelBuilder.Tests
                 tabs.SelectedTab = App.Get<TabPage>(form, "tpModelSpectra");
                 App.Get<DataGridView>(form, "gridModelSpectra").Focus();
                 Application.DoEvents();
-                App.Call(form, "mnuBuild_Click", null, EventArgs.Empty);
-                PumpUntil(() => tabs.TabPages.Count == 5 && App.Get<MenuStrip>(form, "mnuToolbar").Enabled);
+                // A model with a good fit is built without the 'appears invalid' warning.
+                List<string> messages = App.Answering(null, null, DialogResult.OK, () =>
+                {
+                    App.Call(form, "mnuBuild_Click", null, EventArgs.Empty);
+                    PumpUntil(() => tabs.TabPages.Count == 5 && App.Get<MenuStrip>(form, "mnuToolbar").Enabled);
+                });
+                Assert.Empty(messages);
 
                 Assert.Equal(EditTabs.Concat(new[] { "tpModelAnalysis" }), Tabs(form));
                 Assert.Equal("tpModelAnalysis", tabs.SelectedTab.Name);

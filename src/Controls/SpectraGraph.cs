@@ -225,12 +225,6 @@ namespace ModelBuilder.Controls {
             // Values span three quarters of the height, which leaves a 25 percent margin.
             float yRatio = aHeight * (1f-bottomRatio) / (max - min);
 
-            float maxRatio = Math.Abs(max) / (max - min);
-            float minRatio = Math.Abs(min) / (max - min);
-
-            float maxHeight = aHeight * maxRatio;
-            float minHeight = aHeight * minRatio;
-
             float pointFactor = (float)(aWidth / 306);
 
             // The baseline is where zero falls when min lies on the bottom edge; values rise from it.

@@ -187,12 +187,9 @@ namespace ModelBuilder.Tests
         /// </summary>
         static bool Marked(MainForm form, int column)
         {
-            Control graph = App.Get<Control>(form, "picSpectraGraph");
-            using (Bitmap bitmap = new Bitmap(graph.Width, graph.Height))
+            using (Bitmap bitmap = App.PaintSpectraGraph(form))
             {
-                using (Graphics g = Graphics.FromImage(bitmap))
-                    App.Call(form, "picSpectraGraph_Paint", graph, new PaintEventArgs(g, graph.ClientRectangle));
-                Color pixel = bitmap.GetPixel((int)((column + 0.5f) * App.Get<float>(form, "spectraGraphDrawnWidth") / 306), graph.Height / 2);
+                Color pixel = bitmap.GetPixel((int)((column + 0.5f) * App.Get<float>(form, "spectraGraphDrawnWidth") / 306), bitmap.Height / 2);
                 return pixel.B - pixel.R > 30;
             }
         }

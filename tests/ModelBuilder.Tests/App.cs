@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -89,6 +90,18 @@ namespace ModelBuilder.Tests
             {
                 throw e.InnerException;
             }
+        }
+
+        /// <summary>
+        /// Paints the form's spectra graph as its Paint handler does, into a bitmap of its size.
+        /// </summary>
+        public static Bitmap PaintSpectraGraph(MainForm aForm)
+        {
+            Control graph = Get<Control>(aForm, "picSpectraGraph");
+            Bitmap bitmap = new Bitmap(graph.Width, graph.Height);
+            using (Graphics g = Graphics.FromImage(bitmap))
+                Call(aForm, "picSpectraGraph_Paint", graph, new PaintEventArgs(g, graph.ClientRectangle));
+            return bitmap;
         }
     }
 }

@@ -334,10 +334,7 @@ namespace ModelBuilder.Tests
                 DataGridView grid = ImportReferenceValues(form, "5,1.5\n6,2.5\n", true, false);
                 // The graph is painted while the grid has no current cell.
                 grid.CurrentCell = null;
-                Control graph = App.Get<Control>(form, "picSpectraGraph");
-                using (Bitmap bitmap = new Bitmap(graph.Width, graph.Height))
-                using (Graphics g = Graphics.FromImage(bitmap))
-                    App.Call(form, "picSpectraGraph_Paint", graph, new PaintEventArgs(g, graph.ClientRectangle));
+                App.PaintSpectraGraph(form).Dispose();
             }
         }
 

@@ -210,11 +210,8 @@ namespace ModelBuilder.Tests
         /// </summary>
         static Point TopCurvePixel(MainForm form)
         {
-            Control graph = App.Get<Control>(form, "picSpectraGraph");
-            using (Bitmap bitmap = new Bitmap(graph.Width, graph.Height))
+            using (Bitmap bitmap = App.PaintSpectraGraph(form))
             {
-                using (Graphics g = Graphics.FromImage(bitmap))
-                    App.Call(form, "picSpectraGraph_Paint", graph, new PaintEventArgs(g, graph.ClientRectangle));
                 for (int y = 40; y < bitmap.Height; y++)
                     for (int x = 0; x < bitmap.Width; x++)
                         if (bitmap.GetPixel(x, y).GetBrightness() > 0.35f)

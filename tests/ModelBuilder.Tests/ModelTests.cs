@@ -59,6 +59,18 @@ namespace ModelBuilder.Tests
             typeof(MainForm).Assembly.GetType("ModelBuilder.Utils.NIPALSUtils").GetField("ProgressChanged", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
+        /// <summary>
+        /// A model of the filled rows with one reference value, Moisture, for the hunt alone.
+        /// </summary>
+        static F750ModelFileData HuntModel()
+        {
+            DetachProgress();
+            F750ModelFileData model = new F750ModelFileData();
+            model.KnownValueColumns.Add(new KnownValueColumn(model, "Moisture"));
+            Fill(model);
+            return model;
+        }
+
         static MainForm StartWithData()
         {
             DetachProgress();
@@ -112,10 +124,7 @@ namespace ModelBuilder.Tests
         [Fact]
         public void WavelengthHuntFindsTheCorrelatedWavelengths()
         {
-            DetachProgress();
-            F750ModelFileData model = new F750ModelFileData();
-            model.KnownValueColumns.Add(new KnownValueColumn(model, "Moisture"));
-            Fill(model);
+            F750ModelFileData model = HuntModel();
 
             List<SearchSpectra.WavelengthHuntResults> hunt = SearchSpectra.WavelengthHunt(model).Single();
 
@@ -129,10 +138,7 @@ namespace ModelBuilder.Tests
         [Fact]
         public void HuntNamesAnIncludedSpecimenAndReportsTheFullAndLeftOutFits()
         {
-            DetachProgress();
-            F750ModelFileData model = new F750ModelFileData();
-            model.KnownValueColumns.Add(new KnownValueColumn(model, "Moisture"));
-            Fill(model);
+            F750ModelFileData model = HuntModel();
             int rows = model.TrainingSetRows.Count;
             DoubleMatrix x = new DoubleMatrix(rows, 1);
             DoubleVector y = new DoubleVector(rows);

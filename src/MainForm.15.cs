@@ -345,6 +345,7 @@ namespace ModelBuilder
                             string s = "";
                             if (useCM == true)
                             {
+                                drawFont.Dispose();
                                 drawFont = new System.Drawing.Font("Segoe UI", 8);
                                 // Converts nm to wavenumber with 1e7 / nm. For example, 500 nm
                                 // gives 20000 cm-1.
@@ -372,6 +373,7 @@ namespace ModelBuilder
                             System.Drawing.Drawing2D.LinearGradientBrush earlyBrush = new System.Drawing.Drawing2D.LinearGradientBrush(new RectangleF((float)pos * spectraPixelSize, y1, ticSize, clientSize.Height * 1.1f), endColor, startColor, System.Drawing.Drawing2D.LinearGradientMode.Horizontal); //You need the RectangleF, colors, and a 'mode'.
 
                             g.FillRectangle(earlyBrush, (float)pos * spectraPixelSize, y1, ticSize, clientSize.Height * 1.1f);
+                            earlyBrush.Dispose();
 
 
                             float minimumXPos = ((float)pos * spectraPixelSize);
@@ -393,14 +395,15 @@ namespace ModelBuilder
                                 // is used there and white text everywhere else.
                                 if ((endWaveLength > 480) && (endWaveLength < 590))
                                 {
-                                    g.DrawString(s, drawFont, new SolidBrush(Color.Black), ((float)pos * spectraPixelSize) + ((ticSize / 2f) - (clientSize.Width / 2)) - 1, y1 + 1);
+                                    g.DrawString(s, drawFont, Brushes.Black, ((float)pos * spectraPixelSize) + ((ticSize / 2f) - (clientSize.Width / 2)) - 1, y1 + 1);
                                 }
                                 else
                                 {
-                                    g.DrawString(s, drawFont, new SolidBrush(Color.White), ((float)pos * spectraPixelSize) + ((ticSize / 2f) - (clientSize.Width / 2)) - 1, y1 + 1);
+                                    g.DrawString(s, drawFont, Brushes.White, ((float)pos * spectraPixelSize) + ((ticSize / 2f) - (clientSize.Width / 2)) - 1, y1 + 1);
                                 }
                             }
                             g.DrawLine(new Pen(Color.FromArgb(8, Color.White), 1), (float)pos * spectraPixelSize, y1, (float)pos * spectraPixelSize, pixelHeight);
+                            drawFont.Dispose();
 
 
                         }

@@ -45,7 +45,7 @@ namespace ModelBuilder
                 rows[i].Resizable = DataGridViewTriState.False;
                 rows[i].Tag = currentRow.ID;
 
-                cellValues[0] = currentRow.Exclude;
+                cellValues[EXCLUDE_FROM_TRAINING] = currentRow.Exclude;
                 if (currentRow.Exclude)
                 {
                     rows[i].DefaultCellStyle.ForeColor = Color.Gray;
@@ -54,8 +54,8 @@ namespace ModelBuilder
                 {
                     rows[i].DefaultCellStyle.ForeColor = Color.Black;
                 }
-                cellValues[1] = (currentRow.SpecimenNumber.ToString());
-                cellValues[2] = (currentRow.Name);
+                cellValues[SPECIMEN_NO] = currentRow.SpecimenNumber.ToString();
+                cellValues[SPECTRA_NAME] = currentRow.Name;
 
                 for (int z = 3; z < cellValues.Length; z++)
                 {
@@ -69,7 +69,7 @@ namespace ModelBuilder
 
                     if (currentRow.Spectra.Length > z - 3)
                     {
-                        cellValues[z] = (currentRow.Spectra[z - 3].ToString());
+                        cellValues[z] = currentRow.Spectra[z - 3].ToString();
                     }
                     else
                     {
@@ -105,9 +105,9 @@ namespace ModelBuilder
         {
             try
             {
-                // Column 0 (Exclude) and column 2 (Name) are text and are not parsed. All other
+                // Column 0 (Exclude, a check box) and column 2 (Name) are not parsed. All other
                 // columns must be numbers or blank.
-                if (e.ColumnIndex > 0 && e.ColumnIndex != 2)
+                if (e.ColumnIndex > EXCLUDE_FROM_TRAINING && e.ColumnIndex != SPECTRA_NAME)
                 {
                     ValidateNumericCell(sender, e);
                 }
@@ -174,15 +174,15 @@ namespace ModelBuilder
 
             foreach (ModelBuilder.Data.SpectraRangeRow row in currentModel.SpectraRangeRows)
             {
-                List<ModelBuilder.Data.SpectraRange> rowsToDelete = new List<Data.SpectraRange>();
+                List<ModelBuilder.Data.SpectraRange> rangesToDelete = new List<Data.SpectraRange>();
                 foreach (ModelBuilder.Data.SpectraRange range in row.SpectraRanges)
                 {
                     if (range.Range == "")
                     {
-                        rowsToDelete.Add(range);
+                        rangesToDelete.Add(range);
                     }
                 }
-                foreach (ModelBuilder.Data.SpectraRange range in rowsToDelete)
+                foreach (ModelBuilder.Data.SpectraRange range in rangesToDelete)
                 {
                     row.SpectraRanges.Remove(range);
                 }
@@ -264,7 +264,6 @@ namespace ModelBuilder
             for (int i = 0; i < currentModel.SpectraRangeRows.Count(); i++)
             {
                 currentRow = currentModel.SpectraRangeRows[i];
-                float[] ranges = new float[currentModel.ModelWavelengths.Length];
 
                 rows[i] = new DataGridViewRow();
                 rows[i].HeaderCell.Value = "Spectra for " + currentModel.KnownValueColumns[i].Title;
@@ -528,7 +527,6 @@ namespace ModelBuilder
             // clamped below.
             float zeroPosition = Math.Abs(max) / (Math.Abs(min) + Math.Abs(max));
             float posMaxHeightPercent = Math.Abs(min) / (Math.Abs(min) + Math.Abs(max));
-            float heightVar = 100 / (Math.Abs(min) + Math.Abs(max));
             float pxZero = aHeight * zeroPosition;
             float thiccness = 0;
 
@@ -547,17 +545,15 @@ namespace ModelBuilder
 
                 if (moreThanXPoint && lessThanXPoint)
                 {
-                    float brightness = spectra[i] / (max * 2);
-
                     point.X = Math.Min(thisX, aWidth) - pxOffset;
 
                     if (spectra[i] < 0)
                     {
-                        point.Y = pxZero + (float)(spectra[i] / min * (aHeight * posMaxHeightPercent)) - (thiccness / 2);
+                        point.Y = pxZero + spectra[i] / min * (aHeight * posMaxHeightPercent) - (thiccness / 2);
                     }
                     else
                     {
-                        point.Y = pxZero - (float)(spectra[i] / max * (aHeight * zeroPosition)) - (thiccness / 2);
+                        point.Y = pxZero - spectra[i] / max * (aHeight * zeroPosition) - (thiccness / 2);
                     }
                     if (double.IsNaN(point.Y))
                     {
@@ -615,9 +611,9 @@ namespace ModelBuilder
                 PointF searchPoint = new PointF(e.X - (float)(picSpectraGraph.currentX * picSpectraGraph.Zoom), e.Y - (float)(picSpectraGraph.currentY * picSpectraGraph.Zoom));
 
                 System.Drawing.Drawing2D.GraphicsPath GraphicPath = new System.Drawing.Drawing2D.GraphicsPath();
-                // This tries hit widths from 1 pixel upward. The loop stops at the first width
-                // where the click falls on at least two curves. Otherwise index keeps the last
-                // curve that was hit.
+                // This tries hit widths from 1 pixel upward and stops at the first width where
+                // the click hits exactly one curve, or three or more. With no hit or exactly two
+                // it tries the next width. index keeps the last curve that was hit.
                 for (int i = 1; i < DEPTH; i += DEPTH / 5)
                 {
                     index = -1;
@@ -648,8 +644,8 @@ namespace ModelBuilder
                             }
                         }
                     }
-                    // A rectDepth of 0 means one curve was hit and 1 means two. Only three or more
-                    // overlapping hits end the widening early.
+                    // rectDepth is the number of curves hit minus one, so 0 is one hit and 1 is
+                    // two. Any count except none or exactly two ends the widening.
                     if (rectDepth != 1 && rectDepth != -1)
                     {
                         break;
@@ -733,10 +729,7 @@ namespace ModelBuilder
 
         public void BuildSpectraGraphBitmap(int aWidth, int aHeight)
         {
-            int width = aWidth;
-            int height = aHeight;
-
-            using (Bitmap baconOmelet = new Bitmap(width, height))
+            using (Bitmap baconOmelet = new Bitmap(aWidth, aHeight))
             using (Graphics graphics = Graphics.FromImage(baconOmelet))
             {
                 graphics.Clear(System.Drawing.Color.SlateGray);

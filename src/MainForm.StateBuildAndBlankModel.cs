@@ -111,8 +111,8 @@ namespace ModelBuilder
             // the array is sized by how many spectra range rows there are in our current model
             NIPALSUtils.NIPALSResults[][] nipalsResults = new NIPALSUtils.NIPALSResults[currentModel.KnownValueColumns.Count][];
 
-            double minValue = Double.MinValue;
-            double maxValue = Double.MaxValue;
+            double maxValue = Double.MinValue;
+            double minValue = Double.MaxValue;
 
             // These per-column arrays are reallocated on every build, so results from an earlier
             // build never mix with this one. Each array has one slot per entry in
@@ -173,14 +173,12 @@ namespace ModelBuilder
                 // below.
                 foreach (int k in pixelRows)
                 {
-                    int currentOffset = k;
-                    wavelengths.Add(currentModel.ModelWavelengths[currentOffset]);
+                    wavelengths.Add(currentModel.ModelWavelengths[k]);
                 }
 
                 foreach (Single w in wavelengths)
                 {
-                    float myW = (float)w;
-                    niplsWavelengths[sRowCount].Add(myW);
+                    niplsWavelengths[sRowCount].Add(w);
                 }
 
                 // Rows marked Exclude are skipped, so the matrix rows, the reference values, the
@@ -205,17 +203,16 @@ namespace ModelBuilder
                             // the current culture.
                             double y = double.Parse(currentModel.KnownValueRows.First(k => k.SpecimenNumber == currentModel.TrainingSetRows[trainingSetRow].SpecimenNumber).Values[sRowCount].ToString());
 
-                            // minValue starts at Double.MinValue and takes any larger y, so it
-                            // ends up holding the largest reference value. maxValue ends up
-                            // holding the smallest. Neither is read later in this method.
-                            if (y > minValue)
-                            {
-                                minValue = y;
-                            }
-
-                            if (y < maxValue)
+                            // maxValue ends up holding the largest reference value and minValue
+                            // the smallest. Neither is read later in this method.
+                            if (y > maxValue)
                             {
                                 maxValue = y;
+                            }
+
+                            if (y < minValue)
+                            {
+                                minValue = y;
                             }
                             niplsReferenceValuesData.Add(y);
                             niplsSpectraData.Add(tmpSpecDataDouble);
@@ -250,9 +247,8 @@ namespace ModelBuilder
                 nipalsResults[sRowCount] = NIPALSUtils.ExecuteNIPALS(currentModel.KnownValueColumns[sRowCount].Title, sRowCount, (int[])myNiplsSpecimenNumbers.ToArray(typeof(int)), (string[])myNiplsSpecimenNames.ToArray(typeof(string)), niplsSpectraMatrix[sRowCount], niplsReferenceValuesVector[sRowCount], 1, 12);
                 CurrentOffset = CurrentOffset + 100;
 
-                foreach (NIPALSUtils.NIPALSResults nr in nipalsResults[sRowCount])
+                foreach (NIPALSUtils.NIPALSResults nipalsResult in nipalsResults[sRowCount])
                 {
-                    NIPALSUtils.NIPALSResults nipalsResult = nr;
                     // Every result for this column gets its own copy of the wavelength list,
                     // converted from the boxed ArrayList entries into a float array.
                     nipalsResult.Wavelengths = new float[this.niplsWavelengths[sRowCount].Count];
@@ -267,9 +263,8 @@ namespace ModelBuilder
                 // turned into per-component increments. Entry i is coef[i] minus coef[i-1], and
                 // entry 0 is kept as it is. This relies on nipalsResults[sRowCount] having at
                 // least PrincipleComponents entries, ordered by component count.
-                foreach (NIPALSUtils.NIPALSResults nr in nipalsResults[sRowCount])
+                foreach (NIPALSUtils.NIPALSResults nipalsResult in nipalsResults[sRowCount])
                 {
-                    NIPALSUtils.NIPALSResults nipalsResult = nr;
                     List<double[]> tmpRegressionCoefficients = new List<double[]>();
                     for (int i = 0; i < nipalsResult.PrincipleComponents; i++)
                     {
@@ -347,8 +342,7 @@ namespace ModelBuilder
 
             pgScreenElements.KeyUp += new KeyEventHandler(MainForm_KeyUp);
 
-            int width = 0;
-            width = DropDownWidth(lstStartWavelength);
+            int width = DropDownWidth(lstStartWavelength);
             lstStartWavelength.DropDownWidth = width;
             lstStartWavelength.Size = new Size(width, lstStartWavelength.Size.Height);
 
@@ -491,8 +485,6 @@ namespace ModelBuilder
         //Handled and Triggered by the DataGridView Subclass CustomDataGridView
         private void gridReferenceValues_LookupColumnNameEvent(CustomDataGridView.ColumnLookupArgs _args)
         {
-            string columnName = string.Empty;
-
             if (currentModel.KnownValueColumns.Count() - 1 >= _args.ColumnNumber)
             {
                 _args.Title = currentModel.KnownValueColumns[_args.ColumnNumber].Title;

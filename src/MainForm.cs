@@ -267,14 +267,13 @@ namespace ModelBuilder {
 				gra.Dispose();
 				CNTemplate.Width = (int)size.Width + 100;
 				CNTemplate.SortMode = DataGridViewColumnSortMode.NotSortable;
-				var index = gridReferenceValues.Columns.Add(CNTemplate);
+				gridReferenceValues.Columns.Add(CNTemplate);
 			}
 
 			gridReferenceValues.Rows.Clear();
 
 			for(var i = 0; i < rows.Count(); i++) {
 				krow = currentModel.KnownValueRows[i];
-				var vl = new float[currentModel.ModelWavelengths.Length];
 				rows[i] = new DataGridViewRow();
 				rows[i].MinimumHeight = 40;
 				rows[i].Resizable = DataGridViewTriState.False;

@@ -104,8 +104,6 @@ namespace ModelBuilder
 
 					UpdateModelWithUI();
 
-					ModelBuilder.Data.F750ModelFileData data = currentModel;
-
 
 					// Keeps asking until the file is unlocked or the user cancels.
 					while (ModelBuilder.Utils.FileUtils.IsFileLocked(new System.IO.FileInfo(exportModelDialog.FileName)))
@@ -116,7 +114,7 @@ namespace ModelBuilder
 						}
 					}
 
-					ExportCSV(data, sFile, System.IO.Path.GetFileNameWithoutExtension(sFile));
+					ExportCSV(currentModel, sFile, System.IO.Path.GetFileNameWithoutExtension(sFile));
 
 
 				}
@@ -297,10 +295,10 @@ namespace ModelBuilder
 
 
 
-					byte[] columnBytes1 = System.Text.Encoding.UTF8.GetBytes(columnNameText);
+					byte[] columnNameBytes = System.Text.Encoding.UTF8.GetBytes(columnNameText);
 
-					bw.Write((byte)(columnBytes1.Length));
-					bw.Write(columnBytes1);
+					bw.Write((byte)(columnNameBytes.Length));
+					bw.Write(columnNameBytes);
 
 					bw.Write((float)results[analyte][principleComponents[analyte] - 1].InterceptCoefficient);
 					// Wavelength and component counts are written as ushort, and each wavelength is
@@ -340,9 +338,9 @@ namespace ModelBuilder
 
 					for (int rowIndex = 0; rowIndex < NIPALSUtils.fixedNiplsSpectraMatrix[analyte].Rows; rowIndex++)
 					{
-						bw.Write((float)results[analyte][principleComponents[analyte] - 1].ReferenceValues[rowIndex]);
-						bw.Write((float)results[analyte][principleComponents[analyte] - 1].PredictedValues[rowIndex]);
-						bw.Write((float)results[analyte][principleComponents[analyte] - 1].CVPredictedValues[rowIndex]);
+						bw.Write(results[analyte][principleComponents[analyte] - 1].ReferenceValues[rowIndex]);
+						bw.Write(results[analyte][principleComponents[analyte] - 1].PredictedValues[rowIndex]);
+						bw.Write(results[analyte][principleComponents[analyte] - 1].CVPredictedValues[rowIndex]);
 					}
 
 					// Spectra are written row-major, rows times wavelength count floats, after all
@@ -459,8 +457,8 @@ namespace ModelBuilder
 			mnuReferenceValueMenu.Visible = false;
 			mnuTrainingSetMenu.Visible = false;
 
-			// Ten reference values at most; the binary export stores the analyte count in one
-			// byte.
+			// Ten reference values at most, which also keeps the binary export's one-byte analyte
+			// count in range.
 			if (currentModel.KnownValueColumns.Count > 10)
 			{
 				MessageBox.Show("This version only allows up to 10 Reference Values for each model.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -508,7 +506,7 @@ namespace ModelBuilder
 				bFail = true;
 			}
 
-			// NO SpectraRange found for each KnownValueRow
+			// NO SpectraRange found for each KnownValueColumn (reference value)
 			if (currentModel.KnownValueColumns.Count > currentModel.SpectraRangeRows.Select(x => x.KnownValueID).Distinct().Count())
 			{
 				this.tcModel.SelectedIndex = 2;
@@ -663,7 +661,7 @@ namespace ModelBuilder
 
 				UpdateModelWithUI();
 				// This forces the model's code to be compiled (with latest reference source code) prior to checking in the model..  this way, the machine doing the packaging can't be out of step with the "release" version of the code
-				string outputPathDLL = Path.GetTempFileName();
+				string modelDataPath = Path.GetTempFileName();
 				byte[] DLLBinaryData = new byte[0];
 				if (CompileModelCode())
 				{
@@ -682,15 +680,15 @@ namespace ModelBuilder
 				{
 					// Export failures are swallowed here, so the model file is still saved,
 					// without valid export data.
-					Export(currentModel, outputPathDLL, Path.GetFileNameWithoutExtension(currentFileName));
+					Export(currentModel, modelDataPath, Path.GetFileNameWithoutExtension(currentFileName));
 				}
 				catch (Exception ex)
 				{
 					// A failed export leaves its file partly written, so Save reads an empty one instead.
-					outputPathDLL = Path.GetTempFileName();
+					modelDataPath = Path.GetTempFileName();
 				}
 
-				F750ModelFileData.Save(currentFileName, currentModel, outputPathDLL, DLLBinaryData);
+				F750ModelFileData.Save(currentFileName, currentModel, modelDataPath, DLLBinaryData);
 
 				bSaveSuccess = true;
 			}
@@ -800,12 +798,12 @@ namespace ModelBuilder
 			}
 		}
 
-		private void LoadFilePath(string aModel)
+		private void LoadFilePath(string aPath)
 		{
 			tcModel.TabPages.Clear();
 
 			// Read in
-			currentModel = F750ModelFileData.Load(aModel);
+			currentModel = F750ModelFileData.Load(aPath);
 
 			// Screen elements are rebuilt from the typed lists, in order: rules, the simulated
 			// environment, labels, variables, ratio indices, then macros. Indexes in lstScreenElements follow
@@ -826,7 +824,7 @@ namespace ModelBuilder
 				LoadDefaultScreen();
 			}
 
-			this.Text = System.IO.Path.GetFileNameWithoutExtension(aModel) + " - " + getFormTitle();
+			this.Text = System.IO.Path.GetFileNameWithoutExtension(aPath) + " - " + getFormTitle();
 
 			tcModel.TabPages.Add(this.tpTrainingSet);
 			tcModel.TabPages.Add(this.tpReferenceValues);
@@ -840,7 +838,7 @@ namespace ModelBuilder
 			selectedRows.Clear();
 			UpdateUIWithModel();
 
-			currentFileName = aModel;
+			currentFileName = aPath;
 
 			// Reset zoom and pan
 			picSpectraGraph.Zoom = 1;
@@ -987,11 +985,11 @@ namespace ModelBuilder
 					}
 				}
 
-				bool bParseEmptyRows = false;
+				bool bExcludeEmptyRows = false;
 				int nEmptyRows = currentModel.GetEmptyTrainingSetRowCount(importTrainingSetDialog.FileName);
 				if (nEmptyRows > 0)
 				{
-					bParseEmptyRows = (MessageBox.Show(nEmptyRows + " empty records were found in this training set.  Would you like to exclude these empty records?", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes);
+					bExcludeEmptyRows = (MessageBox.Show(nEmptyRows + " empty records were found in this training set.  Would you like to exclude these empty records?", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == System.Windows.Forms.DialogResult.Yes);
 				}
 
 				// Custom transform falls through to 0, the same code as absorbance.
@@ -1008,7 +1006,7 @@ namespace ModelBuilder
 				{
 					transformType = 2;
 				}
-				currentModel.ImportTrainingSet(importTrainingSetDialog.FileName, bOverwriteSpectra, bParseEmptyRows, transformType, autoIncrementFromSpecimenNumber);
+				currentModel.ImportTrainingSet(importTrainingSetDialog.FileName, bOverwriteSpectra, bExcludeEmptyRows, transformType, autoIncrementFromSpecimenNumber);
 
 				UpdateUIWithModel();
 

@@ -155,32 +155,32 @@ namespace ModelBuilder
 			}
 			if (tcModel.SelectedTab == tpReferenceValues)
 			{
-				// check the exclude values
-				int maxexclude = 0;
-				// Rows whose exclude cell is null or not an int throw here and are skipped by the
+				// check the specimen number values
+				int maxSpecimenNumber = 0;
+				// Rows whose specimen number cell is null or not an int throw here and are skipped by the
 				// empty catch.
 				foreach (DataGridViewRow aRow in gridReferenceValues.Rows)
 				{
 					try {
 						if (aRow.Cells[EXCLUDE_FROM_TRAINING].Value.GetType() == typeof(int))
 						{
-							if ((int)aRow.Cells[EXCLUDE_FROM_TRAINING].Value > maxexclude)
+							if ((int)aRow.Cells[EXCLUDE_FROM_TRAINING].Value > maxSpecimenNumber)
 							{
-								maxexclude = (int)aRow.Cells[EXCLUDE_FROM_TRAINING].Value;
+								maxSpecimenNumber = (int)aRow.Cells[EXCLUDE_FROM_TRAINING].Value;
 							}
 						}
 						else
 						{
-							if (int.Parse((string)aRow.Cells[EXCLUDE_FROM_TRAINING].Value) > maxexclude)
+							if (int.Parse((string)aRow.Cells[EXCLUDE_FROM_TRAINING].Value) > maxSpecimenNumber)
 							{
-								maxexclude = int.Parse((string)aRow.Cells[EXCLUDE_FROM_TRAINING].Value);
+								maxSpecimenNumber = int.Parse((string)aRow.Cells[EXCLUDE_FROM_TRAINING].Value);
 							}								
 						}
 					} catch (Exception)
 					{}
 				}
 				
-				// Blank exclude cells get numbers counting up from the largest existing one, e.g.
+				// Blank specimen number cells get numbers counting up from the largest existing one, e.g.
 				// existing max 4 gives 5, 6, ... in row order.
 				foreach (DataGridViewRow aRow in gridReferenceValues.Rows)
 				{
@@ -188,8 +188,8 @@ namespace ModelBuilder
 					{
 						if (aRow.Cells[EXCLUDE_FROM_TRAINING].FormattedValue.ToString().Length == 0)
 						{
-							aRow.Cells[EXCLUDE_FROM_TRAINING].Value = (maxexclude+1).ToString();
-							maxexclude=maxexclude+1;
+							aRow.Cells[EXCLUDE_FROM_TRAINING].Value = (maxSpecimenNumber+1).ToString();
+							maxSpecimenNumber=maxSpecimenNumber+1;
 						}
 					}
 				}
@@ -223,17 +223,15 @@ namespace ModelBuilder
                 }
             }
             currentModel.KnownValueRows.Clear();
-			int j = 0;
             foreach (DataGridViewRow aRow in gridReferenceValues.Rows)
             {
-            	j++;
                 if (!aRow.IsNewRow)
                 {
                     float[] values = new float[gridReferenceValues.Columns.Count];
-                    int exclude = 0;
-                    if (!int.TryParse(aRow.Cells[EXCLUDE_FROM_TRAINING].FormattedValue.ToString(),out exclude))
+                    int specimenNumber = 0;
+                    if (!int.TryParse(aRow.Cells[EXCLUDE_FROM_TRAINING].FormattedValue.ToString(),out specimenNumber))
                     {
-                    	exclude = 0;
+                    	specimenNumber = 0;
                     }
                     float val = 0;
                     for (int i = 1; i < gridReferenceValues.Columns.Count; i++)
@@ -255,7 +253,7 @@ namespace ModelBuilder
                         // values has one slot more than it fills; the last slot stays 0.
                         values[i - 1] = val;
                     }
-                    KnownValueRow kvRow = new KnownValueRow(currentModel, values, exclude);
+                    KnownValueRow kvRow = new KnownValueRow(currentModel, values, specimenNumber);
 					currentModel.KnownValueRows.Add(kvRow);
                 }
             }
@@ -487,10 +485,6 @@ namespace ModelBuilder
 				return;
 			}
 		
-			Point newloc = e.Location;
-			// newloc is not used further; the stored location comes from the control's current
-			// position.
-			newloc=new Point(e.Location.X - preloc.X,e.Location.Y-preloc.Y);
             Point newLoc = actcontrol.Location;
             if (((Label)pgScreenElements.SelectedObject).FontSize == FontType.Large)
             {
@@ -575,9 +569,6 @@ namespace ModelBuilder
 			
 			Point newLoc = actcontrol.Location;
 			newLoc.Offset(e.Location.X - preloc.X, e.Location.Y - preloc.Y);
-			Point newloc=newLoc;
-			// newloc is not used afterwards.
-			newloc.Offset(actcontrol.Location.X,actcontrol.Location.Y);
 			actcontrol.Location = newLoc;
 			actcontrol.Cursor = Cursors.SizeAll;
         }

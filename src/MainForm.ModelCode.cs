@@ -62,8 +62,6 @@ namespace ModelBuilder
       }
 
       List<string> MacroCode = new List<string>();
-      List<int> BeepCodeCount = new List<int>();
-      List<int> MacroCodeCount = new List<int>();
       int numBeeps = 0, numMacros = 0;
       foreach (ScreenElement se in sortedScreenElements)
       {
@@ -124,97 +122,97 @@ namespace ModelBuilder
         }
         else if (se.GetType().BaseType == typeof(ModelBuilder.DeviceView.Label))
         {
-          ModelBuilder.DeviceView.Label se2 = (ModelBuilder.DeviceView.Label)se;
-          if (((se.GetType() != typeof(Macro) && se2.Hidden == false) || (se.GetType() == typeof(Macro))))
+          ModelBuilder.DeviceView.Label label = (ModelBuilder.DeviceView.Label)se;
+          if (((se.GetType() != typeof(Macro) && label.Hidden == false) || (se.GetType() == typeof(Macro))))
           {
-            elementNames.Add(se2.Name);
-            hidden.Add(se2.Hidden);
-            if (se2.FontSize == FontType.Large)
+            elementNames.Add(label.Name);
+            hidden.Add(label.Hidden);
+            if (label.FontSize == FontType.Large)
               fontSizes.Add(3);
-            else if (se2.FontSize == FontType.Medium)
+            else if (label.FontSize == FontType.Medium)
               fontSizes.Add(2);
             else
               fontSizes.Add(1);
-            if (se2.Alignment == AlignmentType.Right)
+            if (label.Alignment == AlignmentType.Right)
               alignRights.Add(true);
             else
               alignRights.Add(false);
-            if (se2.GetType() == typeof(StaticTextLabel))
+            if (label.GetType() == typeof(StaticTextLabel))
             {
-              texts.Add("\"" + ((StaticTextLabel)se2).Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
-              lefts.Add(se2.Location.X);
-              tops.Add(se2.Location.Y);
+              texts.Add("\"" + ((StaticTextLabel)label).Text.Replace("\\", "\\\\").Replace("\"", "\\\"") + "\"");
+              lefts.Add(label.Location.X);
+              tops.Add(label.Location.Y);
             }
-            else if (se2.GetType() == typeof(Macro))
+            else if (label.GetType() == typeof(Macro))
             {
               texts.Add("\"\"");
-              lefts.Add(se2.Location.X);
-              tops.Add(se2.Location.Y);
+              lefts.Add(label.Location.X);
+              tops.Add(label.Location.Y);
               string macroCode = "";
-              if (((Macro)se2).Value != null)
+              if (((Macro)label).Value != null)
               {
-                macroCode = "\t\tPlugin." + ((Macro)se2).Name + " " + ((Macro)se2).Name.ToLower() + " = new Plugin." + ((Macro)se2).Name + "();\r\n";
-                macroCode += "\t\tText[" + (texts.Count - 1) + "] = " + ((Macro)se2).Name.ToLower() + ".Execute(ref Predictions, PredictionCorrectionSlopes, PredictionCorrectionIntercepts, MeasurementNumberAndCount, ModelName, ModelFits, GPSLocation, FileName, CreatedDateTime, SampleNumberAndLotNumber, SampleNumber, LotNumber, Prediction1LotAverage, Prediction1LotStandardDeviation, FirstWavelength, AbsorbanceSpectra, FirstDerivativeSpectra, SecondDerivativeSpectra, MacroSpectra);\r\n";
-                if (((Macro)se2).Save)
+                macroCode = "\t\tPlugin." + ((Macro)label).Name + " " + ((Macro)label).Name.ToLower() + " = new Plugin." + ((Macro)label).Name + "();\r\n";
+                macroCode += "\t\tText[" + (texts.Count - 1) + "] = " + ((Macro)label).Name.ToLower() + ".Execute(ref Predictions, PredictionCorrectionSlopes, PredictionCorrectionIntercepts, MeasurementNumberAndCount, ModelName, ModelFits, GPSLocation, FileName, CreatedDateTime, SampleNumberAndLotNumber, SampleNumber, LotNumber, Prediction1LotAverage, Prediction1LotStandardDeviation, FirstWavelength, AbsorbanceSpectra, FirstDerivativeSpectra, SecondDerivativeSpectra, MacroSpectra);\r\n";
+                if (((Macro)label).Save)
                 {
-                  macroCode += "\t\tMacroNames[" + numMacros + "] = \"" + ((Macro)se2).Name + "\";\r\n";
+                  macroCode += "\t\tMacroNames[" + numMacros + "] = \"" + ((Macro)label).Name + "\";\r\n";
                   macroCode += "\t\tMacroValues[" + numMacros + "] = Text[" + (texts.Count - 1) + "];\r\n";
                   numMacros++;
                 }
               }
               MacroCode.Add(macroCode);
             }
-            else if (se2.GetType() == typeof(ProgramVariableLabel))
+            else if (label.GetType() == typeof(ProgramVariableLabel))
             {
-              lefts.Add(se2.Location.X);
-              tops.Add(se2.Location.Y);
+              lefts.Add(label.Location.X);
+              tops.Add(label.Location.Y);
               bool formatFailed = false;
-              if (((ProgramVariableLabel)se2).Format.Trim().Length != 0)
+              if (((ProgramVariableLabel)label).Format.Trim().Length != 0)
               {
-                if (((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.CreatedDateTime)
+                if (((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.CreatedDateTime)
                 {
                   try
                   {
-                    texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + " + ((ProgramVariableLabel)se2).Variable + ".ToString(\"" + ((ProgramVariableLabel)se2).Format + "\") + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                    texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + " + ((ProgramVariableLabel)label).Variable + ".ToString(\"" + ((ProgramVariableLabel)label).Format + "\") + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
                     formatFailed = true;
                   }
                 }
-                else if (((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1 ||
-                         ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2)
+                else if (((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1 ||
+                         ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2)
                 {
                   try
                   {
-                    texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + Format(Predictions[" + (int.Parse(((ProgramVariableLabel)se2).Variable.ToString().Replace("Prediction", "")) - 1) + "]," + ((ProgramVariableLabel)se2).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                    texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + Format(Predictions[" + (int.Parse(((ProgramVariableLabel)label).Variable.ToString().Replace("Prediction", "")) - 1) + "]," + ((ProgramVariableLabel)label).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
                     formatFailed = true;
                   }
                 }
-                else if (((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1Fit ||
-                         ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2Fit)
+                else if (((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1Fit ||
+                         ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2Fit)
                 {
                   try
                   {
-                    texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + Format(ModelFits[" + (int.Parse(((ProgramVariableLabel)se2).Variable.ToString().Replace("Prediction", "").Replace("Fit", "")) - 1) + "]," + ((ProgramVariableLabel)se2).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                    texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + Format(ModelFits[" + (int.Parse(((ProgramVariableLabel)label).Variable.ToString().Replace("Prediction", "").Replace("Fit", "")) - 1) + "]," + ((ProgramVariableLabel)label).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
                     formatFailed = true;
                   }
                 }
-                else if (((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.LotNumber ||
-                         ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.MeasurementNumberAndCount ||
-                         ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.SampleNumber ||
-                         ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1LotStandardDeviation ||
-                         ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1LotAverage)
+                else if (((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.LotNumber ||
+                         ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.MeasurementNumberAndCount ||
+                         ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.SampleNumber ||
+                         ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1LotStandardDeviation ||
+                         ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1LotAverage)
                 {
                   try
                   {
-                    texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + Format(" + ((ProgramVariableLabel)se2).Variable + "," + ((ProgramVariableLabel)se2).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                    texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + Format(" + ((ProgramVariableLabel)label).Variable + "," + ((ProgramVariableLabel)label).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
@@ -225,7 +223,7 @@ namespace ModelBuilder
                 {
                   try
                   {
-                    texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + Format(" + ((ProgramVariableLabel)se2).Variable + "," + ((ProgramVariableLabel)se2).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                    texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + Format(" + ((ProgramVariableLabel)label).Variable + "," + ((ProgramVariableLabel)label).Format.Substring(1) + ") + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
@@ -235,24 +233,24 @@ namespace ModelBuilder
               }
               else
               {
-                if (((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1 ||
-                    ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2)
+                if (((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1 ||
+                    ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2)
                 {
                   try
                   {
-                    texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + Predictions[" + (int.Parse(((ProgramVariableLabel)se2).Variable.ToString().Replace("Prediction", "")) - 1) + "] + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                    texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + Predictions[" + (int.Parse(((ProgramVariableLabel)label).Variable.ToString().Replace("Prediction", "")) - 1) + "] + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
                     formatFailed = true;
                   }
                 }
-                else if (((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1Fit ||
-                         ((ProgramVariableLabel)se2).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2Fit)
+                else if (((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction1Fit ||
+                         ((ProgramVariableLabel)label).Variable == ProgramVariableLabel.ProgramVariableType.Prediction2Fit)
                 {
                   try
                   {
-                    texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + ModelFits[" + (int.Parse(((ProgramVariableLabel)se2).Variable.ToString().Replace("Prediction", "").Replace("Fit", "")) - 1) + "] + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                    texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + ModelFits[" + (int.Parse(((ProgramVariableLabel)label).Variable.ToString().Replace("Prediction", "").Replace("Fit", "")) - 1) + "] + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
@@ -260,14 +258,14 @@ namespace ModelBuilder
                   }
                 }
                 else
-                  texts.Add("\"前" + ((ProgramVariableLabel)se2).Prefix + "前\" + " + ((ProgramVariableLabel)se2).Variable + ".ToString() + \"后" + ((ProgramVariableLabel)se2).Suffix + "后\"");
+                  texts.Add("\"前" + ((ProgramVariableLabel)label).Prefix + "前\" + " + ((ProgramVariableLabel)label).Variable + ".ToString() + \"后" + ((ProgramVariableLabel)label).Suffix + "后\"");
               }
             }
-            else if (se2.GetType() == typeof(RatioIndexLabel))
+            else if (label.GetType() == typeof(RatioIndexLabel))
             {
-              lefts.Add(se2.Location.X);
-              tops.Add(se2.Location.Y);
-              string formula = ((RatioIndexLabel)se2).Formula;
+              lefts.Add(label.Location.X);
+              tops.Add(label.Location.Y);
+              string formula = ((RatioIndexLabel)label).Formula;
               string AprependString = "AbsorbanceSpectra[";
               string AappendString = "]";
               string AstartMarker = "A[";
@@ -302,20 +300,20 @@ namespace ModelBuilder
               }
 
               bool formatFailed = false;
-              if (((RatioIndexLabel)se2).Format.Trim().Length != 0)
+              if (((RatioIndexLabel)label).Format.Trim().Length != 0)
               {
                   try
                   {
-                      texts.Add("\"前" + ((RatioIndexLabel)se2).Prefix + "前\" + Format(" + formula + "," + ((RatioIndexLabel)se2).Format.Substring(1) + ") + \"后" + ((RatioIndexLabel)se2).Suffix + "后\"");
+                      texts.Add("\"前" + ((RatioIndexLabel)label).Prefix + "前\" + Format(" + formula + "," + ((RatioIndexLabel)label).Format.Substring(1) + ") + \"后" + ((RatioIndexLabel)label).Suffix + "后\"");
                   }
                   catch (Exception ex)
                   {
                       formatFailed = true;
                   }
               }
-              if (formatFailed || ((RatioIndexLabel)se2).Format.Trim().Length == 0)
+              if (formatFailed || ((RatioIndexLabel)label).Format.Trim().Length == 0)
               {
-                  texts.Add("\"前" + ((RatioIndexLabel)se2).Prefix + "前\" + (" + formula + ").ToString() + \"后" + ((RatioIndexLabel)se2).Suffix + "后\"");
+                  texts.Add("\"前" + ((RatioIndexLabel)label).Prefix + "前\" + (" + formula + ").ToString() + \"后" + ((RatioIndexLabel)label).Suffix + "后\"");
               }
             }
               
@@ -393,7 +391,7 @@ namespace ModelBuilder
         else
         {
           errDeviceView.SetIconAlignment(picPreview, ErrorIconAlignment.TopRight);
-          errDeviceView.SetError(picPreview, "Error rendering screen preview!\r\n\r\nCompiler Response:\r\n" + AssemblyUtils.LastExecutionError.Message.ToString());
+          errDeviceView.SetError(picPreview, "Error rendering screen preview!\r\n\r\nCompiler Response:\r\n" + AssemblyUtils.LastExecutionError.Message);
         }
       }
       else

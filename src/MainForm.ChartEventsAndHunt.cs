@@ -386,16 +386,15 @@ namespace ModelBuilder
                     //This code fixes this to required behavior.
                     if (i == hitTest.PointIndex)
                     {
-                        int nPCs = selectedPCs[cboAnalysisReferenceValues.SelectedIndex] - 1;
+                        int pcIndex = selectedPCs[cboAnalysisReferenceValues.SelectedIndex] - 1;
                         // The index is kept at 0 or above, so a model of one component uses the
                         // first results entry.
-                        if (nPCs < 0) nPCs = 0;
+                        if (pcIndex < 0) pcIndex = 0;
                         // The point's X value is used as an index into that result's wavelengths.
-                        chartRegressionCoefficients.Series[0].Points[i].Label = chartRegressionCoefficients.Series[0].Points[i].YValues[0].ToString("F2") + " @ " + results[cboAnalysisReferenceValues.SelectedIndex][nPCs].Wavelengths[(int)chartRegressionCoefficients.Series[0].Points[i].XValue] + " nm";
-                        int returnValue = Array.IndexOf(currentModel.ModelWavelengths, results[cboAnalysisReferenceValues.SelectedIndex][nPCs].Wavelengths[(int)chartRegressionCoefficients.Series[0].Points[i].XValue]);
+                        chartRegressionCoefficients.Series[0].Points[i].Label = chartRegressionCoefficients.Series[0].Points[i].YValues[0].ToString("F2") + " @ " + results[cboAnalysisReferenceValues.SelectedIndex][pcIndex].Wavelengths[(int)chartRegressionCoefficients.Series[0].Points[i].XValue] + " nm";
                         // When the wavelength is not in ModelWavelengths, IndexOf gives -1, and
                         // chartPixel becomes -2.
-                        chartPixel = returnValue - 1;
+                        chartPixel = Array.IndexOf(currentModel.ModelWavelengths, results[cboAnalysisReferenceValues.SelectedIndex][pcIndex].Wavelengths[(int)chartRegressionCoefficients.Series[0].Points[i].XValue]) - 1;
                         chartRegressionCoefficients.Series[0].Points[i].Font = new Font(chartRegressionCoefficients.Series[0].Points[i].Font.FontFamily, 11, FontStyle.Bold);
                         chartRegressionCoefficients.Series[0].Points[i].LabelForeColor = Color.Black;
 
@@ -510,7 +509,7 @@ namespace ModelBuilder
                     }
 
                     //If there are two contiguous models, merge them.
-                    var srs2 = new List<Data.SpectraRange>();
+                    var mergedRanges = new List<Data.SpectraRange>();
                     for (int r = 0; r < srs.Count; r++)
                     {
                         // Ranges that share an end pixel are joined by carrying the start forward
@@ -522,11 +521,11 @@ namespace ModelBuilder
                         }
                         else
                         {
-                            srs2.Add(srs[r]);
+                            mergedRanges.Add(srs[r]);
                         }
                     }
 
-                    currentModel.SpectraRangeRows[aReferenceValue].SpectraRanges = srs2;
+                    currentModel.SpectraRangeRows[aReferenceValue].SpectraRanges = mergedRanges;
                 }
                 else
                 {

@@ -220,7 +220,7 @@ namespace ModelBuilder
                     gridTrainingSet.Rows[i].Selected = !rowIndexes.Contains(i);
                 }
             }
-            // The spectra graph is repainted, presumably because it draws the selected rows.
+            // The spectra graph is repainted because it draws the selected rows.
             picSpectraGraph.Invalidate();
         }
 

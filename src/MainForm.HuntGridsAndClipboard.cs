@@ -37,10 +37,10 @@ namespace ModelBuilder
 				// Min() and Max() throw on an empty result list (Min also when no R² is above
 				// zero), so the catch below then disables the slider.
 				var lowestR2 = (from o in currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex] where o.R2 > 0.0 select o.R2).Min();
-				var k = (from r in currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex] select r.R2).Max();
-				trkMinimumR2.Minimum = (int)5;
+				var highestR2 = (from r in currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex] select r.R2).Max();
+				trkMinimumR2.Minimum = 5;
 				// The slider works in hundredths of R². A best R² of 0.87 gives a range of 5..87.
-				trkMinimumR2.Maximum = (int)((double)k * 100);
+				trkMinimumR2.Maximum = (int)(highestR2 * 100);
 				// A stored value of -1 means the user never picked a threshold, so the default for
 				// this reference value is used.
 				if (currentModel.SelectedSuggestSpectraR2s[cboHuntingReferenceValues.SelectedIndex] == -1)
@@ -56,7 +56,7 @@ namespace ModelBuilder
 				
 				// Below 0.05 the maximum would fall under the fixed minimum of 5, so the slider is
 				// disabled.
-				trkMinimumR2.Enabled = k > 0.05;
+				trkMinimumR2.Enabled = highestR2 > 0.05;
 
 				lblMinimumR2.Enabled = trkMinimumR2.Enabled;
 				lblMinimumR2Value.Enabled = trkMinimumR2.Enabled;
@@ -372,9 +372,9 @@ namespace ModelBuilder
 		{
 			if (e.RowIndex > -1)
 			{
-				if (e.ColumnIndex == 0)
+				if (e.ColumnIndex == EXCLUDE_FROM_TRAINING)
 				{
-					// Column 0 toggles a boolean. Rows that end up true are shown in gray.
+					// The Exclude column toggles a boolean. Rows that end up true are shown in gray.
 					gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value = !bool.Parse(gridTrainingSet.CurrentCell.EditedFormattedValue.ToString());
 					if (bool.Parse(gridTrainingSet.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString()))
 					{
@@ -456,7 +456,7 @@ namespace ModelBuilder
 			// written below.
 			for (int i = 0; i < results[cboAnalysisReferenceValues.SelectedIndex][thisOne - 1].PrincipleComponents; i++)
 			{
-				regressionExport += "PC" + ((int)(i + 1)) + ", ";
+				regressionExport += "PC" + (i + 1) + ", ";
 			}
 			regressionExport += "\r\n";
 
@@ -491,51 +491,51 @@ namespace ModelBuilder
 
 		private void copyPCsToClipboard_Click(object sender, EventArgs e)
 		{
-			string PCsString0 = "";
+			string PCsString = "";
 
 			{
-				PCsString0 += "Principle Components, R2, CVR2, RMSEC, RMSECV, PRESS, PRESSCV\n";
+				PCsString += "Principle Components, R2, CVR2, RMSEC, RMSECV, PRESS, PRESSCV\n";
 				// One row per result. The first column is the 1-based PC count.
 				for (var ii = 0; ii < results[cboAnalysisReferenceValues.SelectedIndex].Length; ii++)
 				{
-					PCsString0 += (ii + 1) + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].GoodnessOfFit + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].CVGoodnessOfFit + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].RMSEC + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].RMSECV + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].PRESS + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].CVPRESS + "\n";
+					PCsString += (ii + 1) + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].GoodnessOfFit + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].CVGoodnessOfFit + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].RMSEC + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].RMSECV + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].PRESS + "," + results[cboAnalysisReferenceValues.SelectedIndex][ii].CVPRESS + "\n";
 				}
 
 			}
 
-			System.Windows.Forms.Clipboard.SetText(PCsString0);
+			System.Windows.Forms.Clipboard.SetText(PCsString);
 		}
 
 		private void menuCopyPredicitionErrorToClipboard_Click(object sender, EventArgs e)
 		{
-			string PredictionErrorString0 = "";
-			PredictionErrorString0 += "Specimen #, Title, Reference Value, Prediction, Cross Validation Prediction\n";
+			string PredictionErrorString = "";
+			PredictionErrorString += "Specimen #, Title, Reference Value, Prediction, Cross Validation Prediction\n";
 
 			// Specimen IDs and titles come from the first result and are indexed in step with the
 			// prediction error arrays.
 			for (var ii = 0; ii < PredictionErrorGraphPredictionValues.Length; ii++)
 			{
-				PredictionErrorString0 += results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenIDs[ii] + "," + results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenTitles[ii] + "," + PredictionErrorGraphReferenceValues[ii] + "," + PredictionErrorGraphPredictionValues[ii] + "," + PredictionErrorGraphCVPredictionValues[ii] + "\n";
+				PredictionErrorString += results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenIDs[ii] + "," + results[cboAnalysisReferenceValues.SelectedIndex][0].SpecimenTitles[ii] + "," + PredictionErrorGraphReferenceValues[ii] + "," + PredictionErrorGraphPredictionValues[ii] + "," + PredictionErrorGraphCVPredictionValues[ii] + "\n";
 			}
 
-			System.Windows.Forms.Clipboard.SetText(PredictionErrorString0);
+			System.Windows.Forms.Clipboard.SetText(PredictionErrorString);
 		}
 
 		private void chartPCGraphsCommon_MouseDown(object sender, MouseEventArgs e)
 		{
 			((Chart)sender).Focus();
 
-			// hitTestResult1 gives the data point index. hitTestResult is only used to check that
+			// hitTestLine gives the data point index. hitTestAnything is only used to check that
 			// the click landed on a point.
-			HitTestResult hitTestResult1 = ((Chart)sender).HitTest(e.X, e.Y, ChartElementType.DataPoint);
-			HitTestResult hitTestResult = ((Chart)sender).HitTest(e.X, e.Y);
-			if (hitTestResult != null)
+			HitTestResult hitTestLine = ((Chart)sender).HitTest(e.X, e.Y, ChartElementType.DataPoint);
+			HitTestResult hitTestAnything = ((Chart)sender).HitTest(e.X, e.Y);
+			if (hitTestAnything != null)
 			{
-				if (hitTestResult.PointIndex != -1)
+				if (hitTestAnything.PointIndex != -1)
 				{
 					// The X value of a point is its 1-based PC count, so the point at index
-					// bestPointIndex - 1 is the highlighted one.
-					int bestPointIndex = (int)((Chart)sender).Series[0].Points[hitTestResult1.PointIndex].XValue;
+					// clickedPCs - 1 is the highlighted one.
+					int clickedPCs = (int)((Chart)sender).Series[0].Points[hitTestLine.PointIndex].XValue;
 					for (int i = 0; i < ((Chart)sender).Series[0].Points.Count(); i++)
 					{
 						((Chart)sender).Series[1].Points[i].MarkerStyle = MarkerStyle.Circle;
@@ -543,7 +543,7 @@ namespace ModelBuilder
 						// The chosen point gets larger markers and a half-transparent highlight in
 						// series 0. All other points get an alpha of 0, which makes them
 						// invisible.
-						if (i == bestPointIndex - 1)
+						if (i == clickedPCs - 1)
 						{
 							((Chart)sender).Series[1].Points[i].MarkerSize = 10;
 							((Chart)sender).Series[2].Points[i].MarkerSize = 10;
@@ -560,7 +560,7 @@ namespace ModelBuilder
 
 					// Stores the clicked PC count so the clipboard export uses it instead of the
 					// best result.
-					userSelectedPCs[cboAnalysisReferenceValues.SelectedIndex] = bestPointIndex;
+					userSelectedPCs[cboAnalysisReferenceValues.SelectedIndex] = clickedPCs;
 
 					this.Cursor = Cursors.WaitCursor;
 

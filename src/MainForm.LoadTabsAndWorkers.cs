@@ -19,10 +19,6 @@ namespace ModelBuilder
 {
     public partial class MainForm : Form
     {
-        #region Properties and Fields
-
-        #endregion
-
         #region Tab Page Syncing, Saving
 
         private void tcModel_SelectedIndexChanged(object sender, EventArgs e)
@@ -91,9 +87,9 @@ namespace ModelBuilder
 
             tooltip.RemoveAll();
             prevPosition = currentPosition;
-            var pos = ((Chart)sender).HitTest(currentPosition.X, currentPosition.Y, false, ChartElementType.DataPoint);
+            var hits = ((Chart)sender).HitTest(currentPosition.X, currentPosition.Y, false, ChartElementType.DataPoint);
            
-            foreach (var result in pos)
+            foreach (var result in hits)
             {
                 if (result.ChartElementType == ChartElementType.DataPoint)
                 {
@@ -385,8 +381,8 @@ namespace ModelBuilder
                 ShowWavelengthHuntDialog();
                 cboHuntingReferenceValues.SelectedIndex = 0;
 
-                // The R2 slider stays disabled when applying the hunt results found nothing
-                // usable, so the user is warned.
+                // Selecting the first reference value above disables the R2 slider when its hunt
+                // found no usable R2, so the user is warned.
                 if (!trkMinimumR2.Enabled)
                 {
                     MessageBox.Show("ModelBuilder was unable to find a linear correlation between the spectra and your reference values.", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -437,25 +433,25 @@ namespace ModelBuilder
                 results = BuildModel();
 
 
-                // Only the first reference value's results feed the graphs drawn here.
-                int actualPC = 0;
-                float[] RMSEC = new float[results[actualPC].Count()];
-                float[] RMSECV = new float[results[actualPC].Count()];
+                // Only the first reference value's results decide whether the build found a good fit.
+                int referenceValueIndex = 0;
+                float[] RMSEC = new float[results[referenceValueIndex].Count()];
+                float[] RMSECV = new float[results[referenceValueIndex].Count()];
 
                 int bestPC = -1;
                 bool hasGoodFit = false;
-                for (int i = 1; i <= results[actualPC].Max(x => x.PrincipleComponents); i++)
+                for (int i = 1; i <= results[referenceValueIndex].Max(x => x.PrincipleComponents); i++)
                 {
                     // Becomes true once any PC count reaches a cross-validated goodness of fit
                     // above 0.5 and then stays true.
-                    if (!hasGoodFit) hasGoodFit = results[actualPC][i - 1].CVGoodnessOfFit > 0.5;
-                    if (results[actualPC][i - 1].IsBest)
+                    if (!hasGoodFit) hasGoodFit = results[referenceValueIndex][i - 1].CVGoodnessOfFit > 0.5;
+                    if (results[referenceValueIndex][i - 1].IsBest)
                     {
                         bestPC = i;
                     }
 
-                    RMSEC[i - 1] = (float)results[actualPC][i - 1].RMSEC;
-                    RMSECV[i - 1] = (float)results[actualPC][i - 1].RMSECV;
+                    RMSEC[i - 1] = (float)results[referenceValueIndex][i - 1].RMSEC;
+                    RMSECV[i - 1] = (float)results[referenceValueIndex][i - 1].RMSECV;
                 }
 
                 // buildWorker_RunWorkerCompleted shows the results; it warns when no PC count has a
@@ -540,7 +536,7 @@ namespace ModelBuilder
                 pcLine.MarkerStyle = MarkerStyle.Circle;
                 // Brightness falls as the PC number rises, reaching its floor of 0 at PC 12 and
                 // beyond; e.g. PC 3 gives 1 - 0.25 = 0.75.
-                float colorBrightness = 1.0f - (float)Math.Max(Math.Min(pc / 12.0f, 1.0f), 0.01f);
+                float colorBrightness = 1.0f - Math.Max(Math.Min(pc / 12.0f, 1.0f), 0.01f);
                 // Alpha runs from 255 down toward 223 as brightness rises, so early PCs are
                 // slightly more transparent.
                 pcLine.Color = Color.FromArgb(255 - (int)(32 * colorBrightness), getColorForBrightness3(colorBrightness));

@@ -40,7 +40,7 @@ namespace ModelBuilder
 
                 // validate CSV file...
                 // flags for what validated
-                bool validButNotNumeric = false;
+                bool firstLineIsTitle = false;
                 bool notValid = false;
 
                 // see if file is too small...
@@ -65,7 +65,7 @@ namespace ModelBuilder
                     {
                         // look for header
                         string[] cols = new string[0];
-                        float value = default(float);
+                        float value;
                         int colCount = 0;
                         cols = ReferenceValuesAsString[0].Split(',');
                         foreach (var col in cols)
@@ -77,7 +77,7 @@ namespace ModelBuilder
                         }
                         // If any field in the first row fails to parse as a float, that row is
                         // treated as a header. The flag is passed on to ImportReferenceValues.
-                        validButNotNumeric = colCount > 0;
+                        firstLineIsTitle = colCount > 0;
 
                         int rowCount = 0;
                         int badRows = 0;
@@ -85,13 +85,12 @@ namespace ModelBuilder
                         {
                             // When a header was detected, the first row is skipped so it is not
                             // counted as a bad row.
-                            if (rowCount == 0 && validButNotNumeric)
+                            if (rowCount == 0 && firstLineIsTitle)
                             {
                             }
                             else
                             {
                                 cols = row.Split(',');
-                                value = default(float);
                                 foreach (var col in cols)
                                 {
                                     // A row counts as bad once, at its first non-numeric field, so
@@ -107,7 +106,7 @@ namespace ModelBuilder
                         }
 
                         // if all rows are not numeric, it's not a valid CSV file.
-                        if (ReferenceValuesAsString.Count() - badRows == (validButNotNumeric ? 1 : 0))
+                        if (ReferenceValuesAsString.Count() - badRows == (firstLineIsTitle ? 1 : 0))
                         {
                             notValid = true;
                         }
@@ -125,7 +124,7 @@ namespace ModelBuilder
                     // The user chooses whether the import replaces or merges with the existing
                     // values. Either way the grid is resynced afterwards.
                     bool OverwriteExisting = MessageBox.Show("Would you like to overwrite the existing reference values?", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes;
-                    currentModel.ImportReferenceValues(importReferenceValuesDialog.FileName, OverwriteExisting, validButNotNumeric);
+                    currentModel.ImportReferenceValues(importReferenceValuesDialog.FileName, OverwriteExisting, firstLineIsTitle);
                     SyncReferenceValuesGridWithModel();
                     tcModel.SelectedTab = tpReferenceValues;   // select reference values tab
                 }
@@ -186,7 +185,7 @@ namespace ModelBuilder
 
             // A null EventArgs skips the editor and only recompiles and reapplies the stored
             // macro.
-            if ((e) != null)
+            if (e != null)
             {
                 UpdateModelWithUI();
 
@@ -236,21 +235,21 @@ namespace ModelBuilder
                     {
                         // The wavelength list has 306 points spaced 3 apart: 285, 288, ... 285 +
                         // 3*305 = 1200.
-                        ushort[] valLst = new ushort[306];
-                        for (int i = 0; i < valLst.Length; i++)
+                        ushort[] wavelengths = new ushort[306];
+                        for (int i = 0; i < wavelengths.Length; i++)
                         {
-                            valLst[i] = (ushort)(285 + (i * 3));
+                            wavelengths[i] = (ushort)(285 + (i * 3));
                         }
 
                         // A trial run on dummy index-valued spectra checks that the macro executes
                         // before any training row is changed.
-                        float[] ig = new float[306];
+                        float[] testSpectra = new float[306];
                         for (int i = 0; i < 306; i++)
                         {
-                            ig[i] = (float)i;
+                            testSpectra[i] = (float)i;
                         }
 
-                        success = AssemblyUtils.ExceuteTransform(CompilerUtils.resultingDLL, valLst, ig, ig, ig);
+                        success = AssemblyUtils.ExceuteTransform(CompilerUtils.resultingDLL, wavelengths, testSpectra, testSpectra, testSpectra);
                     }
                 }
                 catch
@@ -264,7 +263,7 @@ namespace ModelBuilder
                 // if code compiled and ran successfully then the spectra needs to be transformed...
                 if (success)
                 {
-                    foreach (var ix in currentModel.TrainingSetRows)
+                    foreach (var row in currentModel.TrainingSetRows)
                     {
                         float[] ABS = null;
                         float[] _1da = null;
@@ -272,49 +271,49 @@ namespace ModelBuilder
 
                         // A missing spectrum is replaced by 306 zeros. Existing spectra are cloned
                         // so the macro works on copies rather than on the row's stored arrays.
-                        if (ix.AbsorbanceSpectra == null)
+                        if (row.AbsorbanceSpectra == null)
                         {
                             ABS = new float[306];
                             ABS.Initialize();
                         }
                         else
                         {
-                            ABS = (float[])ix.AbsorbanceSpectra.Clone();
+                            ABS = (float[])row.AbsorbanceSpectra.Clone();
                         }
-                        if (ix.FirstDerivativeSpectra == null)
+                        if (row.FirstDerivativeSpectra == null)
                         {
                             _1da = new float[306];
                             _1da.Initialize();
                         }
                         else
                         {
-                            _1da = (float[])ix.FirstDerivativeSpectra.Clone();
+                            _1da = (float[])row.FirstDerivativeSpectra.Clone();
                         }
-                        if (ix.SecondDerivativeSpectra == null)
+                        if (row.SecondDerivativeSpectra == null)
                         {
                             _2da = new float[306];
                             _2da.Initialize();
                         }
                         else
                         {
-                            _2da = (float[])ix.SecondDerivativeSpectra.Clone();
+                            _2da = (float[])row.SecondDerivativeSpectra.Clone();
                         }
-                        ushort[] valList = new ushort[306];
-                        for (int i = 0; i < valList.Length; i++)
+                        ushort[] wavelengths = new ushort[306];
+                        for (int i = 0; i < wavelengths.Length; i++)
                         {
-                            valList[i] = (ushort)(285 + 3 * i);
+                            wavelengths[i] = (ushort)(285 + 3 * i);
                         }
 
                         // Each row is transformed independently. A row the macro fails on gets 306
                         // zeros, so it stays in the set instead of aborting the whole pass.
-                        if (AssemblyUtils.ExceuteTransform(CompilerUtils.resultingDLL, valList, ABS, _1da, _2da))
+                        if (AssemblyUtils.ExceuteTransform(CompilerUtils.resultingDLL, wavelengths, ABS, _1da, _2da))
                         {
-                            ix.Spectra = AssemblyUtils.TransformResults;
+                            row.Spectra = AssemblyUtils.TransformResults;
                         }
                         else
                         {
                             // unable to transform
-                            ix.Spectra = new float[306];
+                            row.Spectra = new float[306];
                         }
                     }
 

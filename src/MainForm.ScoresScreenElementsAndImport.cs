@@ -16,25 +16,25 @@ namespace ModelBuilder
 {
     public partial class MainForm : Form
     {
-        #region Spectra Graph
+        #region Scores Graph
 
         private void chartScores_MouseMove(object sender, MouseEventArgs e)
         {
 
-            var result = chartScores.HitTest(e.X, e.Y, ChartElementType.DataPoint);
-            var ptresult = chartScores.HitTest(e.X, e.Y);
+            var hitTestLine = chartScores.HitTest(e.X, e.Y, ChartElementType.DataPoint);
+            var hitTestAnything = chartScores.HitTest(e.X, e.Y);
             // Hovering over any series other than the PC score series leaves the existing labels
             // unchanged.
-            if (ptresult.Series != null)
-                if (!ptresult.Series.Name.StartsWith("Specimen Scores for Principle Components"))
+            if (hitTestAnything.Series != null)
+                if (!hitTestAnything.Series.Name.StartsWith("Specimen Scores for Principle Components"))
                     return;
 
-            if (ptresult != null && ptresult.PointIndex != -1 && ptresult.Series != null && result.Series != null && ptresult.Series.Name.Length>0)
+            if (hitTestAnything != null && hitTestAnything.PointIndex != -1 && hitTestAnything.Series != null && hitTestLine.Series != null && hitTestAnything.Series.Name.Length>0)
             {
                 chartScores.Series[0].SmartLabelStyle.IsMarkerOverlappingAllowed = false;
                 for (int i = 0; i < chartScores.Series[0].Points.Count(); i++)
                 {
-                    if (i == result.PointIndex)
+                    if (i == hitTestLine.PointIndex)
                     {
                         string title = "";
                         // The label shows "#number (name)" when the row has a non-blank name, and
@@ -242,13 +242,13 @@ namespace ModelBuilder
         private void chartWavelengthInfluence_MouseMove(object sender, MouseEventArgs e)
         {
 
-            var result = chartWavelengthInfluence.HitTest(e.X, e.Y, ChartElementType.DataPoint);
-            var ptresult = chartWavelengthInfluence.HitTest(e.X, e.Y);
+            var hitTestLine = chartWavelengthInfluence.HitTest(e.X, e.Y, ChartElementType.DataPoint);
+            var hitTestAnything = chartWavelengthInfluence.HitTest(e.X, e.Y);
             // chartPixel is reset on every move, so the spectra graph marker clears as soon as the
             // pointer leaves a data point.
             chartPixel = -1;
 
-            if (ptresult != null && ptresult.PointIndex != -1 && ptresult.ChartElementType!=ChartElementType.Nothing)
+            if (hitTestAnything != null && hitTestAnything.PointIndex != -1 && hitTestAnything.ChartElementType!=ChartElementType.Nothing)
             {
                 chartWavelengthInfluence.Series[0].SmartLabelStyle.IsMarkerOverlappingAllowed = false;
                 int[] pcToUse = new int[cboAnalysisReferenceValues.Items.Count];
@@ -274,7 +274,7 @@ namespace ModelBuilder
 
                 for (int i = 0; i < chartWavelengthInfluence.Series[0].Points.Count(); i++)
                 {
-                    if (i == result.PointIndex)
+                    if (i == hitTestLine.PointIndex)
                     {
 
                         // pcToUse holds a one-based count, whether the user chose it or it was

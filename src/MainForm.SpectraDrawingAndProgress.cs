@@ -59,14 +59,9 @@ namespace ModelBuilder
                     // drawn width of 612 px, one column is 2 px wide.
                     float horizontalMoveDistance = pixelWidth / 306; //Width of a single pixel.
                     float ticSize = horizontalMoveDistance * pixelMultiplier;
-                    float pixelDraw = pixelWidth / horizontalMoveDistance;
 
                     List<float> horizontalMoveWindow = new List<float>();
                     List<float> horizontalMoveWindowConversions = new List<float>();
-
-                    float modelRange = (float)currentModel.ModelWavelengths[currentModel.ModelWavelengths.Length - 1];
-                    float modelRangeStart = (float)currentModel.ModelWavelengths[0];
-                    float modelWaveRange = modelRange - modelRangeStart;
 
                     //Move across horizontal frame for drawing spectra.
                     for (double pos = 0; pos < pixelWidth; pos = pos + pixelMultiplier)
@@ -87,12 +82,12 @@ namespace ModelBuilder
                             Font drawFont = new System.Drawing.Font("Segoe UI", 8);
                             // The loop counter counts columns and is clamped to the last sample so
                             // it can be used as an index.
-                            float beginWaveLength = (float)(currentModel.ModelWavelengths[Math.Min(currentModel.ModelWavelengths.Length - 1, (int)pos)]);
+                            float beginWaveLength = currentModel.ModelWavelengths[Math.Min(currentModel.ModelWavelengths.Length - 1, (int)pos)];
 
                             float endWaveLength = 0;
                             if (pixelMultiplier == 1)
                             {
-                                endWaveLength = (float)(currentModel.ModelWavelengths[index]);
+                                endWaveLength = currentModel.ModelWavelengths[index];
                             }
                             else
                             {
@@ -101,7 +96,7 @@ namespace ModelBuilder
                                     // The label wavelength is the midpoint between the tick's
                                     // first sample and the sample where the next tick starts. For
                                     // example, 500 nm and 526 nm give 513 nm.
-                                    endWaveLength = (float)(currentModel.ModelWavelengths[index]) + (float)((currentModel.ModelWavelengths[newIndex] - currentModel.ModelWavelengths[index]) / 2f);
+                                    endWaveLength = currentModel.ModelWavelengths[index] + (currentModel.ModelWavelengths[newIndex] - currentModel.ModelWavelengths[index]) / 2f;
                                 }
                                 catch (Exception err)
                                 {
@@ -117,7 +112,7 @@ namespace ModelBuilder
                     // The drawn width ends at the start of the last tick plus one tick width, so
                     // it can run past the image width. Everything below is scaled to this length,
                     // not to pixelWidth.
-                    float horizontalLength = (float)(horizontalMoveWindow[horizontalMoveWindow.Count - 1] + ticSize);
+                    float horizontalLength = horizontalMoveWindow[horizontalMoveWindow.Count - 1] + ticSize;
                     spectraGraphDrawnWidth = horizontalLength;
                     // This is one column's width in drawing units, measured against
                     // horizontalLength. All highlights and ticks are placed by multiplying a
@@ -180,7 +175,7 @@ namespace ModelBuilder
                                         //Stretch the current selected analytes to the spectra highlight box.
                                         for (int i = 0; i < moveFrame.Length; i++)
                                         {
-                                            int startPos = Array.IndexOf(currentModel.ModelWavelengths, (float)currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].Pixel);
+                                            int startPos = Array.IndexOf(currentModel.ModelWavelengths, currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].Pixel);
                                             int endPos = startPos + 1;
                                             // R2 is scaled straight to opacity: 0.5 gives alpha
                                             // 127, anything at or above 1 gives 255, and a
@@ -192,9 +187,9 @@ namespace ModelBuilder
                                             // below 0) the division is 0/0 and gives NaN, which the
                                             // clamp on the next line does not remove because
                                             // Math.Max and Math.Min return NaN.
-                                            float Analysis = (float)(((currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2) - minR2) / (maxR2 - minR2));
+                                            float normalizedR2 = (float)(((currentModel.huntingResults[cboHuntingReferenceValues.SelectedIndex][i].R2) - minR2) / (maxR2 - minR2));
 
-                                            brightness = Color.FromArgb(alpha, getColorForBrightness((float)Math.Max(Math.Min(Analysis, 1f), 0.01f)));
+                                            brightness = Color.FromArgb(alpha, getColorForBrightness(Math.Max(Math.Min(normalizedR2, 1f), 0.01f)));
 
                                             g.FillRectangle(new SolidBrush(brightness), startPos * spectraPixelSize, 0, (endPos - startPos) * spectraPixelSize, pixelHeight);
                                         }
@@ -254,7 +249,6 @@ namespace ModelBuilder
                     Min = vals[0];
                     Max = vals[1];
 
-                    Color bestRowColor = Color.White;
                     int bestAlphaValue = 0;
                     int bestPixelValue = 3;
 
@@ -287,7 +281,7 @@ namespace ModelBuilder
                     // currentY is negative once the view is scrolled down. Negating it and
                     // clamping at 0 keeps the wavelength label strip pinned to the top of the
                     // visible area. Below zoom 1 the whole image fits, so the strip stays at 0.
-                    float y1 = (float)(float)(this.picSpectraGraph.currentY * this.picSpectraGraph.Zoom) * -1;
+                    float y1 = (float)(this.picSpectraGraph.currentY * this.picSpectraGraph.Zoom) * -1;
                     y1 = Math.Max(y1, 0);
 
                     if (this.picSpectraGraph.Zoom < 1)
@@ -295,27 +289,22 @@ namespace ModelBuilder
                         y1 = 0;
                     }
 
-                    float height = picSpectraGraph.Height/2;
-                    float yEnd = y1 + height;
-                    float zoomedPictureBoxHeight = (float)(picSpectraGraph.Height * picSpectraGraph.Zoom);
-                    float verticalStart = 0;
-
                     //Draw ticks on graph.
                     for (double pos = 0; pos < horizontalLength; pos = pos + pixelMultiplier)
                     {
-                        float index = (float)pos * spectraPixelSize;
+                        float tickX = (float)pos * spectraPixelSize;
                         // The wavelength index is scaled against pixelWidth, not horizontalLength.
                         // Ticks past 305 are skipped, so no index beyond the last of 306 samples
                         // is read.
-                        int wavelengthIndex = (int)(Math.Round(currentModel.ModelWavelengths.Length * (index / pixelWidth)));
-                        if (index <= horizontalLength && wavelengthIndex <= 305)
+                        int wavelengthIndex = (int)(Math.Round(currentModel.ModelWavelengths.Length * (tickX / pixelWidth)));
+                        if (tickX <= horizontalLength && wavelengthIndex <= 305)
                         {
                             int lastIndex = (int)(Math.Round(currentModel.ModelWavelengths.Length * (((float)(pos + pixelMultiplier) * horizontalMoveDistance) / pixelWidth)));
                             int newIndex = Math.Min(lastIndex, 305);
 
                             //Font rendering info.
                             Font drawFont = new System.Drawing.Font("Segoe UI", 8);
-                            float beginWaveLength = (float)(currentModel.ModelWavelengths[Math.Min(currentModel.ModelWavelengths.Length - 1, (int)pos)]);
+                            float beginWaveLength = currentModel.ModelWavelengths[Math.Min(currentModel.ModelWavelengths.Length - 1, (int)pos)];
                             float endWaveLength = 0;
 
                             float waveDistance = 0f;
@@ -323,20 +312,20 @@ namespace ModelBuilder
                            // single colour instead of a gradient.
                            try
                             {
-                                waveDistance=(float)(currentModel.ModelWavelengths[newIndex] - currentModel.ModelWavelengths[wavelengthIndex]) / 2f;
+                                waveDistance=(currentModel.ModelWavelengths[newIndex] - currentModel.ModelWavelengths[wavelengthIndex]) / 2f;
                             }
-                            catch(Exception err2)
+                            catch(Exception)
                             {
                                 waveDistance = 0f;
                             }
 
                             if (pixelMultiplier == 1)
                             {
-                                endWaveLength = (float)(currentModel.ModelWavelengths[wavelengthIndex]);
+                                endWaveLength = currentModel.ModelWavelengths[wavelengthIndex];
                             }
                             else
                             {
-                                endWaveLength = (float)(currentModel.ModelWavelengths[wavelengthIndex] + waveDistance);
+                                endWaveLength = currentModel.ModelWavelengths[wavelengthIndex] + waveDistance;
                                 
                             }
                             Color myRGBColor = Color.FromArgb(200, ColorUtils.getColorFromWaveLength((int)(endWaveLength)));
@@ -349,7 +338,7 @@ namespace ModelBuilder
                                 drawFont = new System.Drawing.Font("Segoe UI", 8);
                                 // Converts nm to wavenumber with 1e7 / nm. For example, 500 nm
                                 // gives 20000 cm-1.
-                                float cm = (float)(10000000f / endWaveLength);
+                                float cm = 10000000f / endWaveLength;
                                 s = cm.ToString("#") + "cm-1";
                             }
                             else
@@ -364,8 +353,8 @@ namespace ModelBuilder
                             // The tick is filled with a gradient that spans half a step either
                             // side of the label wavelength, so neighbouring ticks blend into a
                             // continuous spectrum.
-                            float endWave = (float)(endWaveLength - waveDistance);
-                            float startWave = (float)(endWaveLength + waveDistance);
+                            float endWave = endWaveLength - waveDistance;
+                            float startWave = endWaveLength + waveDistance;
 
                             Color endColor = Color.FromArgb(200, ColorUtils.getColorFromWaveLength(endWave));
                             Color startColor = Color.FromArgb(200, ColorUtils.getColorFromWaveLength(startWave));
@@ -415,13 +404,13 @@ namespace ModelBuilder
                     float rangeMyMax = 0;
                     int myColorInd = -1;
                     bool findPeaks = false;
-                    Color lineColor2 = Color.FromArgb(255, Color.White);
+                    Color plainLineColor = Color.FromArgb(255, Color.White);
                     // On any tab except the first, unselected curves are tinted by one reference
                     // column. myColorInd picks that column, and -1 leaves the curves plain.
                     if (tcModel.SelectedIndex != 0)
                     {
                         alphaValue = 10;
-                        List<float> minArray = new List<float>();
+                        List<float> values = new List<float>();
                         if (pnlWavelengthHunt.Visible) //Model Spectra
                         {
                             findPeaks = true;
@@ -462,12 +451,12 @@ namespace ModelBuilder
 
                                         if (float.IsNaN(val) == false)
                                         {
-                                            minArray.Add(currentModel.KnownValueRows[j].Values[myColorInd]);
+                                            values.Add(currentModel.KnownValueRows[j].Values[myColorInd]);
                                         }
                                     }
                                 }
                             }
-                            if (minArray.Count == 0)
+                            if (values.Count == 0)
                             {
                                 rangeMyMax = 0;
                                 myMinVals = 0;
@@ -477,8 +466,8 @@ namespace ModelBuilder
                                 // The bounds are taken as absolute values, so the colour range
                                 // assumes all reference values are non-negative. Mixed-sign data
                                 // gives a distorted or negative range.
-                                myMinVals = Math.Abs(minArray.Min());
-                                myMaxVal = Math.Abs(minArray.Max());
+                                myMinVals = Math.Abs(values.Min());
+                                myMaxVal = Math.Abs(values.Max());
                                 rangeMyMax = myMaxVal - myMinVals;
                             }
                         }
@@ -519,7 +508,7 @@ namespace ModelBuilder
                                                 // gets a colour. For example, with min 2, max 12 and
                                                 // a value of 7, this gives 0.5. A NaN value stays
                                                 // NaN because Math.Max returns NaN.
-                                                float Analysis = Math.Max((val - myMinVals) / rangeMyMax, 0.001f);
+                                                float normalizedValue = Math.Max((val - myMinVals) / rangeMyMax, 0.001f);
 
                                                 // A zero or NaN range would make the normalised
                                                 // value infinite or NaN, so such curves fall back to
@@ -532,11 +521,11 @@ namespace ModelBuilder
                                                 {
                                                     if (findPeaks)
                                                     {
-                                                        rowColor = getColorForBrightness2(Analysis);
+                                                        rowColor = getColorForBrightness2(normalizedValue);
                                                     }
                                                     else
                                                     {
-                                                        rowColor = getColorForBrightness(Analysis);
+                                                        rowColor = getColorForBrightness(normalizedValue);
                                                     }
                                                 }
                                                 bestAlphaValue = 96;
@@ -547,7 +536,7 @@ namespace ModelBuilder
                                                     if (gridReferenceValues.SelectedCells.Count == 1)
                                                     {
                                                         // On the reference tab, the specimen of the single
-                                                        // selected cell is drawn as a thick, opaque white
+                                                        // selected cell is drawn as an opaque white
                                                         // curve.
                                                         if (gridReferenceValues.CurrentRow.IsNewRow == false)
                                                         {
@@ -575,7 +564,7 @@ namespace ModelBuilder
                                     }
                                     else
                                     {
-                                        rowColor = lineColor2;
+                                        rowColor = plainLineColor;
                                         bestAlphaValue = alphaValue;
                                         pixelValue = 1;
                                     }
@@ -586,12 +575,12 @@ namespace ModelBuilder
                                 {
                                     points = this.getPointsFromValues(horizontalLength, Min, Max, pixelHeight, r.Spectra);
 
-                                    Pen lineColor = new Pen(new SolidBrush(Color.FromArgb(bestAlphaValue, rowColor)), 1);
+                                    Pen linePen = new Pen(new SolidBrush(Color.FromArgb(bestAlphaValue, rowColor)), 1);
 
-                                    lineColor.EndCap = System.Drawing.Drawing2D.LineCap.RoundAnchor;
-                                    lineColor.StartCap = System.Drawing.Drawing2D.LineCap.RoundAnchor;
-                                    lineColor.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
-                                    g.DrawCurve(lineColor, points, 0);
+                                    linePen.EndCap = System.Drawing.Drawing2D.LineCap.RoundAnchor;
+                                    linePen.StartCap = System.Drawing.Drawing2D.LineCap.RoundAnchor;
+                                    linePen.LineJoin = System.Drawing.Drawing2D.LineJoin.Round;
+                                    g.DrawCurve(linePen, points, 0);
                                 }
                             }
 
@@ -601,11 +590,6 @@ namespace ModelBuilder
                             Debug.Print("Error: " + err.ToString());
                         }
                     }
-
-                    //Mark selected pixels.
-                    float which_pixel = (currentModel.ModelWavelengths[currentModel.ModelWavelengths.Length - 1] - currentModel.ModelWavelengths[0]) / pixelWidth;
-
-                    float heightDiff = (0 - Min) / (Max - Min);
 
 
 

@@ -52,9 +52,8 @@ namespace ModelBuilder {
     /// </summary>
     public static string GetShortPathName(string aLongPath) {
       StringBuilder buffer = new StringBuilder(255);
-      int bufferSize = 0;
 
-      int size = GetShortPathName(aLongPath, buffer, buffer.Capacity);
+      GetShortPathName(aLongPath, buffer, buffer.Capacity);
       return buffer.ToString();
     }
 
@@ -66,8 +65,6 @@ namespace ModelBuilder {
     /// </summary>
     public static bool Compile() {
       string compilerDir = AppDomain.CurrentDomain.BaseDirectory;
-      string csFiles = Path.Combine(compilerDir,
-                                      "*.cs");
 
       string runAll = GetShortPathName(Path.Combine(compilerDir,
                                                       "CompileAll.bat"));

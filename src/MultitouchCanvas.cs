@@ -310,13 +310,13 @@ namespace ModelBuilder {
             bufferGraphics = Graphics.FromImage(bufferImage);
 
             // Pan offsets are in image units and are multiplied by zoom to get screen pixels.
-            int width = (int)(currentX * zoomFactor);
-            int height = (int)(currentY * zoomFactor);
+            int offsetX = (int)(currentX * zoomFactor);
+            int offsetY = (int)(currentY * zoomFactor);
 
             int w = (int)(BackgroundImage.Width * zoomFactor);
             int h = (int)(BackgroundImage.Height * zoomFactor);
             
-            var destRect = new Rectangle(width, height, w, h); //upper left corner location +    //right corner location
+            var destRect = new Rectangle(offsetX, offsetY, w, h); //upper left corner location +    //right corner location
             var srcRect = new Rectangle(0, 0, BackgroundImage.Width, BackgroundImage.Height);
 
             bufferGraphics.Clear(Color.SlateGray);

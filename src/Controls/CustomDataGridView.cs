@@ -105,19 +105,19 @@ namespace ModelBuilder.Controls
         public void FixColumns()
         {
             // Add empty column
-            bool newcolumn = true;
+            bool lastColumnEmpty = true;
             // A new column is added only if some row has text in the last column, so at most one
             // empty trailing column exists.
             for (int i = 0; i < this.Rows.Count; i++)
             {
                 if (Rows[i].Cells[Rows[i].Cells.Count - 1].FormattedValue.ToString().Trim().Length != 0)
                 {
-                    newcolumn = false;
+                    lastColumnEmpty = false;
                     break;
                 }
             }
 
-            if (!newcolumn)
+            if (!lastColumnEmpty)
             {
                 DataGridViewColumn lColumn = new DataGridViewColumn();
                 lColumn.CellTemplate = new DataGridViewTextBoxCell();
@@ -141,7 +141,7 @@ namespace ModelBuilder.Controls
                     Width = g.MeasureString(lColumn.HeaderText, this.DefaultCellStyle.Font).Width;
                 // Column width is the measured header text plus 100 pixels.
                 lColumn.Width = (int)Width + 100;
-                int lPosition = Columns.Add(lColumn);
+                Columns.Add(lColumn);
                 // Mono gives the new row no cell for the column while the current cell is in it; .NET does.
                 foreach (DataGridViewRow row in Rows)
                     if (row.Cells.Count < Columns.Count) row.Cells.Add((DataGridViewCell)lColumn.CellTemplate.Clone());
@@ -342,7 +342,7 @@ namespace ModelBuilder.Controls
             // wavelength header row and dropped. Its key 0 then no longer exists.
             if (ClipboardValue[0].Keys.Count > 200)
             {
-                if (ClipboardValue[0][200].ToString().Contains("nm"))
+                if (ClipboardValue[0][200].Contains("nm"))
                 {
                     has_nm = true;
                 }
@@ -385,13 +385,11 @@ namespace ModelBuilder.Controls
             {
                 // Re-index dictionaries
                 Dictionary<int, Dictionary<int, string>> copyDict = new Dictionary<int, Dictionary<int, string>>();
-                foreach (int rowKey in ClipboardValue.Keys)
+                foreach (int rowInd in ClipboardValue.Keys)
                 {
-                    int rowInd = rowKey;
                     copyDict.Add(rowInd, new Dictionary<int, string>());
-                    foreach (int colKey in ClipboardValue[rowInd].Keys)
+                    foreach (int colInd in ClipboardValue[rowInd].Keys)
                     {
-                        int colInd = colKey;
                         if (colInd > 0)
                         {
                             copyDict[rowInd].Add(colInd - 1, ClipboardValue[rowInd][colInd]);
@@ -404,15 +402,12 @@ namespace ModelBuilder.Controls
 
 
             // Populate grid with clipboard values
-            foreach (int rowKey in ClipboardValue.Keys)
+            foreach (int rowInd in ClipboardValue.Keys)
             {
-                int rowInd = rowKey;
                 int colStart = startCell.ColumnIndex;
 
-                foreach (int colKey in ClipboardValue[rowInd].Keys)
+                foreach (int colInd in ClipboardValue[rowInd].Keys)
                 {
-                    int colInd = colKey;
-
                     // Cells past the last column are written only when auto columns are on;
                     // otherwise they are dropped.
                     if ((colStart <= aControl.Columns.Count - 1) && (currentRow <= aControl.Rows.Count - 1))
@@ -424,7 +419,7 @@ namespace ModelBuilder.Controls
                             // Training-set columns hold Exclude as bool (false if unparsable),
                             // sample id as int ("0" if unparsable), name as text, and floats after
                             // that (0 if unparsable).
-                            if (colStart == 0)
+                            if (colStart == MainForm.EXCLUDE_FROM_TRAINING)
                             {
                                 bool bVal = false;
                                 if (bool.TryParse(ClipboardValue[rowInd][colInd], out bVal))
@@ -436,7 +431,7 @@ namespace ModelBuilder.Controls
                                     cellFill.Value = false;
                                 }
                             }
-                            else if (colStart == 1)
+                            else if (colStart == MainForm.SPECIMEN_NO)
                             {
                                 int sampleId = 0;
                                 if (int.TryParse(ClipboardValue[rowInd][colInd], out sampleId))
@@ -448,11 +443,11 @@ namespace ModelBuilder.Controls
                                     cellFill.Value = "0";
                                 }
                             }
-                            else if (colStart == 2)
+                            else if (colStart == MainForm.SPECTRA_NAME)
                             {
                                 cellFill.Value = ClipboardValue[rowInd][colInd];
                             }
-                            else if (colStart > 2)
+                            else if (colStart > MainForm.SPECTRA_NAME)
                             {
                                 float val = 0f;
                                 if (float.TryParse(ClipboardValue[rowInd][colInd], out val))
@@ -470,12 +465,12 @@ namespace ModelBuilder.Controls
                             // On the reference grid, unparsable values leave the old cell value
                             // unchanged. A "%" is stripped before float parsing, so "12.5%"
                             // becomes 12.5.
-                            if (colStart == 0) // Row 
+                            if (colStart == 0) // Specimen #
                             {
-                                int rescaled = 0;
-                                if (int.TryParse(ClipboardValue[rowInd][colInd], out rescaled))
+                                int specimenNumber = 0;
+                                if (int.TryParse(ClipboardValue[rowInd][colInd], out specimenNumber))
                                 {
-                                    cellFill.Value = rescaled;
+                                    cellFill.Value = specimenNumber;
                                 }
                             }
                             else
@@ -542,11 +537,9 @@ namespace ModelBuilder.Controls
             string[] rowLines = clipboardValue.Split(new char[] { '\r' }, StringSplitOptions.RemoveEmptyEntries);
             for (int lineNum = 0; lineNum <= rowLines.Length - 1; lineNum++)
             {
-                if (rowLines[lineNum].Trim().Trim().Length > 0)
+                if (rowLines[lineNum].Trim().Length > 0)
                 {
                     copyValues[lineNum] = new Dictionary<int, string>();
-                    char[] splitArray = new char[1];
-                    splitArray[0] = '\t';
                     string[] Values = rowLines[lineNum].Split('\t');
 
                     if (Values.Length == 0)

@@ -113,7 +113,7 @@ namespace ModelBuilder.Controls {
             g.SmoothingMode = SmoothingMode.AntiAlias;
             g.InterpolationMode = InterpolationMode.HighQualityBicubic;
 
-            g.TranslateTransform((float)currentX * (float)Zoom, (float)currentY * (float)Zoom);
+            g.TranslateTransform(currentX * (float)Zoom, currentY * (float)Zoom);
             g.Clear(Color.SlateGray);
 
             // The layer width is split into 306 pixel slots; at width 612 and zoom 1 each slot is
@@ -130,7 +130,7 @@ namespace ModelBuilder.Controls {
             var diff = wave2 - wave1;
 
             int incrementBy = 30;
-            // The steps above 5 are never reached because Zoom stops at 8.8.
+            // The steps for Zoom above 10 are never reached because Zoom stops at 8.8.
             if (Zoom > 20) incrementBy = 1;
             else if(Zoom>10) incrementBy = 2;
             else if(Zoom>5) incrementBy = 3;
@@ -143,10 +143,10 @@ namespace ModelBuilder.Controls {
             // The loop starts at 0, so xAxisLabels always holds at least one entry.
             for (float i = 0; i < (float)(spectraLayer.Width * Zoom); i += incrementBy) {
 
-                float drawX = (((float)i) * layerScaleFactorX);
+                float drawX = i * layerScaleFactorX;
 
                 if (drawX < (float)(spectraLayer.Width * Zoom)) {
-                    xAxisLabels.Add(((float)i * layerScaleFactorX));
+                    xAxisLabels.Add(i * layerScaleFactorX);
                 }
             }
             var tickWidth = layerScaleFactorX * (float)incrementBy;
@@ -158,11 +158,11 @@ namespace ModelBuilder.Controls {
 
             // When some spectra are selected, the other lines fade further, to alpha 32, so the
             // selected ones stand out.
-            int alphaSpecific = aSelectedSpectra.Length > 0 ? 32 : 64;
+            int unselectedAlpha = aSelectedSpectra.Length > 0 ? 32 : 64;
 
             int curAlpha = 0;
             int specificLineThickness = 3;
-            int normalLineThickness = 1;
+            int lineThickness = 1;
 
             PointF[] points;
             
@@ -177,24 +177,24 @@ namespace ModelBuilder.Controls {
                     // zero in the scaling.
                     if (min != max) {
                         if (aSelectedSpectra.Contains(row.ID)) {
-                            normalLineThickness = specificLineThickness;
+                            lineThickness = specificLineThickness;
                             specificLineColor = aRandomColors[j];
                             curAlpha = 255;
                         }
                         else {
                             specificLineColor = lineColor;
-                            curAlpha = alphaSpecific;
-                            normalLineThickness = 1;
+                            curAlpha = unselectedAlpha;
+                            lineThickness = 1;
                         }
 
                         if (!row.Exclude) {
                             points = getPointsFromValues(lastPoint, min, max, (float)(spectraLayer.Height * Zoom), aModel.TrainingSetRows[j].Spectra);
-                            Pen pen1 = new Pen(Color.FromArgb(curAlpha, specificLineColor), normalLineThickness);
-                            pen1.EndCap = LineCap.RoundAnchor;
-                            pen1.StartCap = LineCap.RoundAnchor;
-                            pen1.LineJoin = LineJoin.Round;
-                            g.DrawCurve(pen1, points, 0f);
-                            pen1.Dispose();
+                            Pen pen = new Pen(Color.FromArgb(curAlpha, specificLineColor), lineThickness);
+                            pen.EndCap = LineCap.RoundAnchor;
+                            pen.StartCap = LineCap.RoundAnchor;
+                            pen.LineJoin = LineJoin.Round;
+                            g.DrawCurve(pen, points, 0f);
+                            pen.Dispose();
                         }
                     }
                 } catch (Exception ex) {
@@ -225,8 +225,6 @@ namespace ModelBuilder.Controls {
             // Values span three quarters of the height, which leaves a 25 percent margin.
             float yRatio = aHeight * (1f-bottomRatio) / (max - min);
 
-            float pointFactor = (float)(aWidth / 306);
-
             // The baseline is where zero falls when min lies on the bottom edge; values rise from it.
             float bottom = aHeight + (min * yRatio);
 
@@ -246,8 +244,8 @@ namespace ModelBuilder.Controls {
             float layerScaleFactorX = (float)(selectionLayer.Width * Zoom) / (float)306;
             Color color = Color.FromArgb(128, SystemColors.Highlight);
 
-            foreach (SpectraRangeRow degreeRow in aModel.SpectraRangeRows) {
-                foreach (SpectraRange range in degreeRow.SpectraRanges) {
+            foreach (SpectraRangeRow rangeRow in aModel.SpectraRangeRows) {
+                foreach (SpectraRange range in rangeRow.SpectraRanges) {
                     using (SolidBrush brush = new SolidBrush(color))
                         g.FillRectangle(brush, ((float)range.FirstPixel * layerScaleFactorX), 0,
                                 ((float)range.LastPixel - (float)range.FirstPixel) * layerScaleFactorX, (float)selectionLayer.Height * (float)Zoom);

@@ -350,19 +350,19 @@ namespace ModelBuilder.Data
 
                 index += 2;
 
-                float slopeFactor = (float)BitConverter.ToSingle(specimen, index);
+                float slopeFactor = BitConverter.ToSingle(specimen, index);
 
                 index += 4;
 
-                float offset = (float)BitConverter.ToSingle(specimen, index);
+                float offset = BitConverter.ToSingle(specimen, index);
 
                 index += 4;
 
-                float r2 = (float)BitConverter.ToSingle(specimen, index);
+                float r2 = BitConverter.ToSingle(specimen, index);
 
                 index += 4;
 
-                float sep = (float)BitConverter.ToSingle(specimen, index);
+                float sep = BitConverter.ToSingle(specimen, index);
 
                 index += 4;
 
@@ -372,7 +372,6 @@ namespace ModelBuilder.Data
                 int DataLengthInBytes = numberOfPoints * 4;
                 int SpectraOffset = BufferLength + DataLengthInBytes;
 
-                float[] spectra = new float[ModelWavelengths.Length];
                 row.Spectra = new float[ModelWavelengths.Length];
 
                 // firstPoint is turned into the model wavelength position where the device
@@ -595,7 +594,7 @@ namespace ModelBuilder.Data
 
             byte[] lFile = File.ReadAllBytes(aPath);
 
-            int offset = 0;		// Header identifying old or new file format.
+            int offset = 0;		// Start of the model data, after the format byte and its length.
 
             int modelDataLength = 0;
             int pluginLength = 0;

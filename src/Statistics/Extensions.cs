@@ -23,7 +23,7 @@ namespace Statistics
             {
                 int m = (listSize / 2);
 
-                median = (float)(orderedList.ElementAt(m - 1) + orderedList.ElementAt(m)) / 2;
+                median = (orderedList.ElementAt(m - 1) + orderedList.ElementAt(m)) / 2;
             }
             else
             {
@@ -32,7 +32,7 @@ namespace Statistics
                 float m = (float)listSize / 2;
                 m = (float)Math.Round(m, MidpointRounding.AwayFromZero);
 
-                median = (float)orderedList.ElementAt((int)m - 1);
+                median = orderedList.ElementAt((int)m - 1);
             }
 
             return median;

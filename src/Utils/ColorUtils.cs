@@ -91,9 +91,9 @@ namespace ModelBuilder.Utils
      }
 
             // Min caps each channel at 255; channels are never negative inside the mapped bands.
-            int r = Math.Min(factorAdjust(red, factor, IntensityMax, Gamma), 255);
-            int g = Math.Min(factorAdjust(green, factor, IntensityMax, Gamma), 255);
-            int b = Math.Min(factorAdjust(blue, factor, IntensityMax, Gamma), 255);
+            int r = Math.Min(factorAdjust(red, factor, IntensityMax, Gamma), IntensityMax);
+            int g = Math.Min(factorAdjust(green, factor, IntensityMax, Gamma), IntensityMax);
+            int b = Math.Min(factorAdjust(blue, factor, IntensityMax, Gamma), IntensityMax);
             return Color.FromArgb(r, g, b);
         }
 

@@ -174,7 +174,7 @@ namespace ModelBuilder.Utils
             // Single-pass formula (N*sum(x^2) - (sum x)^2) / (N(N-1)) gives the sample standard
             // deviation, for example 2 for {2, 4, 4, 4, 5, 5, 7, 9}. One element gives 0/0, which
             // is NaN. Rounding can leave top just below 0 for equal values; it counts as 0.
-            double top = (double)num.Length * (double)sumsq - Math.Pow(sum, 2);
+            double top = (double)num.Length * sumsq - Math.Pow(sum, 2);
             double bottom = (double)num.Length;
             float sd = (float)Math.Sqrt(Math.Max(0, top) / (bottom * (bottom - 1)));
             return sd;
@@ -192,7 +192,7 @@ namespace ModelBuilder.Utils
                 sumsq += Math.Pow(num[i], 2);
 
             }
-            double top = (double)num.Length * (double)sumsq - Math.Pow(sum, 2);
+            double top = (double)num.Length * sumsq - Math.Pow(sum, 2);
             double bottom = (double)num.Length;
             double sd = Math.Sqrt(Math.Max(0, top) / (bottom * (bottom - 1)));
             return sd;

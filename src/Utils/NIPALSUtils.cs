@@ -116,16 +116,16 @@ namespace ModelBuilder.Utils
             }
 
             double goodness = 0.0d;
-            double maxRMSEC = double.MinValue;
-            double minRMSEC = double.MaxValue;
+            double maxRMSECV = double.MinValue;
+            double previousRMSECV = double.MaxValue;
             double bestRMSECV = double.MaxValue;
             int best = -1;
             for (int i = aMinPCs; i < aMaxPCs; i++) // Find maxes
             {
                 if (results[i - aMinPCs].IsGood)
                 {
-                    if (results[i - aMinPCs].RMSECV > maxRMSEC)
-                        maxRMSEC = results[i - aMinPCs].RMSECV;
+                    if (results[i - aMinPCs].RMSECV > maxRMSECV)
+                        maxRMSECV = results[i - aMinPCs].RMSECV;
                     if (results[i - aMinPCs].CVGoodnessOfFit > goodness)
                         goodness = results[i - aMinPCs].CVGoodnessOfFit;
                 }
@@ -139,9 +139,9 @@ namespace ModelBuilder.Utils
                 if (results[i - aMinPCs].IsGood)
                 {
                     double rmsecv = results[i - aMinPCs].RMSECV;
-                    if (rmsecv < minRMSEC || minRMSEC == double.MaxValue)
+                    if (rmsecv < previousRMSECV || previousRMSECV == double.MaxValue)
                     {
-                        if (rmsecv < bestRMSECV * 0.95 || minRMSEC == double.MaxValue)
+                        if (rmsecv < bestRMSECV * 0.95 || previousRMSECV == double.MaxValue)
                         {
                             best = i-aMinPCs;
                             bestRMSECV = rmsecv;
@@ -151,7 +151,7 @@ namespace ModelBuilder.Utils
                     }
                     // This holds the previous good model's RMSECV, not a running minimum, so each
                     // candidate is compared with its predecessor.
-                    minRMSEC = rmsecv;
+                    previousRMSECV = rmsecv;
                 }
             }
             // Reached only when no component count gave a good model.
@@ -285,19 +285,17 @@ namespace ModelBuilder.Utils
 
             // Each training fit below uses a fresh solver, so no state from the full-data fit
             // carries over.
-            TrainingSetCrossValidationSubsetGenerator tSSS = new TrainingSetCrossValidationSubsetGenerator(aSpecimenIDs);
-            PLS1CrossValidation nipalsCrossValidation = new PLS1CrossValidation(nipalsSolver, tSSS);
+            TrainingSetCrossValidationSubsetGenerator subsetGenerator = new TrainingSetCrossValidationSubsetGenerator(aSpecimenIDs);
+            PLS1CrossValidation nipalsCrossValidation = new PLS1CrossValidation(nipalsSolver, subsetGenerator);
 
             nipalsCrossValidation.DoCrossValidation(aSourceData, aReferenceValues, aPCs);
             // RMSECV comes from the library's own cross-validation. The manual loop below fills
             // the per-row predictions and CVPRESS.
             results.RMSECV = Math.Sqrt(nipalsCrossValidation.AverageMeanSqrError);
              
-            int[] uniqueElements = aSpecimenIDs.Distinct().ToArray();
-
             results.IndividualRMSECV = new float[aSpecimenIDs.Length];
 
-            Subset[] leftOutData = tSSS.GetTestingSubsets(aSourceData, aSourceData);
+            Subset[] leftOutData = subsetGenerator.GetTestingSubsets(aSourceData, aSourceData);
             double cvpress = 0;
             differences.Clear();
             for (int i = 0; i < leftOutData.Length; i++)
@@ -340,33 +338,29 @@ namespace ModelBuilder.Utils
                 }
             }
 
-            var pos = new List<double>();
-            var observed = new List<double>();
+            var referenceValues = new List<double>();
+            var cvPredictions = new List<double>();
 
             for (int i = 0; i < results.IndividualRMSECV.Length; i++)
             {
-                observed.Add(results.CVPredictedValues[i]);
-                pos.Add(aReferenceValues[i]);
+                cvPredictions.Add(results.CVPredictedValues[i]);
+                referenceValues.Add(aReferenceValues[i]);
             }
             
             // After making 1 number of predictions for each spectra of each specimen ID, report the normalized PRESS value as 
             // the CVPRESS
 
-            double iSlope, iIntercept, iRSquared;
+            double iRSquared, iIntercept, iSlope;
             // Regresses cross-validated predictions on reference values; CVGoodnessOfFit stores
-            // the slope of that line.
-            MathUtils.LinearRegression(pos.ToArray(), observed.ToArray(), 0, observed.Count, out iSlope, out iIntercept, out iRSquared);
+            // the r-squared of that line.
+            MathUtils.LinearRegression(referenceValues.ToArray(), cvPredictions.ToArray(), 0, cvPredictions.Count, out iRSquared, out iIntercept, out iSlope);
             
-            results.CVGoodnessOfFit = iSlope;
+            results.CVGoodnessOfFit = iRSquared;
             // Both are divided by the row count, giving mean squared errors rather than sums.
-            results.CVPRESS = cvpress / observed.Count;
-            results.PRESS = results.PRESS / observed.Count;
+            results.CVPRESS = cvpress / cvPredictions.Count;
+            results.PRESS = results.PRESS / cvPredictions.Count;
             results.CVStandardError = MathUtils.StandardDeviation(differences.ToArray());
 
-            List<double[]> individualSpectra = new List<double[]>();
-
-
-            double [] counts = new double[aSourceData.Rows];
             results.SpectraPixelMaximums = new double[aSourceData.Cols];
             results.SpectraPixelMinimums = new double[aSourceData.Cols];
             results.RegressionCoefficientWeights = new double[aSourceData.Cols];
@@ -378,7 +372,6 @@ namespace ModelBuilder.Utils
             for (int j = 0; j < aSourceData.Cols; j++)
             {
                 double[] spectraPixelValues = new double[aSourceData.Rows];
-                double[] rcPixelValues = new double[aSourceData.Rows];
 
                 for (int i = 0; i < aSourceData.Rows; i++)
                     spectraPixelValues[i] = aSourceData[i, j];

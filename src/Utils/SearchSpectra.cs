@@ -67,7 +67,7 @@ namespace ModelBuilder.Utils
                     OnProgressChanged("Measuring correlation between " +
                         currentModel.ModelWavelengths[i] + "nm and " +
                         currentModel.KnownValueColumns[q].Title + "...",
-                        (float)n / (float)numberOfModels);
+                        (float)n / numberOfModels);
                     
                     // Checked before each fit. The flag is reset before throwing so the next run
                     // starts clear.
@@ -124,16 +124,12 @@ namespace ModelBuilder.Utils
 
                         x_matrix[q] = new DoubleMatrix(spectraValues.Count, row.Length);
 
-                        int count = 0;
-
                         for (int j = 0; j < x_matrix[q].Rows; j++)
                         {
-                            count = 0;
                             double[] dArray = (double[])spectraValues[j];
                             for (int k = 0; k < x_matrix[q].Cols; k++)
                             {
-                                x_matrix[q][j, k] = dArray[count];
-                                count++;
+                                x_matrix[q][j, k] = dArray[k];
                             }
                         }
 
@@ -148,7 +144,7 @@ namespace ModelBuilder.Utils
 
                         float min = results.IndividualRMSECV.Min();
                         // The index counts only the rows that are not excluded, as the model's rows do.
-                        int index = Array.IndexOf<float>(results.IndividualRMSECV.ToArray<float>(), min);
+                        int index = Array.IndexOf(results.IndividualRMSECV, min);
                         currentResults.Add(new WavelengthHuntResults(currentModel.ModelWavelengths[i], results.GoodnessOfFit, results.RMSEC, results.RMSECV, currentModel.TrainingSetRows.Where(r => !r.Exclude).ElementAt(index).SpecimenNumber));
                     }
                     catch (Exception ex)

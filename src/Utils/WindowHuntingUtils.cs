@@ -27,8 +27,8 @@ namespace ModelBuilder.Utils
         /// </summary>
         public static NIPALSResults ExecuteNIPALS(CenterSpace.NMath.Core.DoubleMatrix aSourceData, CenterSpace.NMath.Core.DoubleVector aReferenceValues, int aMinPCs = 1, int aMaxPCs=13)
         {
-            PLS1NipalsAlgorithm pls1 = new PLS1NipalsAlgorithm();
-            // The cross-validation fits with its own calculator, so pls1 keeps the full-data fit.
+            PLS1NipalsAlgorithm nipalsSolver = new PLS1NipalsAlgorithm();
+            // The cross-validation fits with its own calculator, so nipalsSolver keeps the full-data fit.
             PLS1CrossValidation cv = new PLS1CrossValidation(new PLS1NipalsAlgorithm(), new LeaveOneOutSubsets());
 
             int bestPcCount = -1;
@@ -53,11 +53,8 @@ namespace ModelBuilder.Utils
                 throw new Exception("Error finding best number of components");
             }
 
-            // RMSECV is the best cross-validation RMSE, not a calibration error.
-            double iTestRMSEC = cvRMSE;
-
-            PLS1 pls1b = new PLS1((IPLS1Calc)pls1);
-            pls1b.Calculate(aSourceData, aReferenceValues, bestPcCount);
+            PLS1 nipals = new PLS1(nipalsSolver);
+            nipals.Calculate(aSourceData, aReferenceValues, bestPcCount);
 
             // calculate the intercept as the mean residual against the reference values
             double interceptCoefficient = 0;
@@ -67,7 +64,7 @@ namespace ModelBuilder.Utils
                 double testPredictTemp = 0;
                 for (int m = 0; m < aSourceData.Cols; ++m)
                 {
-                    testPredictTemp += aSourceData[n, m] * pls1.RegressionVector[m];
+                    testPredictTemp += aSourceData[n, m] * nipalsSolver.RegressionVector[m];
                 }
 
                 testPredictSum += aReferenceValues[n] - testPredictTemp;
@@ -89,7 +86,7 @@ namespace ModelBuilder.Utils
                 testPredictTemp2 = 0;
                 for (int m = 0; m < aSourceData.Cols; ++m)
                 {
-                    testPredictTemp2 += aSourceData[n, m] * pls1.RegressionVector[m];
+                    testPredictTemp2 += aSourceData[n, m] * nipalsSolver.RegressionVector[m];
                 }
 
                 testPredictTemp2 += interceptCoefficient;
@@ -138,14 +135,14 @@ namespace ModelBuilder.Utils
             result.PrincipleComponents = bestPcCount;
             result.InterceptCoefficient = interceptCoefficient;
 
-            PLS1Anova anova = new PLS1Anova(pls1b);
+            PLS1Anova anova = new PLS1Anova(nipals);
 
 
 
             result.RMSEC = anova.RootMeanSqrErrorPrediction;
-            result.RMSECV = iTestRMSEC;
+            result.RMSECV = cvRMSE;
             result.GoodnessOfFit = anova.CoefficientOfDetermination;
-            result.RegressionCoefficients = pls1.RegressionVector;
+            result.RegressionCoefficients = nipalsSolver.RegressionVector;
             return result;
 
         }

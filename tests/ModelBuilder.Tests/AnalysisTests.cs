@@ -12,7 +12,7 @@ using Xunit;
 namespace ModelBuilder.Tests
 {
     /// <summary>
-    /// Model Analysis (job 12): the program is handed build results as the Build menu and its worker
+    /// Model Analysis: the program is handed build results as the Build menu and its worker
     /// hand them over, then its charts, hover, clicks, PC lists and copy menus are used.
     /// </summary>
     public class AnalysisTests

@@ -12,7 +12,7 @@ using Xunit;
 namespace ModelBuilder.Tests
 {
     /// <summary>
-    /// Model spectra ranges, Find Correlation and Build (jobs 9, 10, 11).
+    /// Model spectra ranges, Find Correlation and Build.
     /// </summary>
     public class ModelTests : IDisposable
     {
